@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class DataUIE_AddToResearch : DataUsableItemEffect
+{
+    public DataUIE_AddToResearch(
+        Vector2 valueRange,
+        string skillMultiplierId,
+        string skillCheckId,
+        bool invertedSkillCheck = false,
+        bool addXpToSkill = true,
+        string targetType = "Actors",
+        bool addlnjuryIfInjured = false)
+        : base(
+            valueRange,
+            skillMultiplierId,
+            skillCheckId,
+            invertedSkillCheck,
+            addXpToSkill,
+            targetType,
+            addlnjuryIfInjured)
+    {
+        // IMPORTANT: Special case: only towards positive industry multipliers (override industry multiplier);
+        _bonusType = E_BonusType.TowardsPositive;
+    }
+
+    // No multiplier or skillcheck.
+    public DataUIE_AddToResearch(
+        Vector2 valueRange)
+        : this(
+            valueRange,
+            null,
+            null,
+            false,
+            true,
+            "Actors",
+            false)
+    { }
+
+    protected override bool OnExecute(List<CharacterEntity> targets)
+    {
+        if (targets == null)
+            return false;
+
+        CActionEffect.AddToResearch(GetValue(targets));
+        return true;
+    }
+}

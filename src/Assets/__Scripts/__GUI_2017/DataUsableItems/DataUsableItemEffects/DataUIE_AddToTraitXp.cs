@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class DataUIE_AddToTraitXp : DataUsableItemEffect
+{
+    public DataUIE_AddToTraitXp(
+        Vector2 valueRange,
+        string skillMultiplierId,
+        string skillCheckId,
+        bool invertedSkillCheck = false,
+        bool addXpToSkill = true,
+        string targetType = "Actors",
+        bool addlnjuryIfInjured = false)
+        : base(
+            valueRange,
+            skillMultiplierId,
+            skillCheckId,
+            invertedSkillCheck,
+            addXpToSkill,
+            targetType,
+            addlnjuryIfInjured)
+    {
+        // IMPORTANT: Special case: only towards positive industry multipliers (override industry multiplier);
+        _bonusType = E_BonusType.TowardsPositive;
+    }
+
+    // No multiplier or skillcheck.
+    public DataUIE_AddToTraitXp(
+        Vector2 valueRange)
+        : this(
+            valueRange,
+            null,
+            null,
+            false,
+            true,
+            "Actors",
+            false)
+    { }
+
+    protected override bool OnExecute(List<CharacterEntity> targets)
+    {
+        if (targets == null)
+            return false;
+
+        // Only characters that can unlock a new trait
+        List<CharacterEntity> charactersInVisibleState = CharacterEntity.GetCharactersFromListThatCanUnlockTraits(targets);
+        if (charactersInVisibleState == null || charactersInVisibleState.Count == 0)
+            return false;
+        
+        CharacterEntity randChar = charactersInVisibleState[Random.Range(0, charactersInVisibleState.Count)];
+        CActionEffect.AddToCharacterTraitXp(randChar, GetValue(new List<CharacterEntity>{randChar}));
+        return true;
+    }
+}

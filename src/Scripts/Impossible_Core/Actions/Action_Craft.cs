@@ -1,0 +1,15 @@
+using UnityEngine;
+using System.Collections.Generic;
+using GDX.Localization;
+
+
+
+
+public class CA_Craft : CAction
+{
+	#region Actions
+	public override void						Execute(List<CharacterEntity> actors) {
+		base.Execute(actors);
+	}
+	#endregion
+}
