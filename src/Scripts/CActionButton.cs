@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using CustomAssets;
-using BaseFramework;
-using InfinityCode;
 
 public class CActionButton : TPBehavior
 {

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using BaseFramework;
-using CustomAssets;
-using InfinityCode;
 
 public class CActionsPopup : ScalingPopup
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 
-using BaseFramework;
-using InfinityCode;
 
 public class ARH_WorkshopEntity : AutoRefreshingHud_CampEntity
 {

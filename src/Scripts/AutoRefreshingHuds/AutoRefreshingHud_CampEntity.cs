@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using BaseFramework;
-using InfinityCode;
 
 public class AutoRefreshingHud_CampEntity : AutoRefreshingHud
 {

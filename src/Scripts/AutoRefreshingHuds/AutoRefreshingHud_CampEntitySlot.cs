@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using BaseFramework;
-using InfinityCode;
 
 
 public abstract class AutoRefreshingHud_CampEntitySlot : TPBehavior

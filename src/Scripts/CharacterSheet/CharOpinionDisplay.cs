@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using BaseFramework;
-using InfinityCode;
 
 public class CharOpinionDisplay : TPBehavior
 {

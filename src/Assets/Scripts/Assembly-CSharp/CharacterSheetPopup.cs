@@ -176,7 +176,7 @@ public class CharacterSheetPopup : ScalingPopup
   {
     base.OnPopupHide();
     
-    TPSingleton<ParallaxScrollingCam>.Get(false).EnableManualScrolling();
+    TPSingleton<ParallaxScrollingCam>.Get(false).EnableManualScrolling(true);
   }
   
   

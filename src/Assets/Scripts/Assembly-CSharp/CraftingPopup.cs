@@ -136,7 +136,7 @@ public class CraftingPopup : ScalingPopup
   {
     base.OnPopupHide();
     
-    TPSingleton<ParallaxScrollingCam>.Get(false).EnableManualScrolling();
+    TPSingleton<ParallaxScrollingCam>.Get(false).EnableManualScrolling(true);
   }
   
   

@@ -130,7 +130,7 @@ public class CraftingRecipe : TPBehavior
       NameLbl.gameObject.SetActive(true);
       
       _completionValue = TPSingleton<Crafting>.Get(false).GetCraftingValueAsPercentage(index) / 100.0f;
-      if (_CraftElem._Type == DataCraftableElem.Type.ItemUnique && TPSingleton<GameFlags>.Get(false).GetFlag(_CraftElem._TargetId).value)
+      if (_CraftElem._Type == E_CraftTargetType.Flag && TPSingleton<GameFlags>.Get(false).GetFlag(_CraftElem._TargetId).value)
       {
         _IsDone = true;
       }

@@ -980,7 +980,7 @@ public class CharacterEntity : LivingEntity
 	{
 		string id;
 		Vector2 savedData;
-		foreach(DataSkillBase data in _dataCharacterSkills.Skills)
+		foreach(DataCharacterSkill data in _dataCharacterSkills.Skills)
 		{
 			id = data.Skill.name;
 

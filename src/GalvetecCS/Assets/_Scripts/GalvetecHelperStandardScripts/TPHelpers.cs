@@ -20,13 +20,16 @@ public static class TPHelpers
 
 	public static int EnumAsIndex(Enum value)
 	{
-		return Array.IndexOf(Enum.GetValues(value.GetType()), value);
+		return Convert.ToInt32(value);
 	}
 
 	public static T HighestValueInEnum<T>()
 	{
-		Array values = Enum.GetValues(typeof(T));
-		return (T)values.GetValue(values.Length - 1);
+		T highest = default(T);
+		foreach (T value in Enum.GetValues(typeof(T)))
+			if (Convert.ToInt64(value) > Convert.ToInt64(highest))
+				highest = value;
+		return highest;
 	}
 	#endregion
 
@@ -72,7 +75,7 @@ public static class TPHelpers
 	// Sprites & Colors
 	#region Sprites & Colors
 	/// <summary>Normalized pivot of the sprite, worked out from its bounds.</summary>
-	public static Vector2 GetSpritePivot(Sprite sprite)
+	public static Vector2 GetSpritePivot(this Sprite sprite)
 	{
 		Bounds bounds = sprite.bounds;
 		return new Vector2(0.5f - bounds.center.x / bounds.size.x, 0.5f - bounds.center.y / bounds.size.y);

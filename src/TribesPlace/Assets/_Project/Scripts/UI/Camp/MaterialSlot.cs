@@ -72,7 +72,7 @@ public class MaterialSlot : TPBehavior
 			return;
 		}
 
-		Item item = DataLookup.GetItem(itemId);
+		DataItem item = DataLookup.GetItem(itemId);
 		if (item == null)
 		{
 			TPDebug.LogError(string.Format("Item with ID {0} doesn't exist. Aborting.", itemId), this);

@@ -1,0 +1,70 @@
+using UnityEngine;
+
+/// <summary>
+/// Shown by the dynamic log (DLE_TraitDiscovery) when a survivor discovers one of his traits while time advances.
+/// </summary>
+public class TraitDiscoveredPopup : ScalingPopup
+{
+	#region Variables
+	[SerializeField] protected UILabel _titleLbl;
+	[SerializeField] protected UISprite _portraitSprt;
+	[SerializeField] protected CharacterTraitDisplay _traitDisplay;
+	[SerializeField] protected UILabel _traitDescLbl;
+
+	[System.Serializable]
+	public class TraitDiscoveredPopupDebug
+	{
+	}
+	public TraitDiscoveredPopupDebug CustomDebug;
+	#endregion
+
+	#region Unity
+	protected override void Awake()
+	{
+		base.Awake();
+	}
+	protected override void Start()
+	{
+		base.Start();
+	}
+	protected override void Update()
+	{
+		base.Update();
+	}
+	protected override void FixedUpdate()
+	{
+		base.FixedUpdate();
+	}
+	protected override void LateUpdate()
+	{
+		base.LateUpdate();
+	}
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+	}
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+	}
+	#endregion
+
+	#region Functions
+	public void Display(CharacterEntity character, string traitId)
+	{
+		_titleLbl.text = Localization.Format("TraitDiscovered_Title", character._Name);
+		_portraitSprt.spriteName = character._Portrait;
+		_traitDisplay.SetValue(traitId, true);
+		_traitDescLbl.text = DataLookup.GetTrait(traitId).GetDesc();
+
+		Display();
+	}
+	#endregion
+
+	#region Callbacks
+	public void OnOkBtnClicked()
+	{
+		Hide();
+	}
+	#endregion
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+
+/// <summary>
+/// Explains a tutorial quest (DataTutos) before it starts: QuestManager displays it, and closing it plays the quest change.
+/// </summary>
+public class TutoPopup : ScalingPopup
+{
+	#region Variables
+	[SerializeField] protected UILabel _titleLbl;
+	[SerializeField] protected UILabel _descLbl;
+	[SerializeField] protected UILabel _importantLbl;
+
+	[System.Serializable]
+	public class TutoPopupDebug
+	{
+	}
+	public TutoPopupDebug CustomDebug;
+	#endregion
+
+	#region Unity
+	protected override void Awake()
+	{
+		base.Awake();
+	}
+	protected override void Start()
+	{
+		base.Start();
+	}
+	protected override void Update()
+	{
+		base.Update();
+	}
+	protected override void FixedUpdate()
+	{
+		base.FixedUpdate();
+	}
+	protected override void LateUpdate()
+	{
+		base.LateUpdate();
+	}
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+	}
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+	}
+	#endregion
+
+	#region Functions
+	public void Display(string questId)
+	{
+		_titleLbl.text = DataLookup.GetTutoTitle(questId);
+		_descLbl.text = DataLookup.GetTutoDesc(questId);
+		_importantLbl.text = DataLookup.GetTutoImportant(questId);
+
+		Display();
+	}
+
+	public override void OnPopupHidden()
+	{
+		base.OnPopupHidden();
+
+		// The tuto has been read: the quest can change now
+		QuestManager.Get().ExecuteQuestChangeTransition(false);
+	}
+	#endregion
+
+	#region Callbacks
+	public void OnOkBtnClicked()
+	{
+		Hide();
+	}
+	#endregion
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+
+/// <summary>
+/// The night's food sharing (DayManager.ShareTheFood): the food slots to drag onto the survivors, and the button ending it.
+/// </summary>
+public class ShareTheFoodPopup : TranslatingPopup
+{
+	#region FIELDS
+	/// <summary>Tint of the survivor the dragged food is over.</summary>
+	public Color CharacterHoveredTint = new Color(0.6f, 1f, 0.6f, 1f);
+
+	[SerializeField]
+	protected FoodSlot[] _foodSlots;
+
+	[System.Serializable]
+	public class ShareTheFoodPopupDebug
+	{
+	}
+	public ShareTheFoodPopupDebug CustomDebug;
+	#endregion
+
+	#region UNITY_CALLS
+	protected override void Awake()
+	{
+		base.Awake();
+	}
+	protected override void Start()
+	{
+		base.Start();
+	}
+	protected override void Update()
+	{
+		base.Update();
+	}
+	protected override void FixedUpdate()
+	{
+		base.FixedUpdate();
+	}
+	protected override void LateUpdate()
+	{
+		base.LateUpdate();
+	}
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+	}
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+	}
+	#endregion
+
+	#region METHODS
+	public override void OnPopupDisplay()
+	{
+		base.OnPopupDisplay();
+
+		for (int i = 0; i < _foodSlots.Length; ++i)
+		{
+			_foodSlots[i].RefreshContent();
+		}
+	}
+	#endregion
+
+	#region CALLBACKS
+	public void OnEndFoodSharingBtnClicked()
+	{
+		TPSingleton<DayManager>.Get().EndFoodSharing();
+	}
+	#endregion
+}
