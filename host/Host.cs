@@ -42,7 +42,7 @@ public class Host
 				Click(Find(words[1]), words.Length > 2 && words[2] == "right");
 				break;
 			case "drag":
-				Drag(Find(words[1]), Find(words[2]));
+				Drag(Find(words[1]), words[2]);
 				break;
 			case "hover":
 				Hover(Find(words[1]));
@@ -115,16 +115,18 @@ public class Host
 		Engine.Frame();
 	}
 
-	// As UICamera sends them: press and drag the object, over the target, then release onto it.
-	public void Drag(GameObject go, GameObject target)
+	// As UICamera sends them: press and drag the object, over the target (found once the drag has started), then release onto it.
+	public void Drag(GameObject go, string targetPath)
 	{
-		if (!Reachable(go) || !Reachable(target)) return;
+		if (!Reachable(go)) return;
 		Hover(go);
 		Touch(-1, go);
 		UICamera.Notify(go, "OnPress", true);
 		UICamera.Notify(go, "OnDragStart", null);
 		UICamera.Notify(go, "OnDrag", Vector2.zero);
 		Engine.Frame();
+		GameObject target = Find(targetPath);
+		if (!Reachable(target)) target = null;
 		UICamera.Notify(go, "OnDragOut", go);
 		UICamera.hoveredObject = target;
 		UICamera.Notify(target, "OnDragOver", go);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>The scenes the game loads by name, with what their Unity scene files would hold.</summary>
@@ -11,12 +12,22 @@ public static partial class Scenes
 	{
 		foreach (string layer in new[] { "Entity", "SelectedEntity", "Mask", "MaskBlocker", "MaskFull", "CampSlots", "CampBG" })
 			if (!LayerMask.__layerNames.Contains(layer)) LayerMask.__layerNames.Add(layer);
-		Engine.RegisterScene("MainMenu", MainMenu);
-		Engine.RegisterScene("LoadingScreen", LoadingScreen);
-		Engine.RegisterScene("Intro", () => Movie("Game"));
-		Engine.RegisterScene("Outro", () => Movie("Credits"));
-		Engine.RegisterScene("Credits", Credits);
-		Engine.RegisterScene("Game", Game);
+		Register("MainMenu", MainMenu);
+		Register("LoadingScreen", LoadingScreen);
+		Register("Intro", () => Movie("Game"));
+		Register("Outro", () => Movie("Credits"));
+		Register("Credits", Credits);
+		Register("Game", Game);
+	}
+
+	static void Register(string scene, System.Action build)
+	{
+		Engine.RegisterScene(scene, () =>
+		{
+			build();
+			foreach (GameObject go in Engine.LiveGameObjects().Where(g => g.transform.parent == null).ToArray())
+				Ui.QuietLogs(go);
+		});
 	}
 
 	static Transform UiRoot()
@@ -41,6 +52,7 @@ public static partial class Scenes
 		MenuLogic logic = Ui.Add<MenuLogic>("MenuLogic");
 		Ui.Add<MenuSaveManager>("MenuSaveManager");
 		Ui.Add<UnityAnalyticsIntegration>("UnityAnalyticsIntegration");
+		Ui.Add<SteamChecker>("SteamChecker");
 		Camera bgCam = Ui.Add<Camera>("BgCam");
 		bgCam.tag = "MainCamera";
 		logic.BgCamAnimator = bgCam.gameObject.AddComponent<Animator>();
@@ -111,12 +123,5 @@ public static partial class Scenes
 		tween.to = new Vector3(0f, 720f, 0f);
 		tween.duration = __CREDITS_SCROLL_DURATION;
 		tween.onFinished.Add(new EventDelegate(logic, "Finish"));
-	}
-
-	// Stays until the Game scene is built.
-	static void Game()
-	{
-		Debug.LogError("The Game scene is not built yet.");
-		Engine.RequestQuit();
 	}
 }

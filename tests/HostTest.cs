@@ -19,5 +19,20 @@ public abstract class HostTest : EngineTest
 	}
 
 	protected string Screen { get { return Host.Screen(); } }
+
+	/// <summary>New game on the first slot from the main menu, the intro skipped, up to the first dialogue.</summary>
+	protected void StartNewGame()
+	{
+		Host.Start("MainMenu");
+		Play("wait 1", "click NewGameBtn", "wait 1", "click Slot0", "wait 2", "key Escape", "wait 8");
+	}
+
+	/// <summary>Clicks through the dialogue on screen to its end.</summary>
+	protected void ClickThroughDialogue()
+	{
+		for (int i = 0; i < 30 && Screen.Contains("[DialogPopup]"); i++)
+			Play("click Overlay", "wait 0.5");
+		Play("wait 2");
+	}
 	protected string Scene { get { return Engine.LoadedSceneName; } }
 }

@@ -20,8 +20,9 @@ public class MenuTests : HostTest
 		Assert.Equal("Intro", Scene);
 		Assert.Equal(0, PlayerPrefs.GetInt("LoadProfileIndex"));
 		Assert.Equal(-2, PlayerPrefs.GetInt("LoadCheckpointIndex"));
-		Play("wait " + (Scenes.__INTRO_MOVIE_DURATION + 2f));
-		Assert.Equal("Game", PlayerPrefs.GetString("SceneToLoad"));
+		Play("wait " + (Scenes.__INTRO_MOVIE_DURATION + 3f));
+		Assert.Equal("Game", Scene);
+		Assert.False(SaveManager.Get()._IsLoadedGame);
 	}
 
 	[Fact]

@@ -161,7 +161,7 @@ namespace UnityEngine
 		readonly HashSet<string> _triggers = new HashSet<string>();
 		readonly List<KeyValuePair<string, KeyValuePair<float, string>>> _clipEvents = new List<KeyValuePair<string, KeyValuePair<float, string>>>();
 
-		/// <summary>Stand-in for the controller asset: the clip that the trigger starts sends the message
+		/// <summary>Stand-in for the controller asset: the clip that the trigger (or bool turned on) starts sends the message
 		/// to the Animator's GameObject after the given time, as a Unity animation event would.</summary>
 		public void AddClipEvent(string trigger, float time, string functionName)
 		{
@@ -172,16 +172,25 @@ namespace UnityEngine
 		// A trigger that starts a clip is consumed by its transition at once.
 		public void SetTrigger(string name)
 		{
-			var events = _clipEvents.Where(e => e.Key == name).ToArray();
-			if (events.Length == 0) _triggers.Add(name);
+			if (!PlayClip(name)) _triggers.Add(name);
+		}
+
+		bool PlayClip(string parameter)
+		{
+			var events = _clipEvents.Where(e => e.Key == parameter).ToArray();
 			foreach (var e in events)
 			{
 				string function = e.Value.Value;
-				Engine.AddTimer(this, name, e.Value.Key, -1f, () => gameObject.SendMessage(function, null, SendMessageOptions.DontRequireReceiver));
+				Engine.AddTimer(this, parameter, e.Value.Key, -1f, () => gameObject.SendMessage(function, null, SendMessageOptions.DontRequireReceiver));
 			}
+			return events.Length > 0;
 		}
 		public void ResetTrigger(string name) { _triggers.Remove(name); }
-		public void SetBool(string name, bool value) { _bools[name] = value; }
+		public void SetBool(string name, bool value)
+		{
+			if (value && !GetBool(name)) PlayClip(name);
+			_bools[name] = value;
+		}
 		public bool GetBool(string name) { bool v; return _bools.TryGetValue(name, out v) && v; }
 		public void SetFloat(string name, float value) { _floats[name] = value; }
 		public float GetFloat(string name) { float v; return _floats.TryGetValue(name, out v) ? v : 0f; }

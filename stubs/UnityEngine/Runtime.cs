@@ -79,7 +79,7 @@ namespace UnityEngine
 		public static void LogException(Exception exception, Object context)
 		{
 			Engine.Exceptions.Add(exception);
-			Write(LogType.Exception, exception, context);
+			Write(LogType.Exception, string.Join("\n", exception.ToString().Split('\n').Where(l => !l.Contains(" System.Reflection."))), context);
 		}
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }

@@ -136,7 +136,9 @@ namespace UnityEngine
 			}
 			if (IsPlainClass(t))
 			{
-				object dst = Activator.CreateInstance(t, true);
+				// Unity builds serialized classes without calling a constructor that takes arguments.
+				object dst = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+					? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 				CopyFields(value, dst, map);
 				return dst;
 			}

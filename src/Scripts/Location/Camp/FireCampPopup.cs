@@ -79,7 +79,8 @@ public class FireCampPopup : ScalingPopup
 	{
 		base.OnPopupHidden();
 
-		if (TPSingleton<QuestManager>.Get()._CurrentQuestId == "TUTO_FIRE_INTENSITY")
+		// Not when hidden on start
+		if (_started && TPSingleton<QuestManager>.Get()._CurrentQuestId == "TUTO_FIRE_INTENSITY")
 			TPSingleton<QuestManager>.Get().ValidateCurrentQuestFlag();
 	}
 

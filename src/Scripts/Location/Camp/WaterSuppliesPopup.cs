@@ -69,7 +69,8 @@ public class WaterSuppliesPopup : ScalingPopup
 	{
 		base.OnPopupHidden();
 
-		if (TPSingleton<QuestManager>.Get()._CurrentQuestId == "TUTO_WATER")
+		// Not when hidden on start
+		if (_started && TPSingleton<QuestManager>.Get()._CurrentQuestId == "TUTO_WATER")
 			TPSingleton<QuestManager>.Get().ValidateCurrentQuestFlag();
 	}
 

@@ -62,8 +62,9 @@ public class TutoPopup : ScalingPopup
 	{
 		base.OnPopupHidden();
 
-		// The tuto has been read: the quest can change now
-		QuestManager.Get().ExecuteQuestChangeTransition(false);
+		// The tuto has been read (not when hidden on start): the quest can change now
+		if (_started)
+			QuestManager.Get().ExecuteQuestChangeTransition(false);
 	}
 	#endregion
 
