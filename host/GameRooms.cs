@@ -31,7 +31,7 @@ public static class GameRooms
 	static readonly CampEntitySpec[] __CAMP_ENTITIES =
 	{
 		new CampEntitySpec { Name = "PlaneEntity", EffectsListId = "CAMP_Plane", NbSlots = 2, X = -20f, Skill = "Scavenging", State = "Hunger", OtherState = "Fatigue", ArrowQuest = "TUTO_PLANE" },
-		new CampEntitySpec { Name = "WorkshopEntity", EffectsListId = "CAMP_Workshop", NbSlots = 2, X = -16f, Skill = "Crafting", State = "Fatigue", OtherState = "Injury", ArrowQuest = "TUTO_WORKSHOP", HudType = typeof(ARH_WorkshopEntity) },
+		new CampEntitySpec { Name = "WorkshopEntity", EffectsListId = "CAMP_Workshop", NbSlots = 2, X = -16f, Skill = "Crafting", State = "Fatigue", OtherState = "Injury", ArrowQuest = "TUTO_WORKSHOP", EntityType = typeof(WorkshopCampEntity), HudType = typeof(ARH_WorkshopEntity) },
 		new CampEntitySpec { Name = "LibraryEntity", EffectsListId = "CAMP_Library", NbSlots = 1, X = -12f, Skill = "Knowledge", State = "Fatigue", OtherState = "Depression", ArrowQuest = "TUTO_LIBRARY" },
 		new CampEntitySpec { Name = "RadioEntity", Flag = "Radio", EffectsListId = "CAMP_Radio", NbSlots = 1, X = -9f, Skill = "Intelligence", State = "Fatigue", OtherState = "Depression" },
 		new CampEntitySpec { Name = "InfirmaryEntity", Flag = "Infirmary", NbSlots = 3, X = -6f, Skill = "Medecine", State = "Injury", OtherState = "Sickness", EntityType = typeof(InfirmaryCampEntity), HudType = typeof(ARH_InfirmaryEntity) },

@@ -75,14 +75,27 @@ public class Host
 		return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 	}
 
-	// UICamera only reaches objects whose collider is on.
+	// UICamera only reaches objects whose collider is on, and nothing but the popups above the overlay while it is on.
 	bool Reachable(GameObject go)
 	{
 		if (go == null) return false;
 		Collider col = go.GetComponent<Collider>();
 		Collider2D col2D = go.GetComponent<Collider2D>();
-		if ((col != null && col.enabled) || (col2D != null && col2D.enabled)) return true;
+		TPOverlay overlay = TPOverlay.Get(true);
+		bool behindOverlay = overlay != null && overlay.collider.enabled && go != overlay.gameObject && !InVisiblePopup(go.transform);
+		if (((col != null && col.enabled) || (col2D != null && col2D.enabled)) && !behindOverlay) return true;
 		_out.WriteLine(go.name + " can't be clicked");
+		return false;
+	}
+
+	static bool InVisiblePopup(Transform t)
+	{
+		for (; t != null; t = t.parent)
+		{
+			ScalingPopup scaling = t.GetComponent<ScalingPopup>();
+			TranslatingPopup translating = t.GetComponent<TranslatingPopup>();
+			if ((scaling != null && scaling.Visible) || (translating != null && translating.Visible)) return true;
+		}
 		return false;
 	}
 

@@ -27,6 +27,16 @@ public abstract class HostTest : EngineTest
 		Play("wait 1", "click NewGameBtn", "wait 1", "click Slot0", "wait 2", "key Escape", "wait 8");
 	}
 
+	/// <summary>A new game with the tutorials skipped (the player's SkipTuto setting), in the camp after the first dialogue.</summary>
+	protected void StartNewGameInCamp()
+	{
+		PlayerPrefs.SetInt("SkipTuto", 1);
+		StartNewGame();
+		ClickThroughDialogue();
+	}
+
+	protected static CharacterEntity Character(string name) { return CharacterEntity.GetCharacter(name); }
+
 	/// <summary>Clicks through the dialogue on screen to its end.</summary>
 	protected void ClickThroughDialogue()
 	{

@@ -53,12 +53,12 @@ public class WarningPopup : ScalingPopup
 	#region Util Functions
 	public void DisplayIfNeeded()
 	{
-		// Living survivors still in a default slot have no action to do
+		// Living survivors whose camp entity won't act at this time advance have nothing to do
 		List<string> idleCharactersNames = new List<string>();
 		for (int i = 0; i < CharacterEntity.__Characters.Count; i++)
 		{
 			CharacterEntity character = CharacterEntity.__Characters[i];
-			if (character != null && !character._IsDead && TPSingleton<Logic>.Get().CampRoom.IsCharacterInADefaultSlot(character))
+			if (character != null && !character._IsDead && (character.CurrentSlot == null || !character.CurrentSlot.OwnerEntity._NeedsToExecuteAction))
 				idleCharactersNames.Add(character._Name);
 		}
 
