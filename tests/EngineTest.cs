@@ -13,7 +13,7 @@ public abstract class EngineTest : IDisposable
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataFolder);
 		Engine.LogHandler = (type, message) => { };
-		Random.seed = 1;
+		UnityEngine.Random.seed = 1;
 		Engine.Reset();
 	}
 
