@@ -76,6 +76,7 @@ public static partial class Scenes
 		day.SkyBlendRenderer = Ui.Add<SpriteRenderer>("SkyBlend", cam.transform);
 		day.DayTimeCamFilter = colorFilter;
 		day.FireCampFlickerAnim = Ui.Add<FlickerAnim>("FireCampFlicker");
+		day.FireCampFlickerAnim.enabled = false;
 		Ui.Set(day, "_nightCampSfxClip", Clip("NightCamp", 10f));
 		Ui.Set(day, "_nightCampNoFireSfxClip", Clip("NightCampNoFire", 10f));
 		Ui.Set(day, "_maskGenerator", maskGenerator);

@@ -103,6 +103,7 @@ public class DLE_Exploration : DynamicLogEntry
 			// Log
 			EffectsLog.Get().Flush();
 			EffectsLog.Get().AddEntry(Localization.Get("NewAreaDiscovered"));
+			Logic.Get().MapButtonNotif.Setup(Logic.Get().MapButtonNotif._Value + 1);
 
 			// New Area Popup
 			Logic.Get().ActionResultPopup.PrepareForOther("HUD_btMap", Localization.Get("NewAreaDiscovered"), string.Empty);

@@ -41,7 +41,7 @@ public static partial class DataLookup
 	public static readonly float __NIGHT_STATE_INCREASE_SICKNESS_VALUE_MULTIPLIER_MIN_RANGE = 1.5f;
 	public static readonly Vector2 __NIGHT_STATE_SICKNESS_CONTAMINATION_VALUE_RANGE = new Vector2(5, 20);
 
-	public static readonly Vector2 __NIGHT_STATE_INCREASE_DEPRESSION_PER_STATE_MULTIPLIER_RANGE = new Vector2(10.0f, 25.0f);
+	public static readonly Vector2 __NIGHT_STATE_INCREASE_DEPRESSION_PER_STATE_MULTIPLIER_RANGE = new Vector2(0.10f, 0.25f);
 
 	// XP Constants
 	public const float __SKILL_XP_STANDARD = 7.0f;

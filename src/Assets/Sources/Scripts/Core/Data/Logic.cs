@@ -235,7 +235,7 @@ public class Logic : TPSingleton<Logic>
 		{
 			if (!GameIsOver)
 			{
-				if (!IsAnyPopupVisible)
+				if (!IsAnyPopupVisible && !ShareTheFoodPopup.Visible)
 				{
 					if (AdvanceTimeBtn.isEnabled && AdvanceTimeBtn.gameObject.activeInHierarchy)
 						WarningPopup.DisplayIfNeeded();
