@@ -51,6 +51,20 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
+	public void AfterACompletedGameTheOutroLeadsToTheUpgradedCreditsWhichCantBeSkipped()
+	{
+		PlayerPrefs.SetInt("ComingFromMenu", 0);
+		PlayerPrefs.SetInt("CreditsUpg", 1);
+		Host.Start("Outro");
+		Play("wait " + (Scenes.__INTRO_MOVIE_DURATION + 3f));
+
+		Assert.Equal("Credits", Scene);
+		Assert.Contains("You saved the castaways!", Screen);
+		Play("key Escape", "wait 2");
+		Assert.Equal("Credits", Scene);
+	}
+
+	[Fact]
 	public void EscapeSkipsTheCredits()
 	{
 		Play("click CreditsBtn", "wait 2", "key Escape", "wait 2");
