@@ -152,7 +152,10 @@ public static partial class Scenes
 	static void DialogFace(GameObject go)
 	{
 		go.AddComponent<UI2DSprite>().sprite2D = GameAssets.BlankSprite;
-		go.AddComponent<TweenPosition>().enabled = false;
+		// Slides out quicker than the popup closes: back in the storage before the popup hides it
+		TweenPosition slide = go.AddComponent<TweenPosition>();
+		slide.enabled = false;
+		slide.duration = __POPUP_TWEEN_DURATION * 0.5f;
 		UI2DSprite mouth = Ui.Add<UI2DSprite>("Mouth", go.transform);
 		mouth.sprite2D = GameAssets.BlankSprite;
 		Ui.Set(go.AddComponent<DialogExpressionAnim>(), "_mouth2dSprt", mouth);

@@ -241,6 +241,8 @@ public static class GameRooms
 		go.transform.localPosition = new Vector3(spec.X, __ENTITIES_Y, 0f);
 		CampEntity entity = (CampEntity)go.AddComponent(spec.EntityType);
 		entity.Name = spec.Name;
+		// The tutorial its characters validate (the fire camp validates its own)
+		if (spec.ArrowQuest != null && spec.EntityType != typeof(FireCampEntity)) Ui.Set(entity, "_tutoQuestId", spec.ArrowQuest);
 		if (spec.Flag != null)
 		{
 			FlaggedEntity flagged = go.AddComponent<FlaggedEntity>();

@@ -86,6 +86,19 @@ public static partial class Scenes
 
 		logic.OptionsPanelAnimatorEvents = Panel<OptionsPanelAnimatorEvents>(ui, "OptionsPanel");
 		Ui.Label(logic.OptionsPanelAnimatorEvents.transform, "TitleLbl", "Menu_Options_caps");
+		// Skipping the tutorials: a toggle saved in the PlayerPrefs, with its tooltip on hover
+		GameObject skipTuto = Ui.Go("SkipTutoToggle", logic.OptionsPanelAnimatorEvents.transform);
+		skipTuto.AddComponent<BoxCollider>();
+		Ui.Label(skipTuto.transform, "Label", "Option_SkipTuto");
+		skipTuto.AddComponent<UIToggle>();
+		skipTuto.AddComponent<UISavedOption>().keyName = Constants.__PLAYER_PREF_TUTO_SKIP;
+		OptionEntry skipTutoEntry = skipTuto.AddComponent<OptionEntry>();
+		skipTutoEntry.Id = "SkipTuto";
+		UIEventTrigger skipTutoHover = skipTuto.AddComponent<UIEventTrigger>();
+		skipTutoHover.onHoverOver.Add(new EventDelegate(skipTutoEntry, "ShowTooltip"));
+		skipTutoHover.onHoverOut.Add(new EventDelegate(skipTutoEntry, "HideTooltip"));
+		UITooltip tooltip = Ui.Add<UITooltip>("Tooltip", ui);
+		tooltip.text = Ui.Label(tooltip.transform, "TooltipLbl");
 		Ui.Button(logic.OptionsPanelAnimatorEvents.transform, "BackBtn", "Menu_Back", logic, "OnBackFromOptionsScreenButtonClicked");
 	}
 

@@ -159,13 +159,15 @@ namespace UnityEngine
 		readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
 		readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
 		readonly HashSet<string> _triggers = new HashSet<string>();
-		readonly List<KeyValuePair<string, KeyValuePair<float, string>>> _clipEvents = new List<KeyValuePair<string, KeyValuePair<float, string>>>();
+		// Serialized: an instance (Instantiate) keeps its prefab's controller, so its clip events
+		[Serializable] class ClipEvent { public string Parameter, Function; public float Time; }
+		[SerializeField] List<ClipEvent> _clipEvents = new List<ClipEvent>();
 
 		/// <summary>Stand-in for the controller asset: the clip that the trigger (or bool turned on) starts sends the message
 		/// to the Animator's GameObject after the given time, as a Unity animation event would.</summary>
 		public void AddClipEvent(string trigger, float time, string functionName)
 		{
-			_clipEvents.Add(new KeyValuePair<string, KeyValuePair<float, string>>(trigger, new KeyValuePair<float, string>(time, functionName)));
+			_clipEvents.Add(new ClipEvent { Parameter = trigger, Function = functionName, Time = time });
 		}
 
 
@@ -177,11 +179,11 @@ namespace UnityEngine
 
 		bool PlayClip(string parameter)
 		{
-			var events = _clipEvents.Where(e => e.Key == parameter).ToArray();
+			var events = _clipEvents.Where(e => e.Parameter == parameter).ToArray();
 			foreach (var e in events)
 			{
-				string function = e.Value.Value;
-				Engine.AddTimer(this, parameter, e.Value.Key, -1f, () => gameObject.SendMessage(function, null, SendMessageOptions.DontRequireReceiver));
+				string function = e.Function;
+				Engine.AddTimer(this, parameter, e.Time, -1f, () => gameObject.SendMessage(function, null, SendMessageOptions.DontRequireReceiver));
 			}
 			return events.Length > 0;
 		}

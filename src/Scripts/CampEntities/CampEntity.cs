@@ -17,6 +17,12 @@ public class CampEntity : Entity
 	[SerializeField]
 	protected AutoRefreshingHud_CampEntity _hud;
 
+	/// <summary>
+	/// Tutorial quest validated once the characters sent here have something to do (the one its slots' arrows point at)
+	/// </summary>
+	[SerializeField]
+	protected string _tutoQuestId = string.Empty;
+
 	public CampEntityAction _Action { get; protected set; }
 
 	/// <summary>
@@ -104,6 +110,11 @@ public class CampEntity : Entity
 		if (_extendedDebug.Logs)
 		{
 			TPDebug.Log(string.Format("Assigned characters: {0}", _AssignedCharacters.Count), this);
+		}
+
+		if (_NeedsToExecuteAction && TPSingleton<QuestManager>.Get()._CurrentQuestId == _tutoQuestId)
+		{
+			TPSingleton<QuestManager>.Get().ValidateCurrentQuestFlag();
 		}
 	}
 

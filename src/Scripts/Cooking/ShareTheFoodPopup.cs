@@ -59,6 +59,10 @@ public class ShareTheFoodPopup : TranslatingPopup
 		{
 			_foodSlots[i].RefreshContent();
 		}
+
+		// The night's states changes are over: the food sharing's tuto comes next
+		if (TPSingleton<QuestManager>.Get()._CurrentQuestId == "TUTO_NIGHT")
+			TPSingleton<QuestManager>.Get().ValidateCurrentQuestFlag();
 	}
 	#endregion
 

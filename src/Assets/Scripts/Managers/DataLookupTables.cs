@@ -81,7 +81,10 @@ public static partial class DataLookup
 			{ "RottenFood",			new DataUIEList_And(new List<DataUsableItemEffect> { new DataUIE_AddToState("Hunger", new Vector2(-20f, -10f)), new DataUIE_AddToState("Sickness", new Vector2(10f, 30f)) }) },
 
 			// Camp entities' actions
-			{ "CAMP_FireCamp",		new DataUIEList_And(new List<DataUsableItemEffect> { new DataUIE_AddToState("Depression", new Vector2(-20f, -10f), "Discussion", null) }) },
+			{ "CAMP_FireCamp",		new DataUIEList_And(new List<DataUsableItemEffect> { new DataUIE_AddToState("Depression", new Vector2(-20f, -10f), "Discussion", null),
+				new DataUIE_ExecuteListsOnFlagsValues(new DataUIE_ExecuteListsOnFlagsValues.FlaggedDataUIEList[] { new DataUIE_ExecuteListsOnFlagsValues.FlaggedDataUIEList("FireCamp", true, "CAMP_FireCamp_Lit") }) }) },
+			// Talking around the lit fire, one of them discovers a bit more of his traits
+			{ "CAMP_FireCamp_Lit",	new DataUIEList_And(new List<DataUsableItemEffect> { new DataUIE_AddToTraitXp(new Vector2(20f, 40f)) }) },
 			{ "CAMP_SleepingArea",	new DataUIEList_And(new List<DataUsableItemEffect> { new DataUIE_AddToState("Fatigue", new Vector2(-40f, -20f), "Constitution", null) }) },
 			{ "CAMP_Plane",			new DataUIEList_And(new List<DataUsableItemEffect> {
 				new DataUIE_GiveItem("Wood", new Vector2(2f, 4f), "Scavenging", null),

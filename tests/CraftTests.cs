@@ -1,0 +1,203 @@
+using System.IO;
+using System.Linq;
+using Steamworks;
+using UnityEngine;
+using Xunit;
+
+/// <summary>G8 crafting and research, G9 fire and water, G17 game complete, G19 Steam stats; then the rules they rest on.</summary>
+public class CraftTests : HostTest
+{
+	static int Quantity(string item) { return Inventory.Get().GetItemQuantity(item); }
+
+	static float FireIntensity { get { return ((FireCampEntity)Logic.Get().CampRoom.GetCampEntity("FireCampEntity")).Intensity; } }
+
+	static bool Achieved(string id)
+	{
+		bool achieved;
+		SteamUserStats.GetAchievement(id, out achieved);
+		return achieved;
+	}
+
+	/// <summary>Enter (the warning confirmed), then what the time advance shows clicked through to its end. Returns what the popups showed.</summary>
+	string AdvanceTime()
+	{
+		var shown = new StringWriter();
+		Play("key Return", "wait 1");
+		if (Screen.Contains("[WarningPopup]")) Play("click WarningPopup/ConfirmBtn");
+		for (int i = 0; i < 80 && Scene == "Game" && DayManager.Get()._AdvancingTime; i++)
+		{
+			string screen = Screen;
+			if (screen.Contains("[ActionResultPopup]")) { shown.Write(screen); Play("click ActionResultPopup/OkBtn"); }
+			else if (screen.Contains("[DialogPopup]")) Play("click Overlay");
+			else if (screen.Contains("[ShareTheFoodPopup]")) Play("key Return");
+			else if (screen.Contains("[TraitDiscoveredPopup]")) Play("click TraitDiscoveredPopup/OkBtn");
+			Play("wait 1");
+		}
+		Play("wait 2");
+		return shown.ToString();
+	}
+
+	/// <summary>Opens the crafting popup (C), selects the recipe of that index and confirms it.</summary>
+	void PickRecipe(int index)
+	{
+		Play("key C", "wait 1");
+		Host.Click(Object.FindObjectsOfType<CraftingRecipe>().First(r => r._Index == index).gameObject);
+		Play("click CraftingPopup/OkBtn", "wait 1");
+	}
+
+	/// <summary>The nearest jungle holding a wood pile, chosen for exploration (J) and explored by three castaways.</summary>
+	Room ExploreTheNearestJungle()
+	{
+		Room jungle = LevelData.Get().GetAllExplorableRooms(false).OrderBy(r => r._ExplorationNeededValue).First(r => r._Entities.Any(e => e.name == "WoodPile"));
+		Play("key J", "wait 1", string.Format("click Tile_{0},{1}", jungle.MapPosition.x, jungle.MapPosition.y), "click Map/CloseBtn", "wait 1",
+			"drag Winters_Standing(Clone) JungleEntity/Slot0", "drag Julia_Standing(Clone) JungleEntity/Slot1", "drag Jacob_Standing(Clone) JungleEntity/Slot2", "wait 1");
+		for (int i = 0; i < 4 && !jungle._IsExplored; i++)
+			AdvanceTime();
+		return jungle;
+	}
+
+	[Fact]
+	public void ThePickedRecipeIsCraftedFromItsMaterialsAtTimeAdvancesIntoACampElementAndResearchUnlocksTheNextRecipe()
+	{
+		SteamUserStats.ResetAllStats(true);
+		StartNewGameInCamp();
+		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0", "drag Julia_Standing(Clone) LibraryEntity/Slot0", "wait 1");
+		string research = "";
+		for (int i = 0; i < 3 && Quantity("Wood") < 3; i++)
+			research += AdvanceTime();
+		Assert.Contains("LogLbl: [9E393A]New recipe found: Sleeping area", research);
+
+		PickRecipe(0);
+		int wood = Quantity("Wood");
+		Play("drag Alejandro_Standing(Clone) WorkshopEntity/Slot0", "wait 1");
+		Assert.Contains("CraftGauge/NameLbl: FIRE CAMP", Screen);
+		AdvanceTime();
+		Assert.Equal(wood - 3, Quantity("Wood"));
+		Assert.NotNull(GameObject.Find("FireOffVisuals"));
+
+		Assert.Contains("LogLbl: [9E393A]Fire camp is crafted!", AdvanceTime());
+		Assert.True(GameFlags.Get().GetFlag("FireCamp").value);
+		Assert.True(GameObject.Find("FireVisuals") != null && GameObject.Find("FireOffVisuals") == null);
+		Assert.True(Achieved("CraftFire"));
+		Assert.Contains("WorkshopEntityHud/NoRecipeLbl: No recipe chosen", Screen);
+		Play("key C", "wait 1");
+		Assert.Contains("CraftingRecipe/DoneLbl: DONE\nCraftingRecipe/NameLbl: [9E393A]Fire camp", Screen);
+	}
+
+	[Fact]
+	public void TheFireAndWaterPopupsShowTheSuppliesWoodFeedsTheBuiltFireFromThePopupAndTheWheelAndFruitTurnsIntoWater()
+	{
+		StartNewGameInCamp();
+		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0");
+		Room jungle = ExploreTheNearestJungle();
+		int water = WaterSupplies.Get().Value, fruit = Quantity("Fruit");
+		Play("key W", "wait 1");
+		Assert.Contains("WaterSuppliesLbl: Water supplies: " + water + "\nWaterSuppliesPopup/FruitQuantityLbl: x" + fruit, Screen);
+		Play("click ConvertFruitBtn", "wait 1");
+		Assert.Equal(fruit - 1, Quantity("Fruit"));
+		Assert.Contains("ResultLbl: The fruit gives " + (WaterSupplies.Get().Value - water) + " water.", Screen);
+		// The fire built from the jungle's wood pile, then burnt down a night
+		Play("click WaterSuppliesPopup/CloseBtn", "wait 1", "key M", "wait 1", string.Format("click Tile_{0},{1}", jungle.MapPosition.x, jungle.MapPosition.y), "wait 3",
+			"click WoodPile/Colliders", "wait 1", "click CActionSlot0/CActionButton", "wait 3", "click ActionResultPopup/OkBtn", "wait 1", "click BackToCampBtn", "wait 3");
+		PickRecipe(0);
+		Play("drag Bob_Standing(Clone) WorkshopEntity/Slot0", "wait 1");
+		for (int i = 0; i < 3 && FireIntensity == 0f; i++)
+			AdvanceTime();
+		AdvanceTime();
+		float intensity = FireIntensity;
+		int wood = Quantity("Wood");
+
+		Play("click FireCampEntity/Colliders", "wait 1", "click CActionSlot0/CActionButton", "wait 1");
+		Assert.Contains("IntensityLbl: Intensity: " + intensity + "/100\nFireCampPopup/WoodQuantityLbl: x" + wood, Screen);
+		Play("click AddWoodBtn", "wait 1");
+		Assert.Equal(wood - 1, Quantity("Wood"));
+		Assert.True(FireIntensity > intensity);
+		Assert.Contains("IntensityLbl: Intensity: " + FireIntensity + "/100", Screen);
+
+		intensity = FireIntensity;
+		Play("click FireCampPopup/CloseBtn", "wait 1", "click FireCampEntity/Colliders", "wait 1", "click CActionSlot1/CActionButton", "wait 3");
+		Assert.Contains("LogLbl: [9E393A]-1 Wood\nThe fire burns brighter.", Screen);
+		Assert.Equal(wood - 2, Quantity("Wood"));
+		Assert.Equal(Mathf.Min(100f, intensity + 35f), FireIntensity);
+	}
+
+	/// <summary>The radio is the last recipe: its research alone takes about fifteen days, beyond the demo's five (DemoManager stays
+	/// in the scene). So the test raises the radio's flag itself, as the finished recipe does; its three calls are played.</summary>
+	[Fact]
+	public void TheRadioCalledThreeTimesCompletesTheGameThenTheOutroAndTheCreditsLeadToTheMainMenu()
+	{
+		SteamUserStats.ResetAllStats(true);
+		StartNewGameInCamp();
+		GameFlags.Get().GetFlag("Radio").value = true;
+		Play("wait 2", "drag Bob_Standing(Clone) RadioEntity/Slot0", "wait 1");
+		string calls = AdvanceTime() + AdvanceTime();
+		Assert.Equal("Game", Scene);
+		calls += AdvanceTime();
+
+		Assert.Contains("TitleLbl: Signal found\nDescScrollView/DescLbl: A ship answers the call", calls);
+		Assert.Equal("Outro", Scene);
+		Assert.True(Achieved("GameCompleted") && Achieved("GameCompletedEverybody"));
+		Play("wait " + (Scenes.__INTRO_MOVIE_DURATION + 2f));
+		Assert.Contains("You saved the castaways!", Screen);
+		Play("wait " + (Scenes.__CREDITS_SCROLL_DURATION + 2f));
+		Assert.Equal("MainMenu", Scene);
+	}
+
+	[Fact]
+	public void ANightWithoutFireTheDaysSurvivedAndTheExploredMapAreRecordedOnSteam()
+	{
+		SteamUserStats.ResetAllStats(true);
+		StartNewGameInCamp();
+
+		ExploreTheNearestJungle();
+
+		int days, explored;
+		SteamUserStats.GetStat("MaxNbDaysSurvived", out days);
+		SteamUserStats.GetStat("MapExplored", out explored);
+		Assert.True(Achieved("NightWithoutFire"));
+		Assert.Equal(DayManager.Get()._DayNumber - 1, days);
+		Assert.True(explored > 0);
+		Assert.Equal(LevelData.Get().GetExploredRoomsPercentage(), explored);
+	}
+
+	[Fact]
+	public void BeforeItsMaterialsAreGatheredARecipeCantBeConfirmedAndAnUnbuiltFireTakesNoWood()
+	{
+		StartNewGameInCamp();
+		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0", "wait 1");
+		AdvanceTime();
+		int wood = Quantity("Wood");
+
+		PickRecipe(0);
+		Assert.Contains("MaterialSlot0/QuantityLbl: [FF0000]" + wood + "/3", Screen);
+		Assert.Contains("OkBtn can't be clicked", Output.ToString());
+		Play("click CraftingPopup/CloseBtn", "wait 1");
+		Assert.Equal(-1, Crafting.Get().CurrentlySelectedCraftableElementIndex);
+
+		Play("key F", "wait 1", "click AddWoodBtn", "key F", "wait 1", "click FireCampEntity/Colliders", "wait 1", "click CActionSlot1/CActionButton", "wait 1");
+		Assert.Contains("AddWoodBtn can't be clicked", Output.ToString());
+		Assert.Contains("CActionButton can't be clicked", Output.ToString());
+		Assert.Equal(wood, Quantity("Wood"));
+		Assert.Equal(0f, FireIntensity);
+	}
+
+	[Fact]
+	public void AnItemRecipeGivesItsItemAndStaysPickedForTheNextOne()
+	{
+		StartNewGameInCamp();
+		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0", "drag Julia_Standing(Clone) LibraryEntity/Slot0", "wait 1");
+		for (int i = 0; i < 6 && Crafting.Get()._CurrentResearchIndex <= 2; i++)
+			AdvanceTime();
+		PickRecipe(2);
+		int wood = Quantity("Wood"), stone = Quantity("Stone");
+		Play("drag Alejandro_Standing(Clone) WorkshopEntity/Slot0", "wait 1");
+
+		for (int i = 0; i < 3 && Quantity("Spear") == 0; i++)
+			AdvanceTime();
+
+		Assert.Equal(1, Quantity("Spear"));
+		Assert.Equal(new[] { wood - 1, stone - 1 }, new[] { Quantity("Wood"), Quantity("Stone") });
+		Assert.Equal(2, Crafting.Get().CurrentlySelectedCraftableElementIndex);
+		Assert.Contains("CraftGauge/NameLbl: SPEAR\nCraftGauge/ValueLbl: 0%", Screen);
+	}
+}

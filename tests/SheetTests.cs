@@ -1,0 +1,226 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class SheetTests : HostTest
+{
+	void ClickItem(string itemId)
+	{
+		Host.Click(Object.FindObjectsOfType<ItemSlot>().First(s => s.gameObject.activeInHierarchy && s.AssignedItemId == itemId).gameObject);
+	}
+
+	/// <summary>Enter (the warning confirmed), then what the time advance shows clicked through to its end. Returns what the popups showed.</summary>
+	string AdvanceTime()
+	{
+		var shown = new StringWriter();
+		Play("key Return", "wait 1");
+		if (Screen.Contains("[WarningPopup]")) Play("click WarningPopup/ConfirmBtn");
+		for (int i = 0; i < 80 && DayManager.Get()._AdvancingTime; i++)
+		{
+			string screen = Screen;
+			if (screen.Contains("[TraitDiscoveredPopup]")) { shown.Write(screen); Play("click TraitDiscoveredPopup/OkBtn"); }
+			else if (screen.Contains("[ActionResultPopup]")) { shown.Write(screen); Play("click ActionResultPopup/OkBtn"); }
+			else if (screen.Contains("[DialogPopup]")) Play("click Overlay");
+			else if (screen.Contains("[ShareTheFoodPopup]")) Play("key Return");
+			Play("wait 1");
+		}
+		Play("wait 2");
+		return shown.ToString();
+	}
+
+	[Fact]
+	public void InventoryListsTheItemsWithTheirQuantitiesAndDetailsTheSelectedOne()
+	{
+		StartNewGameInCamp();
+		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0", "wait 1");
+		AdvanceTime();
+
+		Play("key I", "wait 1");
+		Assert.Contains("[InventoryPopup]", Screen);
+		Assert.Equal(Inventory.Get()._Entries.Count, Object.FindObjectsOfType<ItemSlot>().Count(s => s.gameObject.activeInHierarchy));
+		Assert.Contains("InventoryPopup/SelectedItemNameLbl: Wood\nInventoryPopup/SelectedItemDescLbl: Dry branches gathered around the camp.", Screen);
+		Assert.Contains("ItemSlot/QuantityLbl: x" + Inventory.Get().GetItemQuantity("Coffee Cup"), Screen);
+
+		ClickItem("Coffee Cup");
+		Assert.Contains("InventoryPopup/SelectedItemNameLbl: Coffee cup\nInventoryPopup/SelectedItemDescLbl: Coffee saved from the plane.\nInventoryPopup/SelectedItemEffectsLbl: Lowers fatigue.", Screen);
+		Play("key I", "wait 1");
+		Assert.DoesNotContain("[InventoryPopup]", Screen);
+	}
+
+	[Fact]
+	public void OverviewAndCharacterSheetShowTheCharactersSkillsStatesTraitsOpinionsAndLevelAndSwitchCharacter()
+	{
+		StartNewGameInCamp();
+
+		Play("key O", "wait 1", "click OverviewPopup/SkillsTab", "wait 1");
+		Assert.Contains("[OverviewPopup]", Screen);
+		Assert.Contains("Overview_Julia/NameLbl: Julia\nOverview_Julia/SlotLbl: Talk around the fire", Screen);
+		Play("click Overview_Winters/CharSheetBtn", "wait 2");
+		string sheet = Screen;
+		Assert.DoesNotContain("[OverviewPopup]", sheet);
+		Assert.Contains("[CharacterSheetPopup]", sheet);
+		Assert.True(Logic.Get().CharacterSheetPopup.SkillsPageTab.value);
+		Assert.Contains("NameLbl/FrontLbl: Winters", sheet);
+		Assert.Contains("Level/LvlLbl: 1", sheet);
+		Assert.Contains("FatigueGauge/NameLbl: FATIGUE\nFatigueGauge/ValueLbl: 0%", sheet);
+		Assert.Contains("Skill_Strength/SkillValueLbl: " + Character("Winters").GetSkillOriginalValue("Strength").ToString("f0") + "\nSkill_Strength/SkillNameLbl: STRENGTH", sheet);
+		Assert.Contains("Trait0/NameLbl: " + DataLookup.GetTraitName(Character("Winters")._TraitsIds[0]).ToUpper(), sheet);
+		Assert.Contains("Trait2/NameLbl: ???", sheet);
+		Assert.Contains("Opinion_Julia/NameLbl: Julia", sheet);
+		Assert.DoesNotContain("Opinion_Winters", sheet);
+		// No skill point to spend
+		Assert.Null(GameObject.Find("DistributeSkillPointBtn"));
+
+		Play("click CharacterSheetPopup/NextCharBtn", "wait 1");
+		Assert.Contains("NameLbl/FrontLbl: Julia", Screen);
+		Play("key Alpha5", "wait 1", "key Alpha8", "wait 1");
+		Assert.Contains("NameLbl/FrontLbl: Bob", Screen);
+		Play("click CharacterSheetPopup/PreviousCharBtn", "wait 1");
+		Assert.Contains("NameLbl/FrontLbl: Jacob", Screen);
+	}
+
+	[Fact]
+	public void InGameOptionsChangeTheVolumesDisplayModeResolutionAndLanguage()
+	{
+		StartNewGameInCamp();
+
+		Play("key Escape", "wait 1");
+		Assert.Contains("[OptionsPopup]", Screen);
+		Assert.Contains("OptionsPopup/MusicVolumeLbl: 10\nOptionsPopup/SfxVolumeLbl: 10\nOptionsPopup/DisplayModeLbl: Fullscreen (letterboxed)\nOptionsPopup/ResolutionsLbl: 1280x720\nOptionsPopup/LanguageLbl: English", Screen);
+
+		Play("click MusicVolumeLeftBtn", "click MusicVolumeLeftBtn", "click SfxVolumeLeftBtn", "click DisplayModeLeftBtn", "click ResolutionRightBtn", "click LanguageRightBtn", "wait 1");
+
+		Assert.Contains("OptionsPopup/MusicVolumeLbl: 8\nOptionsPopup/SfxVolumeLbl: 9\nOptionsPopup/DisplayModeLbl: Fenêtré\nOptionsPopup/ResolutionsLbl: 1600x900\nOptionsPopup/LanguageLbl: Français", Screen);
+		Assert.Equal(0.8f, SoundManager.Get().GetComponent<AudioSource>().volume, 3);
+		Assert.Equal(1600, UnityEngine.Screen.width);
+		Assert.False(UnityEngine.Screen.fullScreen);
+		Play("click OptionsPopup/CloseBtn", "wait 1");
+		Assert.DoesNotContain("[OptionsPopup]", Screen);
+	}
+
+	[Fact]
+	public void UsingAnItemOnACharacterAppliesItsEffectsAndTheArrowsSwitchTheActor()
+	{
+		StartNewGameInCamp();
+		// Coffee found in the wreck, then a night without fire: everyone is tired
+		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0", "wait 1");
+		AdvanceTime();
+		AdvanceTime();
+		int cups = Inventory.Get().GetItemQuantity("Coffee Cup");
+		float fatigue = Character("Julia").FatigueStateValue;
+
+		Play("click Winters_Standing(Clone)", "wait 1", "click CActionSlot1/CActionButton", "wait 1");
+		Assert.Contains("UseItemPopup/TitleLbl: Winters will use an item...", Screen);
+		Play("click SwitchChars/PreviousCharBtn", "wait 1");
+		Assert.Contains("UseItemPopup/TitleLbl: Alejandro will use an item...", Screen);
+		Play("click SwitchChars/NextCharBtn", "click SwitchChars/NextCharBtn", "wait 1");
+		Assert.Contains("UseItemPopup/TitleLbl: Julia will use an item...", Screen);
+		Assert.Contains("FatigueGauge/ValueLbl: " + fatigue + "%", Screen);
+
+		ClickItem("Coffee Cup");
+		Play("click UseItemPopup/OkBtn", "wait 3");
+		Assert.Contains("ActionResultPopup/TitleLbl: Julia uses: Coffee cup", Screen);
+		Assert.Contains("Julia's Fatigue goes from " + fatigue + " to " + Character("Julia").FatigueStateValue + ".", Screen);
+		Assert.True(Character("Julia").FatigueStateValue < fatigue);
+		Play("click ActionResultPopup/OkBtn", "wait 2");
+		Assert.Contains("[UseItemPopup]", Screen);
+		Assert.Contains("ItemSlot/QuantityLbl: x" + (cups - 1), Screen);
+	}
+
+	[Fact]
+	public void TalkingAroundTheLitFireASurvivorDiscoversATraitShownInAPopupThenOnHisSheet()
+	{
+		StartNewGameInCamp();
+		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0", "wait 1");
+		for (int i = 0; i < 3 && Inventory.Get().GetItemQuantity("Wood") < 3; i++)
+			AdvanceTime();
+		// The fire camp crafted at the next time advance; Alejandro and Julia left to talk around it
+		Play("key C", "wait 1");
+		Host.Click(Object.FindObjectsOfType<CraftingRecipe>().First(r => r._Index == 0).gameObject);
+		Play("click CraftingPopup/OkBtn", "wait 1", "drag Jacob_Standing(Clone) WorkshopEntity/Slot0", "drag Bob_Standing(Clone) WorkshopEntity/Slot1",
+			"drag Winters_Standing(Clone) LibraryEntity/Slot0", "wait 1");
+
+		string shown = "";
+		for (int i = 0; i < 2 && !shown.Contains("[TraitDiscoveredPopup]"); i++)
+			shown += AdvanceTime();
+
+		Assert.Contains("[TraitDiscoveredPopup]", shown);
+		CharacterEntity discoverer = Character(Regex.Match(shown, @"TraitDiscoveredPopup/TitleLbl: (\w+) discovered a trait!").Groups[1].Value);
+		string trait = Regex.Match(shown, @"TraitDisplay/NameLbl: (.+)").Groups[1].Value;
+		Assert.Equal(3, discoverer._TraitsIds.Count);
+		Assert.Equal(DataLookup.GetTraitName(discoverer._TraitsIds[2]).ToUpper(), trait);
+		Assert.Contains("TraitDiscoveredPopup/TraitDescLbl: " + DataLookup.GetTrait(discoverer._TraitsIds[2]).GetDesc(), shown);
+		Play("click " + discoverer.name + "_Standing(Clone)", "wait 1", "click CActionSlot0/CActionButton", "wait 1");
+		Assert.Contains("Trait2/NameLbl: " + trait, Screen);
+	}
+
+	[Fact]
+	public void ALevelUpIsLoggedAndGivesSkillPointsThatTheSheetSpendsOneByOne()
+	{
+		StartNewGameInCamp();
+		// After a night without fire Julia is gloomy: Winters cheers her up, again and again
+		AdvanceTime();
+		AdvanceTime();
+		string result = "";
+		for (int i = 0; i < 10 && Character("Winters")._Level == 1; i++)
+		{
+			Play("click Julia_Standing(Clone)", "wait 1", "click CActionSlot2/CActionButton", "wait 1", "click Actor1", "click ActionActorsChoicePopup/OkBtn", "wait 2");
+			result = Screen;
+			Play("click ActionResultPopup/OkBtn", "wait 1");
+		}
+		Assert.Contains("Winters levels up: 1 → 2.", result);
+		int points = Character("Winters")._SkillPointsToDistribute;
+		Assert.Equal(Character("Winters").SkillPointsToDistributePerLevel(), points);
+
+		Play("click Winters_Standing(Clone)", "wait 1", "click CActionSlot0/CActionButton", "wait 1");
+		Assert.Contains("Level/LvlLbl: 2", Screen);
+		Assert.Contains("SkillPointsNotif/AmountLbl: " + points, Screen);
+		float strength = Character("Winters").GetSkillOriginalValue("Strength");
+		for (int i = 0; i < points; i++)
+			Play("click Skill_Strength/DistributeSkillPointBtn", "wait 1");
+
+		Assert.Equal(strength + points, Character("Winters").GetSkillOriginalValue("Strength"));
+		Assert.Equal(0, Character("Winters")._SkillPointsToDistribute);
+		Assert.Contains("Skill_Strength/SkillValueLbl: " + (strength + points).ToString("f0"), Screen);
+		Assert.DoesNotContain("SkillPointsNotif/AmountLbl", Screen);
+		Assert.Null(GameObject.Find("DistributeSkillPointBtn"));
+	}
+
+	[Fact]
+	public void WithoutAUsableItemTheItemChoiceCantBeConfirmed()
+	{
+		StartNewGameInCamp();
+
+		Play("click Winters_Standing(Clone)", "wait 1", "click CActionSlot1/CActionButton", "wait 1");
+		Assert.Contains("[UseItemPopup]", Screen);
+		Play("click UseItemPopup/OkBtn", "wait 1");
+
+		Assert.Contains("OkBtn can't be clicked", Output.ToString());
+		Assert.DoesNotContain("[ActionResultPopup]", Screen);
+		Assert.DoesNotContain("SelectedItemNameLbl", Screen);
+	}
+
+	[Fact]
+	public void VolumesStopAtTheirBoundsAndTheOptionsAreKeptForTheNextGame()
+	{
+		StartNewGameInCamp();
+		Play("key Escape", "wait 1");
+		for (int i = 0; i < 12; i++)
+			Play("click MusicVolumeLeftBtn");
+		Play("click SfxVolumeRightBtn", "click DisplayModeRightBtn", "click ResolutionLeftBtn", "click ResolutionLeftBtn", "wait 1");
+		Assert.Contains("OptionsPopup/MusicVolumeLbl: 0\nOptionsPopup/SfxVolumeLbl: 10\nOptionsPopup/DisplayModeLbl: Fullscreen (stretched)\nOptionsPopup/ResolutionsLbl: 1920x1080", Screen);
+		Assert.Equal(0f, SoundManager.Get().GetComponent<AudioSource>().volume);
+
+		// The program started again
+		Host.Start("Game");
+		Play("wait 8");
+
+		Assert.Equal(0f, SoundManager.Get().MusicVolume);
+		Assert.Equal(1f, SoundManager.Get().SfxVolume);
+		Assert.Equal(0f, SoundManager.Get().GetComponent<AudioSource>().volume);
+		Assert.Equal(1920, UnityEngine.Screen.width);
+		Assert.True(UnityEngine.Screen.fullScreen);
+	}
+}
