@@ -18,42 +18,12 @@ public class CraftTests : HostTest
 		return achieved;
 	}
 
-	/// <summary>Enter (the warning confirmed), then what the time advance shows clicked through to its end. Returns what the popups showed.</summary>
-	string AdvanceTime()
-	{
-		var shown = new StringWriter();
-		Play("key Return", "wait 1");
-		if (Screen.Contains("[WarningPopup]")) Play("click WarningPopup/ConfirmBtn");
-		for (int i = 0; i < 80 && Scene == "Game" && DayManager.Get()._AdvancingTime; i++)
-		{
-			string screen = Screen;
-			if (screen.Contains("[ActionResultPopup]")) { shown.Write(screen); Play("click ActionResultPopup/OkBtn"); }
-			else if (screen.Contains("[DialogPopup]")) Play("click Overlay");
-			else if (screen.Contains("[ShareTheFoodPopup]")) Play("key Return");
-			else if (screen.Contains("[TraitDiscoveredPopup]")) Play("click TraitDiscoveredPopup/OkBtn");
-			Play("wait 1");
-		}
-		Play("wait 2");
-		return shown.ToString();
-	}
-
 	/// <summary>Opens the crafting popup (C), selects the recipe of that index and confirms it.</summary>
 	void PickRecipe(int index)
 	{
 		Play("key C", "wait 1");
 		Host.Click(Object.FindObjectsOfType<CraftingRecipe>().First(r => r._Index == index).gameObject);
 		Play("click CraftingPopup/OkBtn", "wait 1");
-	}
-
-	/// <summary>The nearest jungle holding a wood pile, chosen for exploration (J) and explored by three castaways.</summary>
-	Room ExploreTheNearestJungle()
-	{
-		Room jungle = LevelData.Get().GetAllExplorableRooms(false).OrderBy(r => r._ExplorationNeededValue).First(r => r._Entities.Any(e => e.name == "WoodPile"));
-		Play("key J", "wait 1", string.Format("click Tile_{0},{1}", jungle.MapPosition.x, jungle.MapPosition.y), "click Map/CloseBtn", "wait 1",
-			"drag Winters_Standing(Clone) JungleEntity/Slot0", "drag Julia_Standing(Clone) JungleEntity/Slot1", "drag Jacob_Standing(Clone) JungleEntity/Slot2", "wait 1");
-		for (int i = 0; i < 4 && !jungle._IsExplored; i++)
-			AdvanceTime();
-		return jungle;
 	}
 
 	[Fact]
@@ -89,7 +59,7 @@ public class CraftTests : HostTest
 	{
 		StartNewGameInCamp();
 		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0");
-		Room jungle = ExploreTheNearestJungle();
+		Room jungle = ExploreTheNearestJungleWith("WoodPile");
 		int water = WaterSupplies.Get().Value, fruit = Quantity("Fruit");
 		Play("key W", "wait 1");
 		Assert.Contains("WaterSuppliesLbl: Water supplies: " + water + "\nWaterSuppliesPopup/FruitQuantityLbl: x" + fruit, Screen);
@@ -97,7 +67,7 @@ public class CraftTests : HostTest
 		Assert.Equal(fruit - 1, Quantity("Fruit"));
 		Assert.Contains("ResultLbl: The fruit gives " + (WaterSupplies.Get().Value - water) + " water.", Screen);
 		// The fire built from the jungle's wood pile, then burnt down a night
-		Play("click WaterSuppliesPopup/CloseBtn", "wait 1", "key M", "wait 1", string.Format("click Tile_{0},{1}", jungle.MapPosition.x, jungle.MapPosition.y), "wait 3",
+		Play("click WaterSuppliesPopup/CloseBtn", "wait 1", "key M", "wait 1", "click " + TileOf(jungle), "wait 3",
 			"click WoodPile/Colliders", "wait 1", "click CActionSlot0/CActionButton", "wait 3", "click ActionResultPopup/OkBtn", "wait 1", "click BackToCampBtn", "wait 3");
 		PickRecipe(0);
 		Play("drag Bob_Standing(Clone) WorkshopEntity/Slot0", "wait 1");
@@ -149,7 +119,7 @@ public class CraftTests : HostTest
 		SteamUserStats.ResetAllStats(true);
 		StartNewGameInCamp();
 
-		ExploreTheNearestJungle();
+		ExploreTheNearestJungleWith("WoodPile");
 
 		int days, explored;
 		SteamUserStats.GetStat("MaxNbDaysSurvived", out days);

@@ -5,27 +5,6 @@ public class NightTests : HostTest
 {
 	bool Saved(string file) { return Directory.GetFiles(DataFolder, file, SearchOption.AllDirectories).Length > 0; }
 
-	/// <summary>Plays the day through as it stands: Enter at AM and PM (the warning confirmed), the night's dialogue clicked
-	/// through, the food sharing ended with Enter, the popups closed; up to the next day or the game over. Returns what the popups showed.</summary>
-	string PlayDay()
-	{
-		var shown = new StringWriter();
-		int day = DayManager.Get()._DayNumber;
-		for (int i = 0; i < 300 && DayManager.Get()._DayNumber == day; i++)
-		{
-			string screen = Screen;
-			if (screen.Contains("[GameOverPopup]")) break;
-			if (screen.Contains("[WarningPopup]")) Play("click WarningPopup/ConfirmBtn");
-			else if (screen.Contains("[DialogPopup]")) Play("click Overlay");
-			else if (screen.Contains("[ShareTheFoodPopup]")) Play("key Return");
-			else if (screen.Contains("[ActionResultPopup]")) { shown.Write(screen); Play("click ActionResultPopup/OkBtn"); }
-			else Play("key Return");
-			Play("wait 0.5");
-		}
-		Play("wait 3");
-		return shown.ToString();
-	}
-
 	/// <summary>The game's debug keys: Pause turns them on (one switch for the whole program: a previous game may have left it on),
 	/// then F6 freezes the characters' states: without food, fire or care, no one outlives the third night.</summary>
 	void FreezeStates()

@@ -7,23 +7,6 @@ public class SaveTests : HostTest
 {
 	string[] SaveFiles() { return Directory.GetFiles(DataFolder, "*.sib", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(f => f, System.StringComparer.Ordinal).ToArray(); }
 
-	/// <summary>Enter through the warning, then clicks through the night (dialogue, popups, food sharing) up to the next day.</summary>
-	void PlayToNextDay()
-	{
-		int day = DayManager.Get()._DayNumber;
-		for (int i = 0; i < 200 && DayManager.Get()._DayNumber == day; i++)
-		{
-			string screen = Screen;
-			if (screen.Contains("[WarningPopup]")) Play("click WarningPopup/ConfirmBtn");
-			else if (screen.Contains("[DialogPopup]")) Play("click Overlay");
-			else if (screen.Contains("[ShareTheFoodPopup]")) Play("key Return");
-			else if (screen.Contains("[ActionResultPopup]")) Play("click ActionResultPopup/OkBtn");
-			else Play("key Return");
-			Play("wait 0.5");
-		}
-		Play("wait 3");
-	}
-
 	/// <summary>What a save holds, read from the game: time, water, fire, plane, quest, flags, inventory, crafting, dialogues,
 	/// rooms and characters (slots, states, level, skills, opinions, traits).</summary>
 	static string Snapshot()
@@ -53,14 +36,14 @@ public class SaveTests : HostTest
 	{
 		StartNewGameInCamp();
 		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0", "drag Julia_Standing(Clone) LibraryEntity/Slot0", "wait 1");
-		PlayToNextDay();
+		PlayDay();
 		// Day 2: the fire camp to craft by two craftsmen, an area to explore
 		Play("key C", "wait 1");
 		Host.Click(Object.FindObjectsOfType<CraftingRecipe>().First(r => r._Index == 0).gameObject);
 		Room jungle = LevelData.Get().GetAllExplorableRooms(false).OrderBy(r => r._ExplorationNeededValue).First();
 		Play("click CraftingPopup/OkBtn", "wait 1", "drag Jacob_Standing(Clone) WorkshopEntity/Slot0", "drag Bob_Standing(Clone) WorkshopEntity/Slot1", "key J", "wait 1",
-			string.Format("click Tile_{0},{1}", jungle.MapPosition.x, jungle.MapPosition.y), "click Map/CloseBtn", "wait 1", "drag Winters_Standing(Clone) JungleEntity/Slot0", "wait 1");
-		PlayToNextDay();
+			"click " + TileOf(jungle), "click Map/CloseBtn", "wait 1", "drag Winters_Standing(Clone) JungleEntity/Slot0", "wait 1");
+		PlayDay();
 		// Day 3, after its autosave: what only the save on quit keeps
 		Play("drag Alejandro_Standing(Clone) JungleEntity/Slot1", "wait 1");
 		string played = Snapshot();
@@ -87,9 +70,9 @@ public class SaveTests : HostTest
 	{
 		StartNewGameInCamp();
 		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0", "wait 1");
-		PlayToNextDay();
+		PlayDay();
 		string dayTwo = Snapshot();
-		PlayToNextDay();
+		PlayDay();
 
 		// The program started again
 		Host.Start("MainMenu");
@@ -138,12 +121,8 @@ public class SaveTests : HostTest
 	public void AnExploredAreaComesBackWithWhatItsEntitiesHaveLeft()
 	{
 		StartNewGameInCamp();
-		Room jungle = LevelData.Get().GetAllExplorableRooms(false).OrderBy(r => r._ExplorationNeededValue).First(r => r._Entities.Any(e => e.name == "FruitBush"));
-		string tile = string.Format("Tile_{0},{1}", jungle.MapPosition.x, jungle.MapPosition.y);
-		Play("key J", "wait 1", "click " + tile, "click Map/CloseBtn", "wait 1", "drag Alejandro_Standing(Clone) JungleEntity/Slot0",
-			"drag Winters_Standing(Clone) JungleEntity/Slot1", "drag Julia_Standing(Clone) JungleEntity/Slot2", "wait 1");
-		for (int i = 0; i < 4 && !jungle._IsExplored; i++)
-			PlayToNextDay();
+		Room jungle = ExploreTheNearestJungleWith("FruitBush");
+		string tile = TileOf(jungle);
 		// One of the bush's two harvests
 		Play("key M", "wait 1", "click " + tile, "wait 3", "click FruitBush/Colliders", "wait 1", "click CActionSlot0/CActionButton", "wait 1",
 			"click Actor0", "click ActionActorsChoicePopup/OkBtn", "wait 10", "click SequencedActionResultPopup/OkBtn", "wait 5");

@@ -11,25 +11,6 @@ public class SheetTests : HostTest
 		Host.Click(Object.FindObjectsOfType<ItemSlot>().First(s => s.gameObject.activeInHierarchy && s.AssignedItemId == itemId).gameObject);
 	}
 
-	/// <summary>Enter (the warning confirmed), then what the time advance shows clicked through to its end. Returns what the popups showed.</summary>
-	string AdvanceTime()
-	{
-		var shown = new StringWriter();
-		Play("key Return", "wait 1");
-		if (Screen.Contains("[WarningPopup]")) Play("click WarningPopup/ConfirmBtn");
-		for (int i = 0; i < 80 && DayManager.Get()._AdvancingTime; i++)
-		{
-			string screen = Screen;
-			if (screen.Contains("[TraitDiscoveredPopup]")) { shown.Write(screen); Play("click TraitDiscoveredPopup/OkBtn"); }
-			else if (screen.Contains("[ActionResultPopup]")) { shown.Write(screen); Play("click ActionResultPopup/OkBtn"); }
-			else if (screen.Contains("[DialogPopup]")) Play("click Overlay");
-			else if (screen.Contains("[ShareTheFoodPopup]")) Play("key Return");
-			Play("wait 1");
-		}
-		Play("wait 2");
-		return shown.ToString();
-	}
-
 	[Fact]
 	public void InventoryListsTheItemsWithTheirQuantitiesAndDetailsTheSelectedOne()
 	{

@@ -4,27 +4,9 @@ using Xunit;
 
 public class WorldTests : HostTest
 {
-	static string TileOf(Room room) { return string.Format("Tile_{0},{1}", room.MapPosition.x, room.MapPosition.y); }
-
 	static Room AreaWith(params string[] entities)
 	{
 		return LevelData.Get()._Rooms.Cast<Room>().First(r => r != null && entities.All(e => r._Entities.Any(x => x.name == e)));
-	}
-
-	/// <summary>Enter (through the warning), then clicks through what the time advance shows (results, night dialogue, food sharing, night log) to its end.</summary>
-	void AdvanceTime()
-	{
-		Play("key Return", "wait 1");
-		if (Screen.Contains("[WarningPopup]")) Play("click WarningPopup/ConfirmBtn");
-		for (int i = 0; i < 60 && DayManager.Get()._AdvancingTime; i++)
-		{
-			string screen = Screen;
-			if (screen.Contains("[ActionResultPopup]")) Play("click ActionResultPopup/OkBtn");
-			else if (screen.Contains("[DialogPopup]")) Play("click Overlay");
-			else if (screen.Contains("[ShareTheFoodPopup]")) Play("key Return");
-			Play("wait 1");
-		}
-		Play("wait 2");
 	}
 
 	/// <summary>The game's debug keys: Pause turns them on (one switch for the whole program: a previous game may have left it on), then F5 explores every area.</summary>
@@ -88,7 +70,7 @@ public class WorldTests : HostTest
 		Play("click Boulder/Colliders", "wait 1", "click CActionSlot0/CActionButton", "wait 1", "click Actor2", "click ActionActorsChoicePopup/OkBtn", "wait 1");
 		Assert.Contains("[EventPopup]", Screen);
 		Assert.Contains("EventPopup/TitleLbl: The boulder", Screen);
-		Assert.Matches(@"Choice1Btn/Label: Push the boulder.* \(Strength: \d+% chance\)", Screen);
+		Assert.Matches(@"Choice1Btn/Label: Push the boulder \(Strength: \d+% chance\)", Screen);
 		Play("click EventPopup/Choice1Btn", "wait 1");
 		string outcome = Screen;
 		Play("click EventPopup/OkBtn", "wait 2");
