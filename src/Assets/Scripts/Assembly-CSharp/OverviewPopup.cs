@@ -19,41 +19,6 @@ public class OverviewPopup : ScalingPopup
 	}
 	public OverviewPopupDebug CustomDebug;
 
-	protected override void Awake()
-	{
-		base.Awake();
-	}
-
-	protected override void Start()
-	{
-		base.Start();
-	}
-
-	protected override void Update()
-	{
-		base.Update();
-	}
-
-	protected override void FixedUpdate()
-	{
-		base.FixedUpdate();
-	}
-
-	protected override void LateUpdate()
-	{
-		base.LateUpdate();
-	}
-
-	protected override void OnEnable()
-	{
-		base.OnEnable();
-	}
-
-	protected override void OnDisable()
-	{
-		base.OnDisable();
-	}
-
 	//--------------------------------------
 	// Content Display
 	//--------------------------------------

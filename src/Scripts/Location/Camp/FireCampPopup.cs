@@ -27,37 +27,6 @@ public class FireCampPopup : ScalingPopup
 	}
 	#endregion
 
-	#region UNITY_CALLS
-	protected override void Awake()
-	{
-		base.Awake();
-	}
-	protected override void Start()
-	{
-		base.Start();
-	}
-	protected override void Update()
-	{
-		base.Update();
-	}
-	protected override void FixedUpdate()
-	{
-		base.FixedUpdate();
-	}
-	protected override void LateUpdate()
-	{
-		base.LateUpdate();
-	}
-	protected override void OnEnable()
-	{
-		base.OnEnable();
-	}
-	protected override void OnDisable()
-	{
-		base.OnDisable();
-	}
-	#endregion
-
 	#region METHODS
 	public override void OnPopupDisplay()
 	{

@@ -19,37 +19,6 @@ public class WarningPopup : ScalingPopup
 	[SerializeField] protected UILabel _descLbl;
 	#endregion Data
 
-	#region Engine-Level
-	protected override void Awake()
-	{
-		base.Awake();
-	}
-	protected override void Start()
-	{
-		base.Start();
-	}
-	protected override void Update()
-	{
-		base.Update();
-	}
-	protected override void FixedUpdate()
-	{
-		base.FixedUpdate();
-	}
-	protected override void LateUpdate()
-	{
-		base.LateUpdate();
-	}
-	protected override void OnEnable()
-	{
-		base.OnEnable();
-	}
-	protected override void OnDisable()
-	{
-		base.OnDisable();
-	}
-	#endregion Engine-Level
-
 	#region Util Functions
 	public void DisplayIfNeeded()
 	{

@@ -28,37 +28,6 @@ public class EventPopup : ScalingPopup
 	public EventPopupDebug CustomDebug;
 	#endregion
 
-	#region Unity
-	protected override void Awake()
-	{
-		base.Awake();
-	}
-	protected override void Start()
-	{
-		base.Start();
-	}
-	protected override void Update()
-	{
-		base.Update();
-	}
-	protected override void FixedUpdate()
-	{
-		base.FixedUpdate();
-	}
-	protected override void LateUpdate()
-	{
-		base.LateUpdate();
-	}
-	protected override void OnEnable()
-	{
-		base.OnEnable();
-	}
-	protected override void OnDisable()
-	{
-		base.OnDisable();
-	}
-	#endregion
-
 	#region Functions
 	public void Display(CharacterEntity character, string eventId)
 	{

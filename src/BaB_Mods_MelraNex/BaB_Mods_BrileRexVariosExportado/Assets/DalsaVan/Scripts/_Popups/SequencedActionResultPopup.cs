@@ -21,37 +21,6 @@ public class SequencedActionResultPopup : ScalingPopup
 	public SequencedActionResultPopupDebug CustomDebug;
 	#endregion
 
-	#region Unity
-	protected override void Awake()
-	{
-		base.Awake();
-	}
-	protected override void Start()
-	{
-		base.Start();
-	}
-	protected override void Update()
-	{
-		base.Update();
-	}
-	protected override void FixedUpdate()
-	{
-		base.FixedUpdate();
-	}
-	protected override void LateUpdate()
-	{
-		base.LateUpdate();
-	}
-	protected override void OnEnable()
-	{
-		base.OnEnable();
-	}
-	protected override void OnDisable()
-	{
-		base.OnDisable();
-	}
-	#endregion
-
 	#region Functions
 	public void Prepare(string title, string desc)
 	{

@@ -17,37 +17,6 @@ public class TutoPopup : ScalingPopup
 	public TutoPopupDebug CustomDebug;
 	#endregion
 
-	#region Unity
-	protected override void Awake()
-	{
-		base.Awake();
-	}
-	protected override void Start()
-	{
-		base.Start();
-	}
-	protected override void Update()
-	{
-		base.Update();
-	}
-	protected override void FixedUpdate()
-	{
-		base.FixedUpdate();
-	}
-	protected override void LateUpdate()
-	{
-		base.LateUpdate();
-	}
-	protected override void OnEnable()
-	{
-		base.OnEnable();
-	}
-	protected override void OnDisable()
-	{
-		base.OnDisable();
-	}
-	#endregion
-
 	#region Functions
 	public void Display(string questId)
 	{
