@@ -40,21 +40,19 @@ public class LevelData : TPSingleton<LevelData>
 		}
 
 		_Rooms = new Room[width, rows.Count];
-		E_RoomType[,] types = new E_RoomType[width, rows.Count];
-		int[,] severities = new int[width, rows.Count];
 
 		// Rooms first: map tiles look up their room and its neighbours when created
 		for (int y = 0; y < rows.Count; y++)
 		{
 			for (int x = 0; x < width; x++)
 			{
-				types[x, y] = E_RoomType.Void;
-				severities[x, y] = 1;
+				E_RoomType type = E_RoomType.Void;
+				int severity = 1;
 				if (x < rows[y].Length)
 				{
-					ParseCell(rows[y][x], out types[x, y], out severities[x, y]);
+					ParseCell(rows[y][x], out type, out severity);
 				}
-				_Rooms[x, y] = Room.CreateRoom(new Vector2(x, y), types[x, y], severities[x, y]);
+				_Rooms[x, y] = Room.CreateRoom(new Vector2(x, y), type, severity);
 			}
 		}
 
@@ -64,7 +62,8 @@ public class LevelData : TPSingleton<LevelData>
 		{
 			for (int x = 0; x < width; x++)
 			{
-				map.CreateTile(new Vector2(x, y), _Rooms[x, y] != null ? types[x, y] : E_RoomType.None, severities[x, y]);
+				Room room = _Rooms[x, y];
+				map.CreateTile(new Vector2(x, y), room != null ? room.RoomType : E_RoomType.None, room != null ? room.Severity : 1);
 			}
 		}
 		map.Init();
