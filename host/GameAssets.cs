@@ -20,12 +20,14 @@ public static class GameAssets
 
 	static readonly Dictionary<string, DataSkill> _skills = new Dictionary<string, DataSkill>();
 	static Sprite _blankSprite;
+	static DataValueToColorTable _skillColors, _stateColors;
 
 	/// <summary>Forgets the assets of the previous build of the scene.</summary>
 	public static void Reset()
 	{
 		_skills.Clear();
 		_blankSprite = null;
+		_skillColors = _stateColors = null;
 	}
 
 	public static T Asset<T>(string name, params object[] fieldsAndValues) where T : ScriptableObject
@@ -60,16 +62,33 @@ public static class GameAssets
 		return Asset<DataSkillValueToValueTable>("ValueTable", "Table", table);
 	}
 
-	/// <summary>Red for low values, orange for middle ones, green for high ones.</summary>
-	public static DataValueToColorTable ColorTable()
+	/// <summary>Skill values: red when low, orange in the middle, green when high.</summary>
+	public static DataValueToColorTable SkillColors
+	{
+		get { return _skillColors ?? (_skillColors = ColorTable("SkillColorTable", Color.red, Color.green)); }
+	}
+
+	/// <summary>States (worse the higher they are): green when low, orange in the middle, red when high.</summary>
+	public static DataValueToColorTable StateColors
+	{
+		get { return _stateColors ?? (_stateColors = ColorTable("StateColorTable", Color.green, Color.red)); }
+	}
+
+	static DataValueToColorTable ColorTable(string name, Color low, Color high)
 	{
 		var table = new List<DataValueToColor>
 		{
-			new DataValueToColor { ValueThreshold = 33f, ColorValue = Color.red },
+			new DataValueToColor { ValueThreshold = 33f, ColorValue = low },
 			new DataValueToColor { ValueThreshold = 66f, ColorValue = new Color(1f, 0.5f, 0f) },
-			new DataValueToColor { ValueThreshold = 100f, ColorValue = Color.green },
+			new DataValueToColor { ValueThreshold = 100f, ColorValue = high },
 		};
-		return Asset<DataValueToColorTable>("ColorTable", "Table", table);
+		return Asset<DataValueToColorTable>(name, "Table", table);
+	}
+
+	/// <summary>Action points for an Agility skill value.</summary>
+	public static DataSkillValueToValueTable ApTable()
+	{
+		return ValueTable(25f, 1f, 50f, 2f, 75f, 3f, 100f, 4f);
 	}
 
 	/// <summary>Pairs of (value threshold, string).</summary>

@@ -45,19 +45,12 @@ public static partial class Scenes
 			Engine.RegisterResource(__FACES_PATH + id + "_" + CharacterExpression.__EXPRESSION_DEFAULT, Ui.Prefab(id + "_" + CharacterExpression.__EXPRESSION_DEFAULT, DialogFace));
 
 		// Shared tables
-		DataSkillValueToValueTable aps = GameAssets.ValueTable(25f, 1f, 50f, 2f, 75f, 3f, 100f, 4f);
+		DataSkillValueToValueTable aps = GameAssets.ApTable();
 		DataSkillValueToValueTable skillPoints = GameAssets.ValueTable(25f, 1f, 50f, 2f, 75f, 3f, 100f, 4f);
 		DataSkillValueToValueTable failOdds = GameAssets.ValueTable(20f, 0f, 40f, 10f, 60f, 25f, 80f, 40f, 100f, 60f);
 		DataSkillValueToValueTable failOddsGood = GameAssets.ValueTable(20f, 0f, 40f, 5f, 60f, 15f, 80f, 30f, 100f, 50f);
 		DataSkillValueToValueTable failOddsBad = GameAssets.ValueTable(20f, 10f, 40f, 25f, 60f, 40f, 80f, 60f, 100f, 80f);
 		DataSkillValueToValueTable traitThresholds = GameAssets.ValueTable(1f, 10f, 2f, 15f, 3f, 20f, 4f, 30f, 5f, 40f);
-		var stateColors = GameAssets.Asset<DataValueToColorTable>("StateColorTable", "Table", new List<DataValueToColor>
-		{
-			new DataValueToColor { ValueThreshold = 33f, ColorValue = Color.green },
-			new DataValueToColor { ValueThreshold = 66f, ColorValue = new Color(1f, 0.5f, 0f) },
-			new DataValueToColor { ValueThreshold = 100f, ColorValue = Color.red },
-		});
-		DataValueToColorTable skillColors = GameAssets.ColorTable();
 		var recaps = new Dictionary<string, DataValueToStringTable>();
 		foreach (string state in new[] { "Hunger", "Fatigue", "Sickness", "Injury", "Depression" })
 			recaps[state] = GameAssets.StringTable(20f, "", 40f, "StateRecap_" + state + "_1", 70f, "StateRecap_" + state + "_2", 100f, "StateRecap_" + state + "_3");
@@ -125,8 +118,8 @@ public static partial class Scenes
 				Ui.Set(character, "_dataOpinionFailOddsForDepressionValue", failOdds);
 				Ui.Set(character, "_dataOpinionFailOddsForDepressionValueGood", failOddsGood);
 				Ui.Set(character, "_dataOpinionFailOddsForDepressionValueBad", failOddsBad);
-				Ui.Set(character, "_dataTooltipsSkillValueToColor", skillColors);
-				Ui.Set(character, "_dataTooltipsStateValueToColor", stateColors);
+				Ui.Set(character, "_dataTooltipsSkillValueToColor", GameAssets.SkillColors);
+				Ui.Set(character, "_dataTooltipsStateValueToColor", GameAssets.StateColors);
 				foreach (KeyValuePair<string, DataValueToStringTable> recap in recaps)
 					Ui.Set(character, "_data" + recap.Key + "TextRecap", recap.Value);
 			});

@@ -122,7 +122,7 @@ public static class GameRooms
 
 		string logs = Constants.__PREFABPATH_DYNAMIC_LOGS;
 		Engine.RegisterResource(logs + "GenericTweeningGauge", Ui.Prefab("GenericTweeningGauge", go => Gauge<GenericTweeningGauge>(go.transform, null)));
-		Engine.RegisterResource(logs + "CharStateTweeningGauge", Ui.Prefab("CharStateTweeningGauge", go => StateGauge(go.transform, null, "Hunger")));
+		Engine.RegisterResource(logs + "CharStateTweeningGauge", Ui.Prefab("CharStateTweeningGauge", go => Scenes.StateGauge(go.transform, null, "Hunger")));
 		Engine.RegisterResource(logs + "GenericTweeningInfo", Ui.Prefab("GenericTweeningInfo", go =>
 		{
 			GenericTweeningInfo info = go.AddComponent<GenericTweeningInfo>();
@@ -413,14 +413,9 @@ public static class GameRooms
 		ARH_OneSkillTwoStatesSlot hud = go.AddComponent<ARH_OneSkillTwoStatesSlot>();
 		Ui.Set(hud, "_isDraggedCharInfo", draggedCharInfo);
 
-		CharacterSkillDisplay skill = Ui.Add<CharacterSkillDisplay>("Skill", go.transform);
-		skill.Skill = GameAssets.Skill(spec.Skill);
-		skill.ColorsForValues = GameAssets.ColorTable();
-		skill.SkillNameLbl = Ui.Label(skill.transform, "SkillNameLbl");
-		skill.SkillModifiedValueLbl = Ui.Label(skill.transform, "SkillModifiedValueLbl");
-		Ui.Set(hud, "_skillDisplay", skill);
-		Ui.Set(hud, "_stateDisplay", StateGauge(go.transform, "State", spec.State));
-		Ui.Set(hud, "_otherStateDisplay", StateGauge(go.transform, "OtherState", spec.OtherState));
+		Ui.Set(hud, "_skillDisplay", Scenes.SkillDisplay(go.transform, "Skill", GameAssets.Skill(spec.Skill)));
+		Ui.Set(hud, "_stateDisplay", Scenes.StateGauge(go.transform, "State", spec.State));
+		Ui.Set(hud, "_otherStateDisplay", Scenes.StateGauge(go.transform, "OtherState", spec.OtherState));
 		return hud;
 	}
 
@@ -433,15 +428,6 @@ public static class GameRooms
 		Ui.Set(gauge, "Gauge", bar);
 		Ui.Set(gauge, "NameLbl", Ui.Label(gauge.transform, "NameLbl"));
 		Ui.Set(gauge, "ValueLbl", Ui.Label(gauge.transform, "ValueLbl"));
-		return gauge;
-	}
-
-	static CharacterStateGauge StateGauge(Transform parent, string name, string stateId)
-	{
-		CharacterStateGauge gauge = Gauge<CharacterStateGauge>(parent, name);
-		gauge.StateId = stateId;
-		Ui.Set(gauge, "_colorsForValues", GameAssets.ColorTable());
-		Ui.Set(gauge, "SkullSprt", Ui.Add<UISprite>("SkullSprt", gauge.transform));
 		return gauge;
 	}
 	#endregion

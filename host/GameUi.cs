@@ -14,21 +14,12 @@ public static partial class Scenes
 	const int __NB_CACTIONS_SLOTS = 6;
 	const int __MAX_RECIPE_MATERIALS = 3;
 
-	static DataValueToColorTable _skillColors, _stateColors;
 	static DataSkillValueToValueTable _apTable;
 
 	/// <summary>The Game scene's interface: HUD, popups, overlays, and the interface fields of Logic and the managers.</summary>
 	static void GameUi(Logic logic, Transform ui)
 	{
-		_skillColors = GameAssets.ColorTable();
-		_stateColors = GameAssets.Asset<DataValueToColorTable>("StateColorTable", "Table", new List<DataValueToColor>
-		{
-			new DataValueToColor { ValueThreshold = 33f, ColorValue = Color.green },
-			new DataValueToColor { ValueThreshold = 66f, ColorValue = new Color(1f, 0.5f, 0f) },
-			new DataValueToColor { ValueThreshold = 100f, ColorValue = Color.red },
-		});
-		_apTable = GameAssets.ValueTable(25f, 1f, 50f, 2f, 75f, 3f, 100f, 4f);
-		Engine.RegisterResource(Constants.__PREFABPATH_EVENTS_2DSPRITES + "artemis", GameAssets.BlankSprite);
+		_apTable = GameAssets.ApTable();
 
 		logic.UIRoot = ui.GetComponent<UIRoot>();
 		logic.UICam = ui.GetComponentInChildren<Camera>();
@@ -239,7 +230,7 @@ public static partial class Scenes
 			go.AddComponent<UIToggle>();
 			CharChoiceButton choice = go.AddComponent<CharChoiceButton>();
 			go.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => popup.OnClickCharChoiceButton(choice)));
-			choice.ColorsForSkillsValues = _skillColors;
+			choice.ColorsForSkillsValues = GameAssets.SkillColors;
 			choice.ApDisplay = Ap(go.transform);
 			choice.SkillContainerGO = Ui.Go("Skill", go.transform);
 			choice.SkillNameLbl = Ui.Label(choice.SkillContainerGO.transform, "SkillNameLbl");
@@ -391,7 +382,7 @@ public static partial class Scenes
 		{
 			CharacterSkillGauge gauge = Ui.Add<CharacterSkillGauge>("Skill_" + skill, popup.SkillsPage.transform);
 			gauge.Skill = GameAssets.Skill(skill);
-			gauge.ColorsForValues = _skillColors;
+			gauge.ColorsForValues = GameAssets.SkillColors;
 			gauge.DistributeSkillPointBtn = Ui.Button(gauge.transform, "DistributeSkillPointBtn", null, gauge, "OnSkillPointDistributionBtnClicked");
 			Ui.Fill(gauge);
 		}
@@ -564,9 +555,10 @@ public static partial class Scenes
 		return Ui.Fill(ap);
 	}
 
-	static CharacterStateGauge StateGauge(Transform parent, string name, string stateId)
+	/// <summary>A state gauge, on a new child (or on the parent itself when name is null).</summary>
+	internal static CharacterStateGauge StateGauge(Transform parent, string name, string stateId)
 	{
-		CharacterStateGauge gauge = Ui.Add<CharacterStateGauge>(name, parent);
+		CharacterStateGauge gauge = name == null ? parent.gameObject.AddComponent<CharacterStateGauge>() : Ui.Add<CharacterStateGauge>(name, parent);
 		gauge.StateId = stateId;
 		UIProgressBar bar = Ui.Add<UIProgressBar>("Gauge", gauge.transform);
 		bar.foregroundWidget = Ui.Add<UISprite>("Foreground", bar.transform);
@@ -574,15 +566,15 @@ public static partial class Scenes
 		GameObject arrow = Ui.Go("Arrow", gauge.transform);
 		Ui.Set(gauge, "_arrowContainerGo", arrow);
 		Ui.Set(gauge, "_arrowSprt", Ui.Add<UISprite>("ArrowSprt", arrow.transform));
-		Ui.Set(gauge, "_colorsForValues", _stateColors);
+		Ui.Set(gauge, "_colorsForValues", GameAssets.StateColors);
 		return Ui.Fill(gauge);
 	}
 
-	static CharacterSkillDisplay SkillDisplay(Transform parent, string name, DataSkill skill)
+	internal static CharacterSkillDisplay SkillDisplay(Transform parent, string name, DataSkill skill)
 	{
 		CharacterSkillDisplay display = Ui.Add<CharacterSkillDisplay>(name, parent);
 		display.Skill = skill;
-		display.ColorsForValues = _skillColors;
+		display.ColorsForValues = GameAssets.SkillColors;
 		display.SkillNameLbl = Ui.Label(display.transform, "SkillNameLbl");
 		display.SkillModifiedValueLbl = Ui.Label(display.transform, "SkillModifiedValueLbl");
 		return display;
