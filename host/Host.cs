@@ -65,7 +65,7 @@ public class Host
 	/// <summary>The active GameObject with that name, or whose path ends with it; null when none.</summary>
 	public GameObject Find(string path)
 	{
-		GameObject go = Engine.LiveGameObjects().FirstOrDefault(g => g.activeInHierarchy && (PathOf(g) == path || PathOf(g).EndsWith("/" + path)));
+		GameObject go = Engine.LiveGameObjects().Where(g => g.activeInHierarchy).FirstOrDefault(g => ("/" + PathOf(g)).EndsWith("/" + path));
 		if (go == null) _out.WriteLine("No active object " + path);
 		return go;
 	}

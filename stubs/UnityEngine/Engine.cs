@@ -20,7 +20,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, float>> _toDestroy = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, Action> _scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, Object> _resources = new Dictionary<string, Object>();
-		static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> _methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 		static string _sceneToLoad;
 		static AsyncOperation _sceneLoading;
 		static int _suspended;
@@ -309,7 +309,7 @@ namespace UnityEngine
 		// Unity finds message methods by name, whatever their access level, in the class or its bases.
 		internal static MethodInfo FindMessage(Type type, string name)
 		{
-			string key = type.FullName + "." + name;
+			var key = new KeyValuePair<Type, string>(type, name);
 			MethodInfo m;
 			if (_methods.TryGetValue(key, out m)) return m;
 			for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
