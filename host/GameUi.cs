@@ -264,6 +264,7 @@ public static partial class Scenes
 	static InventoryPopup Inventory(Transform ui)
 	{
 		InventoryPopup popup = Popup<InventoryPopup>(ui);
+		popup.CloseOnEscapeKeyDown = true;
 		popup.ItemSlotRefGO = ItemSlotPrefab();
 		popup.ScrollView = Ui.Add<UIScrollView>("ScrollView", popup.transform);
 		popup.Grid = Ui.Add<UIGrid>("Grid", popup.ScrollView.transform);

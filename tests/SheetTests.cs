@@ -26,8 +26,12 @@ public class SheetTests : HostTest
 
 		ClickItem("Coffee Cup");
 		Assert.Contains("InventoryPopup/SelectedItemNameLbl: Coffee cup\nInventoryPopup/SelectedItemDescLbl: Coffee saved from the plane.\nInventoryPopup/SelectedItemEffectsLbl: Lowers fatigue.", Screen);
+		Assert.Equal("Coffee Cup", Logic.Get().InventoryPopup.SelectedItemSprite.spriteName);
 		Play("key I", "wait 1");
 		Assert.DoesNotContain("[InventoryPopup]", Screen);
+		// Escape closes it too, without opening the options
+		Play("key I", "wait 1", "key Escape", "wait 1");
+		Assert.DoesNotContain("Popup]", Screen);
 	}
 
 	[Fact]
