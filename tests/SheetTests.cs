@@ -100,9 +100,15 @@ public class SheetTests : HostTest
 		Assert.Contains("UseItemPopup/TitleLbl: Winters will use an item...", Screen);
 		Play("click SwitchChars/PreviousCharBtn", "wait 1");
 		Assert.Contains("UseItemPopup/TitleLbl: Alejandro will use an item...", Screen);
-		Play("click SwitchChars/NextCharBtn", "click SwitchChars/NextCharBtn", "wait 1");
+		Play("key Alpha2", "wait 1");
+		Assert.Contains("UseItemPopup/TitleLbl: Winters will use an item...", Screen);
+		Play("click SwitchChars/NextCharBtn", "wait 1");
 		Assert.Contains("UseItemPopup/TitleLbl: Julia will use an item...", Screen);
+		// Only the usable items (the plane gives wood, stone, rope and fruit too); the coffee touches only the fatigue, no skill
+		Assert.Equal(new[] { "Coffee Cup" }, Object.FindObjectsOfType<ItemSlot>().Where(s => s.gameObject.activeInHierarchy).Select(s => s.AssignedItemId));
 		Assert.Contains("FatigueGauge/ValueLbl: " + fatigue + "%", Screen);
+		Assert.Single(Regex.Matches(Screen, "Gauge/ValueLbl"));
+		Assert.Null(GameObject.Find("CharacterSkill"));
 
 		ClickItem("Coffee Cup");
 		Play("click UseItemPopup/OkBtn", "wait 3");
