@@ -92,7 +92,7 @@ public static partial class Scenes
 				character.PosesGOs = new[] { standing };
 				character.CActionResultAnimator = resultAnimator.GetComponent<Animator>();
 
-				// Action wheel: [0] sheet, [1] use an item (UseItemPopup takes GetActions()[1]), talk, heal, send back
+				// Action wheel: [0] sheet, [1] use an item (UseItemPopup takes GetActions()[1]), talk, heal, send back, equip a weapon
 				GameObject cActions = Ui.Go("CActions", go.transform);
 				CA_OpenCharacterSheet sheet = cActions.AddComponent<CA_OpenCharacterSheet>();
 				sheet.DoDisplayActionResult = false;
@@ -105,6 +105,7 @@ public static partial class Scenes
 				sendTo.ComputeName = true;
 				sendTo.DoDisplayActionResult = false;
 				character.SendToLastEntityAction = sendTo;
+				cActions.AddComponent<CA_EquipItem>().IntermediaryPopup = E_CActionIntermediaryPopup.ItemSelection;
 
 				Ui.Set(character, "_dataCharacterSkills", GameAssets.Asset<DataCharacterSkills>(id + "Skills", "Skills",
 					GameAssets.__Skills.Select((skill, i) => new DataCharacterSkill(GameAssets.Skill(skill), __CHARACTER_SKILLS[index][i], 0f)).ToList()));

@@ -180,9 +180,11 @@ public class SheetTests : HostTest
 	}
 
 	[Fact]
-	public void WithoutAUsableItemTheItemChoiceCantBeConfirmed()
+	public void WithoutAUsableItemTheItemChoiceCantBeConfirmedAndTheEquipActionListsOnlyTheWeapons()
 	{
 		StartNewGameInCamp();
+		// A spear, as the workshop crafts it (CraftTests): crafting it here would take most of the demo's days
+		Inventory.Get().AddItem("Spear", 1, true);
 
 		Play("click Winters_Standing(Clone)", "wait 1", "click CActionSlot1/CActionButton", "wait 1");
 		Assert.Contains("[UseItemPopup]", Screen);
@@ -191,6 +193,9 @@ public class SheetTests : HostTest
 		Assert.Contains("OkBtn can't be clicked", Output.ToString());
 		Assert.DoesNotContain("[ActionResultPopup]", Screen);
 		Assert.DoesNotContain("SelectedItemNameLbl", Screen);
+
+		Play("click UseItemPopup/CloseBtn", "wait 1", "click Winters_Standing(Clone)", "wait 1", "click CActionSlot5/CActionButton", "wait 1");
+		Assert.Contains("UseItemPopup/TitleLbl: Winters will equip the weapon...\nUseItemPopup/SelectedItemNameLbl: Spear", Screen);
 	}
 
 	[Fact]
