@@ -89,6 +89,8 @@ public class CraftTests : HostTest
 		Assert.Contains("LogLbl: [9E393A]-1 Wood\nThe fire burns brighter.", Screen);
 		Assert.Equal(wood - 2, Quantity("Wood"));
 		Assert.Equal(Mathf.Min(100f, intensity + 35f), FireIntensity);
+		Play("click ActionResultPopup/OkBtn", "wait 1", "key F", "wait 1");
+		Assert.Contains("IntensityLbl: Intensity: " + FireIntensity + "/100", Screen);
 	}
 
 	/// <summary>The radio is the last recipe: its research alone takes about fifteen days, beyond the demo's five (DemoManager stays
