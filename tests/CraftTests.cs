@@ -44,6 +44,15 @@ public class CraftTests : HostTest
 		AdvanceTime();
 		Assert.Equal(wood - 3, Quantity("Wood"));
 		Assert.NotNull(GameObject.Find("FireOffVisuals"));
+		// The popup shows the ongoing recipe's progress, and only "???" for the recipes not researched yet
+		Play("key C", "wait 1");
+		CraftingRecipe fire = Object.FindObjectsOfType<CraftingRecipe>().First(r => r._Index == 0);
+		Assert.True(fire.CompletionGaugeGO.activeInHierarchy);
+		Assert.Equal(Crafting.Get().GetCraftingValueAsPercentage(0) / 100f, fire.CompletionGauge.value);
+		Assert.Contains("CraftingRecipe/NameLbl: Fire camp\nCraftingRecipe/MaterialsLbl: [119000]3x Wood\nCraftingRecipe/NameLbl: Sleeping area", Screen);
+		Assert.Equal(DataLookup._craftableItems.Length - Crafting.Get()._CurrentResearchIndex,
+			Screen.Split("CraftingRecipe/ToBeResearchedLbl: To be researched\nCraftingRecipe/MaterialsLbl: [9E393A]???\n").Length - 1);
+		Play("click CraftingPopup/CloseBtn", "wait 1");
 
 		Assert.Contains("LogLbl: [9E393A]Fire camp is crafted!", AdvanceTime());
 		Assert.True(GameFlags.Get().GetFlag("FireCamp").value);
