@@ -116,7 +116,9 @@ public class CraftTests : HostTest
 		Assert.Contains("TitleLbl: Signal found\nDescScrollView/DescLbl: A ship answers the call", calls);
 		Assert.Equal("Outro", Scene);
 		Assert.True(Achieved("GameCompleted") && Achieved("GameCompletedEverybody"));
+		Assert.Equal(new object[] { 0, 1, "Outro" }, new object[] { PlayerPrefs.GetInt("ComingFromMenu"), PlayerPrefs.GetInt("CreditsUpg"), PlayerPrefs.GetString("SceneToLoad") });
 		Play("wait " + (Scenes.__INTRO_MOVIE_DURATION + 2f));
+		Assert.Equal("Credits", Scene);
 		Assert.Contains("You saved the castaways!", Screen);
 		Play("wait " + (Scenes.__CREDITS_SCROLL_DURATION + 2f));
 		Assert.Equal("MainMenu", Scene);
