@@ -45,7 +45,12 @@ public class WorldTests : HostTest
 		GoTo(jungle);
 		Assert.Same(jungle, Logic.Get().CurrentRoom);
 		Assert.False(Logic.Get().AdvanceTimeBtn.gameObject.activeSelf);
-		Play("click BackToCampBtn", "wait 3");
+		// Generated with its entities (every jungle holds a wood pile and a fruit bush), shown there; the map marks the current area
+		Assert.NotEmpty(jungle._Entities);
+		Assert.All(jungle._Entities, e => Assert.NotNull(Host.Find(e.name + "/Colliders")));
+		Play("key M", "wait 1");
+		Assert.Same(Host.Find(TileOf(jungle)).transform, Logic.Get().Map.CurrentTileOverlay.transform.parent);
+		Play("click Map/CloseBtn", "wait 1", "click BackToCampBtn", "wait 3");
 		Assert.Same(Logic.Get().CampRoom, Logic.Get().CurrentRoom);
 		Assert.False(Logic.Get().BackToCampBtn.gameObject.activeSelf);
 	}
