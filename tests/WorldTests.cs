@@ -74,7 +74,7 @@ public class WorldTests : HostTest
 		// Julia, the weakest: a few % of chances to push it
 		Play("click Boulder/Colliders", "wait 1", "click CActionSlot0/CActionButton", "wait 1", "click Actor2", "click ActionActorsChoicePopup/OkBtn", "wait 1");
 		Assert.Contains("[EventPopup]", Screen);
-		Assert.Contains("EventPopup/TitleLbl: The boulder", Screen);
+		Assert.Contains("EventPopup/TitleLbl: The boulder\nEventPopup/DescLbl: A huge boulder blocks a small cave.", Screen);
 		Assert.Matches(@"Choice1Btn/Label: Push the boulder \(Strength: \d+% chance\)", Screen);
 		Play("click EventPopup/Choice1Btn", "wait 1");
 		string outcome = Screen;
@@ -109,7 +109,7 @@ public class WorldTests : HostTest
 	}
 
 	[Fact]
-	public void AFailedStealthCheckBringsTheAreasMonsterWhoseFightEndsWithItsAnimationAndInjuresTheActor()
+	public void AFailedStealthCheckBringsTheAreasMonsterWhoseFightEndsWithItsAnimationAndInjuresTheActorAsTheLogShows()
 	{
 		StartNewGameInCamp();
 		ExploreAllAreas();
@@ -119,12 +119,14 @@ public class WorldTests : HostTest
 		// Bob, the least stealthy
 		Play("click FruitBush/Colliders", "wait 1", "click CActionSlot0/CActionButton", "wait 1", "click Actor4", "click ActionActorsChoicePopup/OkBtn");
 		float fightStart = -1f, fightEnd = -1f;
-		for (int i = 0; i < 100 && fightEnd < 0f; i++)
+		string shown = "";
+		for (int i = 0; i < 100; i++)
 		{
 			Play("wait 0.1");
+			shown += Screen;
 			bool fighting = Object.FindObjectOfType<MonsterAnim>() != null;
 			if (fighting && fightStart < 0f) fightStart = Time.time;
-			if (!fighting && fightStart >= 0f) fightEnd = Time.time;
+			if (!fighting && fightStart >= 0f && fightEnd < 0f) fightEnd = Time.time;
 			if (Screen.Contains("[SequencedActionResultPopup]")) break;
 		}
 		Play("wait 5");
@@ -135,6 +137,9 @@ public class WorldTests : HostTest
 		Assert.True(spotted || result.Contains("Bob's Stealth check: SUCCESS"));
 		Assert.Equal(spotted, fightStart >= 0f);
 		Assert.Equal(spotted, Character("Bob").InjuryStateValue > injury);
+		// The fight's injury shows in the dynamic log before the result, then in its log
+		Assert.Equal(spotted, shown.Contains("CharStateTweeningGauge(Clone)/NameLbl: INJURY"));
+		Assert.Equal(spotted, result.Contains("Bob's Injury goes from"));
 		// The monster's animation ends the fight (its "Finish" event), well before the 3.5 s safety stop
 		if (spotted) Assert.InRange(fightEnd - fightStart, 1f, 2.5f);
 	}
