@@ -61,7 +61,7 @@ public abstract class HostTest : EngineTest
 	}
 
 	/// <summary>Plays the day through as it stands: Enter at AM and PM (the warning confirmed), the night's dialogue clicked
-	/// through, the food sharing ended with Enter, the popups closed; up to the next day or the game over. Returns what the popups showed.</summary>
+	/// through, the food sharing ended with Enter, the popups and tutorials closed; up to the next day or the game over. Returns what the popups showed.</summary>
 	protected string PlayDay()
 	{
 		var shown = new StringWriter();
@@ -71,7 +71,8 @@ public abstract class HostTest : EngineTest
 			string screen = Screen;
 			if (screen.Contains("[GameOverPopup]")) break;
 			if (screen.Contains("[WarningPopup]")) Play("click WarningPopup/ConfirmBtn");
-			else if (screen.Contains("[DialogPopup]")) Play("click Overlay");
+			else if (screen.Contains("[DialogPopup]")) { shown.Write(screen); Play("click Overlay"); }
+			else if (screen.Contains("[TutoPopup]")) { shown.Write(screen); Play("click TutoPopup/OkBtn"); }
 			else if (screen.Contains("[ShareTheFoodPopup]")) Play("key Return");
 			else if (screen.Contains("[ActionResultPopup]")) { shown.Write(screen); Play("click ActionResultPopup/OkBtn"); }
 			else Play("key Return");

@@ -151,6 +151,9 @@ public class QuestManager : TPSingleton<QuestManager>
 		
 		this._currentQuestIndex += 1;
 
+		// The advance time button unlocks as soon as the quest allows it (the camp only reads it when it opens)
+		if (this._ShouldAdvanceTimeBtnBeUnlocked && TPSingleton<Logic>.Get().CurrentRoom == TPSingleton<Logic>.Get().CampRoom)
+			TPSingleton<Logic>.Get().AdvanceTimeBtn.gameObject.SetActive(true);
 		
 		if (this._currentQuestIndex < this._questsIds.Count)
 		{
