@@ -29,7 +29,11 @@ public static partial class Scenes
 		Camera cam = Ui.Add<Camera>("MainCamera");
 		cam.tag = "MainCamera";
 		cam.transform.localPosition = new Vector3(0f, 0f, -10f);
-		Ui.Set(cam.gameObject.AddComponent<ParallaxScrollingCam>(), "_animator", cam.gameObject.AddComponent<Animator>());
+		ParallaxScrollingCam scrolling = cam.gameObject.AddComponent<ParallaxScrollingCam>();
+		Ui.Set(scrolling, "_animator", cam.gameObject.AddComponent<Animator>());
+		// The camera follows its scroll offset, without the mouse parallax
+		scrolling.ParallaxMotionType = ParallaxScrollingCam.E_ParallaxMotionType.Move;
+		scrolling.MoveMaxValue = Vector2.zero;
 		AmplifyColorEffect colorFilter = cam.gameObject.AddComponent<AmplifyColorEffect>();
 		RenderColorMaskFadeAndBlocker maskGenerator = Ui.Add<RenderColorMaskFadeAndBlocker>("MaskCamera", cam.transform);
 		Ui.Set(maskGenerator, "_maskTexture", new Texture2D(1280, 720));
