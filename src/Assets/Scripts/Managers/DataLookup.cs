@@ -65,7 +65,7 @@ public static partial class DataLookup
 	public const float __TRAITS_CHANCES_TO_BE_POSITIVE = 0.8f;
 
 	public static readonly Vector2 __TRAITS_OVERNIGHT_INCREASE_RANGE = new Vector2(2.5f, 5.0f);
-	public static readonly Vector2 __TRAITS_OVERNIGHT_DECREASE_RANGE = new Vector2(7.5f, 10.0f);
+	public static readonly Vector2 __TRAITS_OVERNIGHT_DECREASE_RANGE = new Vector2(-10.0f, -7.5f);
 
 	public const float __TRAITS_STATES_UP_MULT_UP = 1.5f;
 	public const float __TRAITS_STATES_UP_MULT_DOWN = 0.6f;
