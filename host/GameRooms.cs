@@ -328,6 +328,8 @@ public static class GameRooms
 		CampEntityAction action = go.AddComponent<CampEntityAction>();
 		action.Name = Constants.__ENTITY_CAMP_ACTION_PREFIX + entityName;
 		action.EffectsListId = effectsListId;
+		// Working together shifts the actors' opinions of each other
+		Ui.Set(action, "OpinionOffsetRange", new Vector2(2f, 5f));
 		return action;
 	}
 
