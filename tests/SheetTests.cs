@@ -37,6 +37,7 @@ public class SheetTests : HostTest
 
 		Play("key O", "wait 1", "click OverviewPopup/SkillsTab", "wait 1");
 		Assert.Contains("[OverviewPopup]", Screen);
+		Assert.All(GameAssets.__CHARACTERS, id => Assert.Contains("Overview_" + id + "/NameLbl: " + id, Screen));
 		Assert.Contains("Overview_Julia/NameLbl: Julia\nOverview_Julia/SlotLbl: Talk around the fire", Screen);
 		Play("click Overview_Winters/CharSheetBtn", "wait 2");
 		string sheet = Screen;
@@ -60,6 +61,12 @@ public class SheetTests : HostTest
 		Assert.Contains("NameLbl/FrontLbl: Bob", Screen);
 		Play("click CharacterSheetPopup/PreviousCharBtn", "wait 1");
 		Assert.Contains("NameLbl/FrontLbl: Jacob", Screen);
+
+		// The row's other button scrolls the camera to the character
+		Play("click CharacterSheetPopup/CloseBtn", "wait 1", "key O", "wait 1", "click OverviewPopup/SkillsTab", "click Overview_Bob/ScrollToBtn", "wait 2");
+		Assert.DoesNotContain("[OverviewPopup]", Screen);
+		Assert.Equal(Character("Bob").transform.position.x, Camera.main.transform.position.x);
+		Assert.NotEqual(0f, Camera.main.transform.position.x);
 	}
 
 	[Fact]
@@ -167,6 +174,48 @@ public class SheetTests : HostTest
 		Assert.Contains("Skill_Strength/SkillValueLbl: " + (strength + points).ToString("f0"), Screen);
 		Assert.DoesNotContain("SkillPointsNotif/AmountLbl", Screen);
 		Assert.Null(GameObject.Find("DistributeSkillPointBtn"));
+	}
+
+	[Fact]
+	public void TraitsChangeStatesExperienceAndOpinionsAsTheirDataSaysAndALevelUpRisesOverItsCharacter()
+	{
+		StartNewGameInCamp();
+		// Traits from their owners' potential ones, none other of which touches the values looked at
+		Character("Julia").UnlockGivenTrait("Fatigue_State_Up_Mult_Up");
+		Character("Jacob").UnlockGivenTrait("Fatigue_State_Down_Overnight");
+		Character("Alejandro").UnlockGivenTrait("Character_Xp_Up");
+		Character("Alejandro").UnlockGivenTrait("Opinions_On_Me_Up_Mult_Up");
+		float ofAlejandro = Character("Jacob").GetOpinionValue("Alejandro"), ofJacob = Character("Alejandro").GetOpinionValue("Jacob");
+		// Alejandro and Jacob search the wreck together all day, then a night without fire
+		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0", "drag Jacob_Standing(Clone) PlaneEntity/Slot1", "wait 1");
+		AdvanceTime();
+		AdvanceTime();
+
+		// 20 fatigue a night without fire: 1.5 times more for Julia, 8 to 10 less for Jacob
+		Assert.Equal(20, Character("Winters").FatigueStateValue);
+		Assert.Equal(30, Character("Julia").FatigueStateValue);
+		Assert.InRange(Character("Jacob").FatigueStateValue, 10, 12);
+		// They like each other and nobody was depressed: no falling out; Jacob's opinion of Alejandro rose twice as much
+		float rise = Character("Alejandro").GetOpinionValue("Jacob") - ofJacob;
+		Assert.True(rise > 0);
+		Assert.Equal(2 * rise, Character("Jacob").GetOpinionValue("Alejandro") - ofAlejandro);
+		// One skill level up each (skill experience has no chance): 0.75 of the 3 experience needed, twice that for Alejandro
+		Play("click Alejandro_Standing(Clone)", "wait 1", "click CActionSlot0/CActionButton", "wait 1");
+		Assert.Equal(0.5f, Logic.Get().CharacterSheetPopup.XpGauge.value);
+		Play("click CharacterSheetPopup/NextCharBtn", "wait 1");
+		Assert.Equal(0.25f, Logic.Get().CharacterSheetPopup.XpGauge.value);
+
+		// His next Scavenging level up, at the wreck in the morning, levels him up: shown over him as time advances
+		Play("click CharacterSheetPopup/CloseBtn", "wait 1", "key Return", "wait 0.5");
+		if (Screen.Contains("[WarningPopup]")) Play("click WarningPopup/ConfirmBtn");
+		string shown = "";
+		for (int i = 0; i < 40 && !shown.Contains("CharacterLevelUpDisplay"); i++)
+		{
+			Play("wait 0.25");
+			shown = Screen;
+		}
+		Assert.Contains("CharacterLevelUpDisplay(Clone)/ValueLbl: 1", shown);
+		Assert.Equal(2, Character("Alejandro")._Level);
 	}
 
 	[Fact]
