@@ -149,7 +149,8 @@ public class SheetTests : HostTest
 		string trait = Regex.Match(shown, @"TraitDisplay/NameLbl: (.+)").Groups[1].Value;
 		Assert.Equal(3, discoverer._TraitsIds.Count);
 		Assert.Equal(DataLookup.GetTraitName(discoverer._TraitsIds[2]).ToUpper(), trait);
-		Assert.Contains("TraitDiscoveredPopup/TraitDescLbl: " + DataLookup.GetTrait(discoverer._TraitsIds[2]).GetDesc(), shown);
+		Assert.Contains("TraitDiscoveredPopup/TraitDescLbl: " + DataLookup.GetTrait(discoverer._TraitsIds[2]).GetDesc()
+			+ "\nTraitDiscoveredPopup/LogLbl: [9E393A]" + discoverer._Name + " discovered a trait: " + DataLookup.GetTraitName(discoverer._TraitsIds[2]), shown);
 		Play("click " + discoverer.name + "_Standing(Clone)", "wait 1", "click CActionSlot0/CActionButton", "wait 1");
 		Assert.Contains("Trait2/NameLbl: " + trait, Screen);
 	}

@@ -337,6 +337,7 @@ public class DLE_TraitDiscovery : DynamicLogEntry
 		CharacterEntity character = _targetEntity as CharacterEntity;
 
 		// Log
+		EffectsLog.Get().Flush();
 		EffectsLog.Get().AddEntry(Localization.Format("LOG_TraitUnlocked", character._Name, DataLookup.GetTraitName(_traitId)));
 
 		// Trait Discovered Popup

@@ -10,6 +10,7 @@ public class TraitDiscoveredPopup : ScalingPopup
 	[SerializeField] protected UISprite _portraitSprt;
 	[SerializeField] protected CharacterTraitDisplay _traitDisplay;
 	[SerializeField] protected UILabel _traitDescLbl;
+	[SerializeField] protected UILabel _logLbl;
 
 	[System.Serializable]
 	public class TraitDiscoveredPopupDebug
@@ -25,6 +26,7 @@ public class TraitDiscoveredPopup : ScalingPopup
 		_portraitSprt.spriteName = character._Portrait;
 		_traitDisplay.SetValue(traitId, true);
 		_traitDescLbl.text = DataLookup.GetTrait(traitId).GetDesc();
+		_logLbl.text = EffectsLog.Get().GetCurrent();
 
 		Display();
 	}
