@@ -120,8 +120,9 @@ public class QuestTests : HostTest
 		// Only this dialogue's faces: the speaker's and the listener's
 		Assert.Equal(new[] { "Jacob_neutral", "Alejandro_neutral" }, Logic.Get().DialogPopup.GetComponentsInChildren<DialogExpressionAnim>().Select(f => f.name));
 
-		// The line typed out; a click shows it whole, the next one goes on
-		Assert.Contains("DialogPopup/TextLbl: This is", Screen);
+		// The line typed out (20 characters a second); a click shows it whole, the next one goes on
+		Play("wait 0.2");
+		Assert.Contains("DialogPopup/TextLbl: This", Screen);
 		Assert.DoesNotContain("TextLbl: This island is strange. I heard noises in the jungle.", Screen);
 		Play("click Overlay", "wait 0.2");
 		Assert.Contains("DialogPopup/TextLbl: This island is strange. I heard noises in the jungle.\nDialogPopup/ClickToContinueLbl: Click to continue", Screen);
