@@ -126,6 +126,27 @@ public class CraftTests : HostTest
 		Assert.Equal("MainMenu", Scene);
 	}
 
+	/// <summary>The research of every recipe takes longer than the demo's five days: the game loads it as a save of that day would
+	/// hold it, a step from its end.</summary>
+	[Fact]
+	public void TheLastResearchCompletedIsRecordedOnSteamAndEndsTheLibrarysResearch()
+	{
+		SteamUserStats.ResetAllStats(true);
+		StartNewGameInCamp();
+		int last = DataLookup._craftableItems.Length - 1;
+		Crafting.Get().Load(new SavedData_Craft { CurrentResearchIndex = last, CurrentResearchValue = DataLookup._craftableItems[last]._ResearchDifficulty - 1f,
+			CraftValues = new float[last + 1] });
+		Crafting.Get().Init();
+		Play("drag Julia_Standing(Clone) LibraryEntity/Slot0", "wait 1");
+
+		Assert.Contains("TitleLbl: Research complete\nDescScrollView/DescLbl: Every recipe is known now.", AdvanceTime());
+
+		Assert.True(Crafting.Get()._IsResearchComplete && Achieved("ResearchComplete"));
+		Assert.Contains("Achievement 'ResearchComplete' unlocked!", Output.ToString());
+		Play("click LibraryEntity/Colliders", "wait 1");
+		Assert.DoesNotContain("CActionButton/Lbl: Research", Screen);
+	}
+
 	[Fact]
 	public void ANightWithoutFireTheDaysSurvivedAndTheExploredMapAreRecordedOnSteam()
 	{

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using Steamworks;
 using Xunit;
 
 public class NightTests : HostTest
@@ -89,8 +91,9 @@ public class NightTests : HostTest
 	}
 
 	[Fact]
-	public void EveryoneDeadEndsTheGameOnceTheDeathsAreShown()
+	public void EveryoneDeadEndsTheGameOnceTheDeathsAreShownAndTheirCausesAreStoredOnSteam()
 	{
+		SteamUserStats.ResetAllStats(true);
 		StartNewGameInCamp();
 
 		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0", "key Return", "wait 22", "key W", "wait 1", "click ConvertFruitBtn", "click WaterSuppliesPopup/CloseBtn", "wait 1");
@@ -99,5 +102,17 @@ public class NightTests : HostTest
 
 		Assert.All(CharacterEntity.__Characters, c => Assert.Contains("TitleLbl: DEATH IS UNAVOIDABLE\nDescScrollView/DescLbl: " + c._Name + " ", nights));
 		Assert.Contains("[GameOverPopup]", Screen);
+		foreach (string cause in new[] { "Hunger", "Fatigue", "Sickness", "Injury", "Depression" })
+		{
+			int deaths, ofCause = CharacterEntity.__Characters.Count(c => c._DeathCause == cause);
+			bool achieved;
+			SteamUserStats.GetStat(cause + "Deaths", out deaths);
+			SteamUserStats.GetAchievement("Death" + cause, out achieved);
+			Assert.Equal(new object[] { ofCause, ofCause > 0 }, new object[] { deaths, achieved });
+		}
+		int total;
+		SteamUserStats.GetStat("TotalDeaths", out total);
+		Assert.Equal(5, total);
+		Assert.Contains("StoreStats - success\nAchievement 'DeathHunger' unlocked!", Output.ToString());
 	}
 }

@@ -44,7 +44,8 @@ public class SaveTests : HostTest
 		Play("click CraftingPopup/OkBtn", "wait 1", "drag Jacob_Standing(Clone) WorkshopEntity/Slot0", "drag Bob_Standing(Clone) WorkshopEntity/Slot1", "key J", "wait 1",
 			"click " + TileOf(jungle), "click Map/CloseBtn", "wait 1", "drag Winters_Standing(Clone) JungleEntity/Slot0", "wait 1");
 		PlayDay();
-		// Day 3, after its autosave: what only the save on quit keeps
+		// Day 3 PM, after its autosave: what only the save on quit keeps
+		AdvanceTime();
 		Play("drag Alejandro_Standing(Clone) JungleEntity/Slot1", "wait 1");
 		string played = Snapshot();
 
@@ -54,7 +55,7 @@ public class SaveTests : HostTest
 
 		Assert.Equal("Game", Scene);
 		Assert.True(SaveManager.Get()._IsLoadedGame);
-		Assert.Contains("DayNumberLbl/FrontLbl: DAY 3", Screen);
+		Assert.Contains("DayNumberLbl/FrontLbl: DAY 3\nDayNumberLbl/BackLbl: DAY 3\nTimeOfDayLbl/FrontLbl: PM", Screen);
 		Assert.Equal(played, Snapshot());
 		Assert.Equal("JungleEntity", Character("Alejandro").CurrentSlot.OwnerEntity.name);
 		Assert.Equal(jungle.MapPosition, Logic.Get().CurrentlyExploredRoom.MapPosition);

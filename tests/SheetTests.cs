@@ -258,6 +258,7 @@ public class SheetTests : HostTest
 		Play("click SfxVolumeRightBtn", "click DisplayModeRightBtn", "click ResolutionLeftBtn", "click ResolutionLeftBtn", "wait 1");
 		Assert.Contains("OptionsPopup/MusicVolumeLbl: 0\nOptionsPopup/SfxVolumeLbl: 10\nOptionsPopup/DisplayModeLbl: Fullscreen (stretched)\nOptionsPopup/ResolutionsLbl: 1920x1080", Screen);
 		Assert.Equal(0f, SoundManager.Get().GetComponent<AudioSource>().volume);
+		Play("click LanguageRightBtn");
 
 		// The program started again
 		Host.Start("Game");
@@ -268,5 +269,6 @@ public class SheetTests : HostTest
 		Assert.Equal(0f, SoundManager.Get().GetComponent<AudioSource>().volume);
 		Assert.Equal(1920, UnityEngine.Screen.width);
 		Assert.True(UnityEngine.Screen.fullScreen);
+		Assert.Contains("DayNumberLbl/FrontLbl: JOUR 1", Screen);
 	}
 }
