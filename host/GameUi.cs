@@ -227,9 +227,11 @@ public static partial class Scenes
 		{
 			GameObject go = Ui.Go("Actor" + i, popup.transform);
 			go.AddComponent<BoxCollider>();
-			go.AddComponent<UIToggle>();
+			UIToggle toggle = go.AddComponent<UIToggle>();
 			CharChoiceButton choice = go.AddComponent<CharChoiceButton>();
-			go.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => popup.OnClickCharChoiceButton(choice)));
+			go.AddComponent<UIButton>();
+			// Any change of the choice, a click or the reset when the popup opens, updates the result and the OK button
+			toggle.onChange.Add(new EventDelegate(() => popup.OnClickCharChoiceButton(choice)));
 			choice.ColorsForSkillsValues = GameAssets.SkillColors;
 			choice.ApDisplay = Ap(go.transform);
 			choice.SkillContainerGO = Ui.Go("Skill", go.transform);
@@ -239,13 +241,13 @@ public static partial class Scenes
 			choice.StateGauge = StateGauge(choice.StateGaugeContainerGO.transform, "StateGauge", null);
 			popup.PossibleActors[i] = Ui.Fill(choice);
 		}
-		Transform result = Ui.Go("Result", popup.transform).transform;
-		popup.ResultGaugeGo = Ui.Go("ResultGauge", result);
+		popup.ResultGaugeGo = Ui.Go("ResultGauge", popup.transform);
 		popup.ActionResultGauge = Ui.Fill(Ui.Add<ActionResultGauge>("ActionResultGauge", popup.ResultGaugeGo.transform));
-		popup.ResultTextGo = Ui.Go("ResultText", result);
+		popup.ResultTextGo = Ui.Go("ResultText", popup.transform);
 		popup.ActionResultLbl = Ui.Label(popup.ResultTextGo.transform, "ActionResultLbl");
 		popup.OkButton = Ui.Button(popup.transform, "OkBtn", "Popup_Ok", popup, "OnClickOK");
 		popup.OkButton.onClick.Add(new EventDelegate(popup, "Hide"));
+		popup.OkButton.isEnabled = false; // nobody chosen yet
 		Ui.Button(popup.transform, "CancelBtn", "Popup_Cancel", popup, "Hide");
 		return Ui.Fill(popup);
 	}
