@@ -31,6 +31,7 @@ public static partial class Scenes
 
 		GameHud(logic, ui);
 		GamePopups(logic, ui);
+		Tooltip(ui);
 
 		// Overlays of the game's loading
 		Ui.Set(logic, "_initOverlayGO", Ui.Add<UIWidget>("InitOverlay", ui).gameObject);
@@ -384,6 +385,7 @@ public static partial class Scenes
 		foreach (string skill in GameAssets.__Skills)
 		{
 			CharacterSkillGauge gauge = Ui.Add<CharacterSkillGauge>("Skill_" + skill, popup.SkillsPage.transform);
+			gauge.gameObject.AddComponent<BoxCollider>();
 			gauge.Skill = GameAssets.Skill(skill);
 			gauge.ColorsForValues = GameAssets.SkillColors;
 			gauge.DistributeSkillPointBtn = Ui.Button(gauge.transform, "DistributeSkillPointBtn", null, gauge, "OnSkillPointDistributionBtnClicked");
@@ -482,6 +484,13 @@ public static partial class Scenes
 		FoodSlot slot = go.AddComponent<FoodSlot>();
 		Ui.Set(slot, "_btn", go.AddComponent<UIButton>());
 		Ui.Set(slot, "_assignedItemId", itemId);
+		if (itemId == "RottenFood")
+		{
+			// The sign that this food makes sick, with its tooltip
+			SicknessFoodFeedback sickness = Ui.Add<SicknessFoodFeedback>("SicknessFoodFeedback", go.transform);
+			sickness.gameObject.AddComponent<BoxCollider>();
+			Ui.Set(sickness, "_tooltipLocId", "Item_Effects_RottenFood");
+		}
 		return Ui.Fill(slot);
 	}
 
@@ -562,6 +571,7 @@ public static partial class Scenes
 	internal static CharacterStateGauge StateGauge(Transform parent, string name, string stateId)
 	{
 		CharacterStateGauge gauge = name == null ? parent.gameObject.AddComponent<CharacterStateGauge>() : Ui.Add<CharacterStateGauge>(name, parent);
+		gauge.gameObject.AddComponent<BoxCollider>(); // for its tooltip
 		gauge.StateId = stateId;
 		UIProgressBar bar = Ui.Add<UIProgressBar>("Gauge", gauge.transform);
 		bar.foregroundWidget = Ui.Add<UISprite>("Foreground", bar.transform);
@@ -576,6 +586,7 @@ public static partial class Scenes
 	internal static CharacterSkillDisplay SkillDisplay(Transform parent, string name, DataSkill skill)
 	{
 		CharacterSkillDisplay display = Ui.Add<CharacterSkillDisplay>(name, parent);
+		display.gameObject.AddComponent<BoxCollider>(); // for its tooltip
 		display.Skill = skill;
 		display.ColorsForValues = GameAssets.SkillColors;
 		display.SkillNameLbl = Ui.Label(display.transform, "SkillNameLbl");

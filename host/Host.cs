@@ -8,7 +8,8 @@ using UnityEngine;
 /// <summary>
 /// Plays the game as a player would: keys and clicks, as Unity's input and NGUI's UICamera deliver them,
 /// then the frame loop. Commands: key K, click OBJECT [right], drag OBJECT TARGET, hover OBJECT,
-/// wait SECONDS, screen, quit. OBJECT is a GameObject name or the end of its path ("Popup/OkBtn").
+/// wait SECONDS, screen, quit. OBJECT is a GameObject name or the end of its path ("Popup/OkBtn"), and "#N" after it
+/// names the N-th of several (from 1, in the order they were made: the order a popup lists its rows).
 /// </summary>
 public class Host
 {
@@ -62,10 +63,12 @@ public class Host
 		}
 	}
 
-	/// <summary>The active GameObject with that name, or whose path ends with it; null when none.</summary>
+	/// <summary>The active GameObject with that name, or whose path ends with it ("NAME#N": the N-th of them); null when none.</summary>
 	public GameObject Find(string path)
 	{
-		GameObject go = Engine.LiveGameObjects().Where(g => g.activeInHierarchy).FirstOrDefault(g => ("/" + PathOf(g)).EndsWith("/" + path));
+		string[] nameAndRank = path.Split('#');
+		int rank = nameAndRank.Length > 1 ? int.Parse(nameAndRank[1]) : 1;
+		GameObject go = Engine.LiveGameObjects().Where(g => g.activeInHierarchy && ("/" + PathOf(g)).EndsWith("/" + nameAndRank[0])).Skip(rank - 1).FirstOrDefault();
 		if (go == null) _out.WriteLine("No active object " + path);
 		return go;
 	}
@@ -125,6 +128,8 @@ public class Host
 		UICamera.Notify(go, "OnPress", false);
 		UICamera.selectedObject = go;
 		UICamera.Notify(go, "OnClick", null);
+		// The mouse button as Input sees it, down in the next frame
+		Engine.PressMouseButton(right ? 1 : 0);
 		Engine.Frame();
 	}
 

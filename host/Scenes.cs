@@ -38,6 +38,13 @@ public static partial class Scenes
 		return root.transform;
 	}
 
+	/// <summary>The scene's one tooltip (NGUI's UITooltip), whose label shows the text of what the pointer rests on.</summary>
+	static void Tooltip(Transform ui)
+	{
+		UITooltip tooltip = Ui.Add<UITooltip>("Tooltip", ui);
+		tooltip.text = Ui.Label(tooltip.transform, "TooltipLbl");
+	}
+
 	static T Panel<T>(Transform parent, string name) where T : MenuPanelAnimatorEvents
 	{
 		GameObject go = Ui.Go(name, parent);
@@ -97,8 +104,7 @@ public static partial class Scenes
 		UIEventTrigger skipTutoHover = skipTuto.AddComponent<UIEventTrigger>();
 		skipTutoHover.onHoverOver.Add(new EventDelegate(skipTutoEntry, "ShowTooltip"));
 		skipTutoHover.onHoverOut.Add(new EventDelegate(skipTutoEntry, "HideTooltip"));
-		UITooltip tooltip = Ui.Add<UITooltip>("Tooltip", ui);
-		tooltip.text = Ui.Label(tooltip.transform, "TooltipLbl");
+		Tooltip(ui);
 		Ui.Button(logic.OptionsPanelAnimatorEvents.transform, "BackBtn", "Menu_Back", logic, "OnBackFromOptionsScreenButtonClicked");
 	}
 

@@ -59,6 +59,10 @@ public class CampTests : HostTest
 		Assert.Contains("nothing to do: Jacob, Bob.", Screen);
 		Play("click WarningPopup/ConfirmBtn", "wait 3");
 		Assert.Contains("GenericTweeningInfo(Clone)/NameLbl: +", Screen);
+		Assert.Contains("HUD/ClickToSkipLbl: Click to skip", Screen);
+		Play("click Bob_Standing(Clone)");
+		Assert.True(EffectsLog.Get()._DynamicLogSkipMode);
+		Assert.DoesNotContain("Click to skip", Screen);
 		Play("wait 20");
 
 		Assert.Contains("TimeOfDayLbl/FrontLbl: PM", Screen);

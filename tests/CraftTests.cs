@@ -21,9 +21,7 @@ public class CraftTests : HostTest
 	/// <summary>Opens the crafting popup (C), selects the recipe of that index and confirms it.</summary>
 	void PickRecipe(int index)
 	{
-		Play("key C", "wait 1");
-		Host.Click(Object.FindObjectsOfType<CraftingRecipe>().First(r => r._Index == index).gameObject);
-		Play("click CraftingPopup/OkBtn", "wait 1");
+		Play("key C", "wait 1", "click CraftingRecipe#" + (index + 1), "click CraftingPopup/OkBtn", "wait 1");
 	}
 
 	[Fact]

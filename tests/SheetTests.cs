@@ -24,7 +24,7 @@ public class SheetTests : HostTest
 		Assert.Contains("InventoryPopup/SelectedItemNameLbl: Wood\nInventoryPopup/SelectedItemDescLbl: Dry branches gathered around the camp.", Screen);
 		Assert.Contains("ItemSlot/QuantityLbl: x" + Inventory.Get().GetItemQuantity("Coffee Cup"), Screen);
 
-		ClickItem("Coffee Cup");
+		Play("click Grid/ItemSlot#" + (Inventory.Get()._Entries.FindIndex(e => e.ItemId == "Coffee Cup") + 1));
 		Assert.Contains("InventoryPopup/SelectedItemNameLbl: Coffee cup\nInventoryPopup/SelectedItemDescLbl: Coffee saved from the plane.\nInventoryPopup/SelectedItemEffectsLbl: Lowers fatigue.", Screen);
 		Assert.Equal("Coffee Cup", Logic.Get().InventoryPopup.SelectedItemSprite.spriteName);
 		Play("key I", "wait 1");
@@ -58,6 +58,15 @@ public class SheetTests : HostTest
 		Assert.DoesNotContain("Opinion_Winters", sheet);
 		// No skill point to spend
 		Assert.Null(GameObject.Find("DistributeSkillPointBtn"));
+		// Tooltips, once the pointer rests on a skill, a state, an opinion; gone when it moves on
+		Play("hover SkillsPage/Skill_Strength", "wait 1");
+		Assert.Contains("Tooltip/TooltipLbl: " + Character("Winters").GetSkillTooltipText("Strength"), Screen);
+		Play("hover DefaultPage/FatigueGauge", "wait 1");
+		Assert.Contains("Tooltip/TooltipLbl: " + Character("Winters").GetStateTooltipText("Fatigue"), Screen);
+		Play("hover Opinion_Julia", "wait 1");
+		Assert.Contains("Tooltip/TooltipLbl: " + Character("Winters").GetOpinionTooltipText(Character("Julia")), Screen);
+		Play("hover CharacterSheetPopup/NextCharBtn", "wait 1");
+		Assert.DoesNotContain("TooltipLbl", Screen);
 
 		Play("click CharacterSheetPopup/NextCharBtn", "wait 1");
 		Assert.Contains("NameLbl/FrontLbl: Julia", Screen);

@@ -27,6 +27,30 @@ public class UICamera : MonoBehaviour
 	public static GameObject selectedObject;
 	public static ControlScheme currentScheme = ControlScheme.Mouse;
 
+	/// <summary>How long the pointer rests on an object before it gets OnTooltip(true).</summary>
+	public float tooltipDelay = 1f;
+
+	static GameObject mHover;
+	static GameObject mTooltip;
+	static float mTooltipTime;
+
+	// The hovered object gets OnTooltip(true) once hovered for tooltipDelay; OnTooltip(false) when the hover moves on.
+	void Update()
+	{
+		if (hoveredObject != mHover)
+		{
+			Notify(mTooltip, "OnTooltip", false);
+			mTooltip = null;
+			mHover = hoveredObject;
+			mTooltipTime = Time.time + tooltipDelay - Time.deltaTime * 0.5f;
+		}
+		else if (mHover != null && mTooltip == null && Time.time >= mTooltipTime)
+		{
+			mTooltip = mHover;
+			Notify(mTooltip, "OnTooltip", true);
+		}
+	}
+
 	/// <summary>Sends the message (with its argument, or none when obj is null) to the active object's components.</summary>
 	public static void Notify(GameObject go, string funcName, object obj)
 	{
