@@ -11,13 +11,6 @@ public class CraftTests : HostTest
 
 	static float FireIntensity { get { return ((FireCampEntity)Logic.Get().CampRoom.GetCampEntity("FireCampEntity")).Intensity; } }
 
-	static bool Achieved(string id)
-	{
-		bool achieved;
-		SteamUserStats.GetAchievement(id, out achieved);
-		return achieved;
-	}
-
 	/// <summary>Opens the crafting popup (C), selects the recipe of that index and confirms it.</summary>
 	void PickRecipe(int index)
 	{

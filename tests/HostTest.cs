@@ -36,6 +36,13 @@ public abstract class HostTest : EngineTest
 		ClickThroughDialogue();
 	}
 
+	protected static bool Achieved(string id)
+	{
+		bool achieved;
+		Steamworks.SteamUserStats.GetAchievement(id, out achieved);
+		return achieved;
+	}
+
 	protected static CharacterEntity Character(string name) { return CharacterEntity.GetCharacter(name); }
 
 	protected static string TileOf(Room room) { return string.Format("Tile_{0},{1}", room.MapPosition.x, room.MapPosition.y); }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Steamworks;
 using UnityEngine;
 using Xunit;
 
@@ -137,11 +138,32 @@ public class SheetTests : HostTest
 	}
 
 	[Fact]
-	public void TalkingAroundTheLitFireASurvivorDiscoversATraitShownInAPopupThenOnHisSheet()
+	public void TalkingAroundTheLitFireASurvivorDiscoversATraitShownInAPopupThenOnHisSheetAndTheLastTraitAndAMaxedSkillReachSteam()
 	{
+		SteamUserStats.ResetAllStats(true);
 		StartNewGameInCamp();
+		// As days of play would leave them: everyone one trait short of all five, Alejandro 30 of the 40 trait experience the last
+		// one needs and his Scavenging one use short of its maximum
+		foreach (CharacterEntity character in CharacterEntity.__Characters)
+			while (character._TraitsIds.Count < 4)
+				character.UnlockRandomTrait();
+		CharacterEntity alejandro = Character("Alejandro");
+		alejandro.AddToTraitXp(30f);
+		alejandro.AddToSkillValue("Scavenging", DataCharacterSkill.__MAX_VALUE - 1f - alejandro.GetSkillOriginalValue("Scavenging"));
+		float xp = alejandro.GetSkillXpAsPercentage01("Scavenging"), gain;
+		do
+		{
+			alejandro.SkillGainStandardXp("Scavenging");
+			gain = alejandro.GetSkillXpAsPercentage01("Scavenging") - xp;
+			xp += gain;
+		} while (xp + gain < 1f);
+		Assert.False(Achieved("SkillMaxed"));
+
 		Play("drag Alejandro_Standing(Clone) PlaneEntity/Slot0", "wait 1");
-		for (int i = 0; i < 3 && Inventory.Get().GetItemQuantity("Wood") < 3; i++)
+		AdvanceTime();
+		Assert.Equal(DataCharacterSkill.__MAX_VALUE, alejandro.GetSkillOriginalValue("Scavenging"));
+		Assert.True(Achieved("SkillMaxed"));
+		for (int i = 0; i < 2 && Inventory.Get().GetItemQuantity("Wood") < 3; i++)
 			AdvanceTime();
 		// The fire camp crafted at the next time advance; Alejandro and Julia left to talk around it
 		Play("key C", "wait 1");
@@ -150,18 +172,19 @@ public class SheetTests : HostTest
 			"drag Winters_Standing(Clone) LibraryEntity/Slot0", "wait 1");
 
 		string shown = "";
-		for (int i = 0; i < 2 && !shown.Contains("[TraitDiscoveredPopup]"); i++)
+		for (int i = 0; i < 3 && !shown.Contains("[TraitDiscoveredPopup]"); i++)
 			shown += AdvanceTime();
 
 		Assert.Contains("[TraitDiscoveredPopup]", shown);
 		CharacterEntity discoverer = Character(Regex.Match(shown, @"TraitDiscoveredPopup/TitleLbl: (\w+) discovered a trait!").Groups[1].Value);
 		string trait = Regex.Match(shown, @"TraitDisplay/NameLbl: (.+)").Groups[1].Value;
-		Assert.Equal(3, discoverer._TraitsIds.Count);
-		Assert.Equal(DataLookup.GetTraitName(discoverer._TraitsIds[2]).ToUpper(), trait);
-		Assert.Contains("TraitDiscoveredPopup/TraitDescLbl: " + DataLookup.GetTrait(discoverer._TraitsIds[2]).GetDesc()
-			+ "\nTraitDiscoveredPopup/LogLbl: [9E393A]" + discoverer._Name + " discovered a trait: " + DataLookup.GetTraitName(discoverer._TraitsIds[2]), shown);
+		Assert.Equal(5, discoverer._TraitsIds.Count);
+		Assert.Equal(DataLookup.GetTraitName(discoverer._TraitsIds[4]).ToUpper(), trait);
+		Assert.Contains("TraitDiscoveredPopup/TraitDescLbl: " + DataLookup.GetTrait(discoverer._TraitsIds[4]).GetDesc()
+			+ "\nTraitDiscoveredPopup/LogLbl: [9E393A]" + discoverer._Name + " discovered a trait: " + DataLookup.GetTraitName(discoverer._TraitsIds[4]), shown);
+		Assert.True(Achieved("CharacterAllTraitsDiscovered"));
 		Play("click " + discoverer.name + "_Standing(Clone)", "wait 1", "click CActionSlot0/CActionButton", "wait 1");
-		Assert.Contains("Trait2/NameLbl: " + trait, Screen);
+		Assert.Contains("Trait4/NameLbl: " + trait, Screen);
 	}
 
 	[Fact]

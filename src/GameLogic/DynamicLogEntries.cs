@@ -228,6 +228,12 @@ public class DLE_SkillOffset : DynamicLogEntry
 
 		// Tween
 		yield return EffectsLog.Get().StartCoroutine(info.TweenTo(new Vector2(0.0f, 50.0f), EffectsLog.Get()._DynamicLogSkipMode ? DynamicLogEntry.__DLE_TWEEN_SKIP_DURATION : DynamicLogEntry.__DLE_TWEEN_DURATION, EffectsLog.Get()._DLE_WaitDuration));
+
+		// Skill maxed during the time advance (DataCharacterSkill.SetValue leaves it to the log)
+		if((_targetEntity as CharacterEntity).GetSkillOriginalValue(_skillId) == DataCharacterSkill.__MAX_VALUE && SteamStatsAndAchievements.Get(true) != null)
+		{
+			SteamStatsAndAchievements.Get().OnCharacterSkillMaxed();
+		}
 	}
 }
 
@@ -345,6 +351,12 @@ public class DLE_TraitDiscovery : DynamicLogEntry
 		while(Logic.Get().TraitDiscoveredPopup.Visible)
 		{
 			yield return null;
+		}
+
+		// All traits discovered during the time advance (DataAccess_CharacterTraits leaves it to the log)
+		if(character._AllTraitsDiscovered && SteamStatsAndAchievements.Get(true) != null)
+		{
+			SteamStatsAndAchievements.Get().OnCharacterAllTraitsDiscovered();
 		}
 	}
 }
