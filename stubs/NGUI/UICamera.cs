@@ -27,8 +27,8 @@ public class UICamera : MonoBehaviour
 	public static GameObject selectedObject;
 	public static ControlScheme currentScheme = ControlScheme.Mouse;
 
-	/// <summary>How long the pointer rests on an object before it gets OnTooltip(true).</summary>
-	public float tooltipDelay = 1f;
+	// How long the pointer rests on an object before it gets OnTooltip(true)
+	const float tooltipDelay = 1f;
 
 	static GameObject mHover;
 	static GameObject mTooltip;
