@@ -105,10 +105,8 @@ public class NightTests : HostTest
 		foreach (string cause in new[] { "Hunger", "Fatigue", "Sickness", "Injury", "Depression" })
 		{
 			int deaths, ofCause = CharacterEntity.__Characters.Count(c => c._DeathCause == cause);
-			bool achieved;
 			SteamUserStats.GetStat(cause + "Deaths", out deaths);
-			SteamUserStats.GetAchievement("Death" + cause, out achieved);
-			Assert.Equal(new object[] { ofCause, ofCause > 0 }, new object[] { deaths, achieved });
+			Assert.Equal(new object[] { ofCause, ofCause > 0 }, new object[] { deaths, Achieved("Death" + cause) });
 		}
 		int total;
 		SteamUserStats.GetStat("TotalDeaths", out total);
