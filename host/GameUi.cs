@@ -382,6 +382,8 @@ public static partial class Scenes
 		}).ToArray();
 		Transform traits = Ui.Go("Traits", defaultPage).transform;
 		Ui.Set(popup, "_traitsDisplays", Enumerable.Range(0, __NB_TRAITS).Select(i => Ui.Fill(Ui.Add<CharacterTraitDisplay>("Trait" + i, traits))).ToArray());
+		foreach (Transform trait in traits)
+			trait.gameObject.AddComponent<BoxCollider>(); // for their tooltips
 		foreach (string skill in GameAssets.__Skills)
 		{
 			CharacterSkillGauge gauge = Ui.Add<CharacterSkillGauge>("Skill_" + skill, popup.SkillsPage.transform);

@@ -59,13 +59,15 @@ public class SheetTests : HostTest
 		Assert.DoesNotContain("Opinion_Winters", sheet);
 		// No skill point to spend
 		Assert.Null(GameObject.Find("DistributeSkillPointBtn"));
-		// Tooltips, once the pointer rests on a skill, a state, an opinion; gone when it moves on
+		// Tooltips, once the pointer rests on a skill, a state, an opinion, a found trait; gone when it moves on
 		Play("hover SkillsPage/Skill_Strength", "wait 1");
 		Assert.Contains("Tooltip/TooltipLbl: " + Character("Winters").GetSkillTooltipText("Strength"), Screen);
 		Play("hover DefaultPage/FatigueGauge", "wait 1");
 		Assert.Contains("Tooltip/TooltipLbl: " + Character("Winters").GetStateTooltipText("Fatigue"), Screen);
 		Play("hover Opinion_Julia", "wait 1");
 		Assert.Contains("Tooltip/TooltipLbl: " + Character("Winters").GetOpinionTooltipText(Character("Julia")), Screen);
+		Play("hover Trait0", "wait 1");
+		Assert.Contains("Tooltip/TooltipLbl: • " + DataLookup.GetTrait(Character("Winters")._TraitsIds[0]).GetDesc(null), Screen);
 		Play("hover CharacterSheetPopup/NextCharBtn", "wait 1");
 		Assert.DoesNotContain("TooltipLbl", Screen);
 
