@@ -325,7 +325,7 @@ public static class GameRooms
 
 	static CampEntityAction CampAction(GameObject go, string entityName, string effectsListId)
 	{
-		CampEntityAction action = go.AddComponent<CampEntityAction>();
+		CampEntityAction action = Ui.Add<CampEntityAction>("CampAction", go.transform);
 		action.Name = Constants.__ENTITY_CAMP_ACTION_PREFIX + entityName;
 		action.EffectsListId = effectsListId;
 		// Working together shifts the actors' opinions of each other

@@ -192,7 +192,7 @@ public abstract class DataUsableItemEffect
 			}
 		}
 		
-		multiplier = multiplier / nb * 0.01f * 0.5f;
+		multiplier = nb == 0 ? 0f : multiplier / nb * 0.01f * 0.5f;
 		
 		return multiplier;
 	}

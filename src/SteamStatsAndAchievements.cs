@@ -280,7 +280,10 @@ internal class SteamStatsAndAchievements : TPSingleton<SteamStatsAndAchievements
 				// load achievements
 				foreach (Achievement_t ach in m_Achievements)
 				{
+					// An achievement unlocked before the stats arrived is set again
+					bool achievedBeforeStats = ach.m_bAchieved;
 					bool ret = SteamUserStats.GetAchievement(ach.m_eAchievementID.ToString(), out ach.m_bAchieved);
+					if (achievedBeforeStats) UnlockAchievement(ach);
 					if (ret)
 					{
 						ach.m_strName = SteamUserStats.GetAchievementDisplayAttribute(ach.m_eAchievementID.ToString(), "name");

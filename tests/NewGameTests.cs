@@ -25,4 +25,21 @@ public class NewGameTests : HostTest
 		Play("key I", "wait 1");
 		Assert.Contains("[InventoryPopup]", Screen);
 	}
+
+	[Fact]
+	public void WithoutAStartDialogueTheNewGameStillStartsAndTakesInput()
+	{
+		PlayerPrefs.SetInt("SkipTuto", 1);
+		Host.Start("MainMenu");
+		Play("wait 1", "click NewGameBtn", "wait 1", "click Slot0", "wait 2", "key Escape");
+		for (int i = 0; i < 400 && Scene != "Game"; i++)
+			Engine.Frame();
+		// The Game scene's Logic, as its inspector leaves it by default
+		Logic.Get().StartDialogue = DialoguerDialogues.None;
+		Play("wait 8");
+
+		Assert.DoesNotContain("[DialogPopup]", Screen);
+		Play("key I", "wait 1");
+		Assert.Contains("[InventoryPopup]", Screen);
+	}
 }

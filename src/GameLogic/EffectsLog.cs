@@ -160,7 +160,7 @@ public class EffectsLog : TPSingleton<EffectsLog>
 	{
 		FlushDynamicLog();
 
-		_dynamicLogEntries = _dynamicLogEntriesBckup;
+		_dynamicLogEntries = clearBckup ? _dynamicLogEntriesBckup : new List<DynamicLogEntry>(_dynamicLogEntriesBckup);
 
 		if(clearBckup)
 		{

@@ -60,7 +60,7 @@ public class SaveManager : TPSingleton<SaveManager>
 	protected override void Start()
 	{
 		base.Start();
-		if (loadId != -2) Load(loadId);
+		if (_IsLoadedGame) Load(loadId == -2 ? -1 : loadId);
 	}
 
 	protected override void Update()

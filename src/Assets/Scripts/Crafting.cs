@@ -72,7 +72,7 @@ public class Crafting : TPSingleton<Crafting>
 	public float _CurrentResearchNeededValue { get { return _CurrentResearchIndex >= DataLookup._craftableItems.Length ? 0.0f : DataLookup._craftableItems[_CurrentResearchIndex]._ResearchDifficulty; } }
 	public float _CurrentResearchValuePercentage
 	{
-		get { return (float)_CurrentResearchValue / (float)DataLookup._craftableItems[_CurrentResearchIndex]._ResearchDifficulty * 100.0f; }
+		get { return _IsResearchComplete ? 100.0f : (float)_CurrentResearchValue / (float)DataLookup._craftableItems[_CurrentResearchIndex]._ResearchDifficulty * 100.0f; }
 	}
 	
 	

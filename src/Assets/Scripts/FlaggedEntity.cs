@@ -28,12 +28,12 @@ public class FlaggedEntity : TPBehavior
 		
 		flag.ValueChanged += OnFlagValueChanged;
 		
+		_myEntity = GetComponent<Entity>();
+
 		if (GameFlags.Get()._IsInited)
 		{
 			OnFlagValueChanged(flag.value);
 		}
-		
-		_myEntity = GetComponent<Entity>();
 	}
 	
 	private void OnFlagValueChanged(bool val)

@@ -159,7 +159,7 @@ public class Inventory : TPSingleton<Inventory>
 	
 	public bool SpoilFood()
 	{
-        bool spoiled = true;
+        bool spoiled = false;
 
         DataInventoryEntry entry;
         DataItem item, transformedItem;
@@ -186,6 +186,7 @@ public class Inventory : TPSingleton<Inventory>
 
                 AddItem(entry.ItemId, -nb, true);
                 AddItem(DataLookup._DailyTransformedItems[i]._TransformedItemId, nb, true);
+                spoiled = true;
 			}
         }
         
@@ -195,7 +196,7 @@ public class Inventory : TPSingleton<Inventory>
             EffectsLog.Get().AddEmptyLine();
         }
 
-		return !spoiled;
+		return spoiled;
 	}
 
     //--------------------------------------------------

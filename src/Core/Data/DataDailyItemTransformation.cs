@@ -15,7 +15,7 @@ public class DataDailyItemTransformation
 		_ItemId = itemId;
 		_TransformedItemId = transformedItemId;
 		_PercentageRange = percentageRange;
-		if (_PercentageRange.y > _PercentageRange.x)
+		if (_PercentageRange.x > _PercentageRange.y)
 		{
 			var swap = _PercentageRange.x;
 			_PercentageRange.x = _PercentageRange.y;

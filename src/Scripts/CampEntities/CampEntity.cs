@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Entity of the camp to which characters are assigned through its slots: at each time advance, the CampRoom runs its CampEntityAction (on the same GameObject) with them
+/// Entity of the camp to which characters are assigned through its slots: at each time advance, the CampRoom runs its CampEntityAction (on a child) with them
 /// </summary>
 public class CampEntity : Entity
 {
@@ -43,7 +43,7 @@ public class CampEntity : Entity
 	{
 		base.Awake();
 
-		_Action = GetComponent<CampEntityAction>();
+		_Action = GetComponentInChildren<CampEntityAction>();
 
 		for (int i = 0; i < Slots.Count; i++)
 		{

@@ -33,7 +33,7 @@ public class FileLoader
         }
         catch (Exception e)
         {
-            Console.WriteLine("{0}\n", e.Message);
+            Debug.LogError(e.Message);
             return null;
         }
     }
@@ -70,7 +70,7 @@ public class FileLoader
         }
         catch (Exception e)
         {
-            Console.WriteLine("{0}\n", e.Message);
+            Debug.LogError(e.Message);
             return null;
         }
     }

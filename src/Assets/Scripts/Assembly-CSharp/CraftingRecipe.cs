@@ -181,7 +181,7 @@ public class CraftingRecipe : TPBehavior
         MaterialsLbl.text = string.Format("{0}{1}", "[9E393A]", materialsStr);
         DoneLbl.gameObject.SetActive(true);
         CompletionGaugeGO.gameObject.SetActive(false);
-        isSelectable = false;
+        _isSelectable = isSelectable = false;
       }
       else
       {
@@ -205,7 +205,7 @@ public class CraftingRecipe : TPBehavior
     }
     else
     {
-      isSelectable = false;
+      _isSelectable = isSelectable = false;
       ToBeResearchedLbl.gameObject.SetActive(true);
       NameLbl.gameObject.SetActive(false);
       NameLbl.text = string.Format("{0}{1}", "[9E393A]", "???");

@@ -2517,6 +2517,7 @@ public class CharacterEntity : LivingEntity
 			return 0;
 
 		float res = 0;
+		int nbPairs = 0;
 
 		for(int i = 0; i < characters.Count; i ++)
 		{
@@ -2532,10 +2533,11 @@ public class CharacterEntity : LivingEntity
 					continue;
 
 				res += characters[i].GetOpinionValue(characters[j].Name);
+				nbPairs ++;
 			}
 		}
 
-		res /= characters.Count * (characters.Count - 1);
+		res /= Mathf.Max(1, nbPairs);
 
 		return res;
 	}

@@ -348,11 +348,12 @@ public class Room : TPBehavior
 			GameObject entityPrefab;
 			for (int i = 0; i < _SavedData.EntitiesNames.Count; i++)
 			{
-				if (string.IsNullOrEmpty(_SavedData.EntitiesNames[i])) { continue; }
+				if (string.IsNullOrEmpty(_SavedData.EntitiesNames[i])) { _SavedData.EntitiesNames.RemoveAt(i--); continue; }
 
 				if ((entityPrefab = Resources.Load("Prefabs/RoomEntities/" + _SavedData.EntitiesNames[i]) as GameObject) == null)
 				{
 					TPDebug.LogWarning(string.Format("Init => loading entities from save: entity \"{0}\" not found in Resources. Aborting its instantiation.", _SavedData.EntitiesNames[i]), this);
+					_SavedData.EntitiesNames.RemoveAt(i--);
 					continue;
 				}
 

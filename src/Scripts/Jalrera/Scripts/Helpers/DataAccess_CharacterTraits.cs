@@ -57,7 +57,7 @@ public class DataCharacterTraits : ScriptableObject
 
 		string nextTrait = null;
 
-		if(Random.value <= 0.8f || _remainingNegativeTraitsIds.Count == 0)
+		if((Random.value <= 0.8f && _remainingPositiveTraitsIds.Count > 0) || _remainingNegativeTraitsIds.Count == 0)
 		{
 			// If there's still places in the positives
 			if(_remainingPositiveTraitsIds.Count > 0)

@@ -35,7 +35,7 @@ public class CampEntityAction : TPBehavior
 
 		if(base.transform.parent != null)
 		{
-			_OwnerEntity = base.transform.GetComponent<CampEntity>();
+			_OwnerEntity = base.transform.parent.GetComponent<CampEntity>();
 		}
 	}
 

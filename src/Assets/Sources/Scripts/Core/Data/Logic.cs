@@ -463,13 +463,12 @@ public class Logic : TPSingleton<Logic>
 	IEnumerator FirstDialogue()
 	{
 		DataDialogue dialogue = DataLookup.GetDialogue(StartDialogue);
-		if (dialogue == null) yield break;
 
 		TPSingleton<ParallaxScrollingCam>.Get().EnableManualScrolling(false, true);
 
 		yield return StartCoroutine(WaitForNewGameTransition());
 
-		dialogue.Play();
+		if (dialogue != null) dialogue.Play();
 
 		while (TPSingleton<Logic>.Get().DialogPopup.Visible)
 			yield return null;
