@@ -242,9 +242,10 @@ public static partial class Scenes
 			choice.StateGauge = StateGauge(choice.StateGaugeContainerGO.transform, "StateGauge", null);
 			popup.PossibleActors[i] = Ui.Fill(choice);
 		}
-		popup.ResultGaugeGo = Ui.Go("ResultGauge", popup.transform);
+		Transform result = Ui.Go("Result", popup.transform).transform;
+		popup.ResultGaugeGo = Ui.Go("ResultGauge", result);
 		popup.ActionResultGauge = Ui.Fill(Ui.Add<ActionResultGauge>("ActionResultGauge", popup.ResultGaugeGo.transform));
-		popup.ResultTextGo = Ui.Go("ResultText", popup.transform);
+		popup.ResultTextGo = Ui.Go("ResultText", result);
 		popup.ActionResultLbl = Ui.Label(popup.ResultTextGo.transform, "ActionResultLbl");
 		popup.OkButton = Ui.Button(popup.transform, "OkBtn", "Popup_Ok", popup, "OnClickOK");
 		popup.OkButton.onClick.Add(new EventDelegate(popup, "Hide"));

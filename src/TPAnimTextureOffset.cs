@@ -37,7 +37,7 @@ public class TPAnimTextureOffset : TPBehavior
 			return;
 		}
 
-		_mat.mainTextureOffset += DeltaOffset * SpeedMultiplier;
+		_mat.mainTextureOffset += DeltaOffset * SpeedMultiplier * Time.deltaTime;
 	}
 
 	// Called during a physics frame
@@ -62,6 +62,12 @@ public class TPAnimTextureOffset : TPBehavior
 	protected override void OnDisable()
 	{
 		base.OnDisable();
+	}
+
+	// Called when the object is destroyed: the material instance made in Awake goes with it
+	protected void OnDestroy()
+	{
+		Destroy(_mat);
 	}
 
 	// Call order : Awake() - OnEnable() - Reset() - Start()

@@ -216,6 +216,7 @@ public class DisplayManager : TPSingleton<DisplayManager>
 		else
 		{
 			ResetCamerasRects();
+			_pendingLetterBoxing = false;
 		}
 	}
 

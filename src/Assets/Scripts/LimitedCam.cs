@@ -57,12 +57,12 @@ public class LimitedCam : TPSingleton<LimitedCam>
 		}
 		else if (MotionType == E_MotionType.Rotate)
 		{
-			_transform.localRotation = Quaternion.Euler(new Vector3(-mousePos.y * RotateMaxValue, mousePos.x * RotateMaxValue, _transform.localRotation.z));
+			_transform.localRotation = Quaternion.Euler(new Vector3(-mousePos.y * RotateMaxValue, mousePos.x * RotateMaxValue, _transform.localEulerAngles.z));
 		}
 		else
 		{
 			_transform.localPosition = new Vector3(-mousePos.x * MoveMaxValue, -mousePos.y * MoveMaxValue, _transform.localPosition.z);
-			_transform.localRotation = Quaternion.Euler(new Vector3(-mousePos.y * RotateMaxValue, mousePos.x * RotateMaxValue, _transform.localRotation.z));
+			_transform.localRotation = Quaternion.Euler(new Vector3(-mousePos.y * RotateMaxValue, mousePos.x * RotateMaxValue, _transform.localEulerAngles.z));
 		}
 	}
 

@@ -384,7 +384,7 @@ public class Entity : TPBehavior
 	/// <returns>A Vector2 (between 0 and 1) representing the position of the entity in viewport space</returns>
 	public virtual Vector2 GetCenter()
 	{
-		return (Vector2)Camera.main.WorldToViewportPoint(OptionalRefSpriteRenderer.transform.position + new Vector3(0f, (OptionalRefSpriteRenderer).bounds.size.y * (1f - TPHelpers.GetSpritePivot(OptionalRefSpriteRenderer.sprite).y) * 0.5f, 0f));
+		return (Vector2)Camera.main.WorldToViewportPoint(OptionalRefSpriteRenderer.transform.position + new Vector3(0f, (OptionalRefSpriteRenderer).bounds.size.y * (0.5f - TPHelpers.GetSpritePivot(OptionalRefSpriteRenderer.sprite).y), 0f));
 	}
 
 	/// <summary>

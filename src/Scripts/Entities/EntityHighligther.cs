@@ -68,7 +68,7 @@ public class EntityHighligther : TPSingleton<EntityHighligther>
 	{
 		Entity entity = (_selectedEntity != null ? _selectedEntity : _hoveredEntity);
 
-		if (_HoveredCampEntitySlot != null)
+		if (_HoveredCampEntitySlot != null && !_hoverHidden)
 		{
 			EntityNameLbl.text = _HoveredCampEntitySlot._Name;
 			EntityNameLbl.transform.localPosition = _HoveredCampEntitySlot.GetTop(true, true);

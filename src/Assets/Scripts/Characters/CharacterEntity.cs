@@ -1252,7 +1252,7 @@ public class CharacterEntity : LivingEntity
 		string name = GetSkillName(id);
 
 		//Error
-		if(base.name == "Error")
+		if(name == "Error")
 		{
 			TPDebug.LogError(string.Format("GetSkillTooltipText() => id \"{0}\" not found! Aborting..", id), this);
 			return null;
@@ -1306,7 +1306,6 @@ public class CharacterEntity : LivingEntity
 
 			txt = string.Format("{0}\n\n• {1}", txt, skillBasedEffDisplay);
 			txt = string.Format("{0}\n• {1}", txt, Localization.Format("TOOLTIP_Skill_CampActionStateChange_Fighting", TPHelpers.NguiFormattedSignedAndColoredFloatDisplay(-GetSkillDisplayActionModifier(id), true, false, true), DataLookup.GetStateName("Injury")));
-			txt = string.Format("{0}\n\n• {1}", txt, skillBasedEffDisplay);
 		}
 		else if(id == "Intelligence")
 		{

@@ -263,7 +263,7 @@ public class ParallaxScrollingCam : TPSingleton<ParallaxScrollingCam>
 			{
 				_transform.localRotation = Quaternion.Euler(new Vector3(-mousePos.y * RotateMaxValue, 
 				                                                        mousePos.x * RotateMaxValue, 
-				                                                        _transform.localRotation.z));
+				                                                        _transform.localEulerAngles.z));
 			}
 			else if(ParallaxMotionType == E_ParallaxMotionType.MoveRotate)
 			{
@@ -273,7 +273,7 @@ public class ParallaxScrollingCam : TPSingleton<ParallaxScrollingCam>
 
 				_transform.localRotation = Quaternion.Euler(new Vector3(-mousePos.y * RotateMaxValue,
                        													 mousePos.x * RotateMaxValue,
-                                                                         _transform.localRotation.z));	
+                                                                         _transform.localEulerAngles.z));	
 
 			}
 

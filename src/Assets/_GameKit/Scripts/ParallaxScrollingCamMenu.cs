@@ -233,13 +233,13 @@ public class ParallaxScrollingCamMenu : TPSingleton<ParallaxScrollingCamMenu> {
 			} else if (this.ParallaxMotionType == E_ParallaxMotionType.Rotate) {
 				_transform.localRotation = Quaternion.Euler(new Vector3(-p.y * this.RotateMaxValue, 
 			        	                                     				  p.x * this.RotateMaxValue, 
-			        	                                     					_transform.localRotation.z));
+			        	                                     					_transform.localEulerAngles.z));
 			} else if (this.ParallaxMotionType == E_ParallaxMotionType.MoveRotate) {
 				
 				_transform.localPosition = _posScrollOffset + new Vector3(-p.x * this.MoveMaxValue.x, -p.y * this.MoveMaxValue.y, _transform.localPosition.z);
 				_transform.localRotation = Quaternion.Euler(new Vector3(-p.y * this.RotateMaxValue, 
 			        	                                     					  p.x * this.RotateMaxValue, 
-			        	                                     					  _transform.localRotation.z));
+			        	                                     					  _transform.localEulerAngles.z));
 			}
 		}
 	}

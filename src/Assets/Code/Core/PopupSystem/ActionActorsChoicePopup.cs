@@ -126,10 +126,12 @@ public class ActionActorsChoicePopup : ScalingPopup
         if (_actionToPerform.ResultDisplayType == E_CActionResultDisplayType.NumericResult)
         {
             ResultGaugeGo.SetActive(false);
+            ResultTextGo.SetActive(true);
         }
         else if (_actionToPerform.ResultDisplayType == E_CActionResultDisplayType.ProgressGauge)
         {
             ResultTextGo.SetActive(false);
+            ResultGaugeGo.SetActive(true);
         }
         else //missions
         {

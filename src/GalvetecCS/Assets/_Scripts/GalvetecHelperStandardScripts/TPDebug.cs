@@ -107,6 +107,8 @@ public class TPDebug
 	{
 		if(enable)
 		{
+			if(_onscreenDisplayGO != null)
+				UnityEngine.Object.DestroyImmediate(_onscreenDisplayGO);
 			_onscreenDisplayGO = new GameObject("Debug Onscreen Display", typeof(GUIText));
 			_onscreenDisplayGO.hideFlags = HideFlags.HideAndDontSave;
 			_onscreenDisplayGO.transform.position = new Vector3(0,0,0);

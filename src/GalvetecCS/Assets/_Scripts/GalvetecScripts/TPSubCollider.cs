@@ -57,7 +57,9 @@ public class TPSubCollider : TPBehavior
 			if(_ComponentToTrigger._extendedDebug.Logs)
 				TPDebug.Log(methodName, this);
 			
-			_ComponentToTrigger.GetType().GetMethod(methodName).Invoke(_ComponentToTrigger, parameters);
+			MethodInfo method = _ComponentToTrigger.GetType().GetMethod(methodName);
+			if(method != null)
+				method.Invoke(_ComponentToTrigger, parameters);
 		}
 	}
 	#region common methods

@@ -590,7 +590,7 @@ public class DayManager : TPSingleton<DayManager>
 		get { return SkyBlendRenderer.color.a; }
 		protected set
 		{
-			SkyRenderer.color = new Color(SkyBlendRenderer.color.r, SkyBlendRenderer.color.g, SkyBlendRenderer.color.b, Mathf.Clamp01(1.0f - value));
+			SkyRenderer.color = new Color(SkyRenderer.color.r, SkyRenderer.color.g, SkyRenderer.color.b, Mathf.Clamp01(1.0f - value));
 			SkyBlendRenderer.color = new Color(SkyBlendRenderer.color.r, SkyBlendRenderer.color.g, SkyBlendRenderer.color.b, Mathf.Clamp01(value));
 		}
 	}

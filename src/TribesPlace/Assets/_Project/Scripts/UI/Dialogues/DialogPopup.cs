@@ -317,7 +317,8 @@ public class DialogPopup : ScalingPopup
 
 	public void OnFinishTypewriter()
 	{
-		_speakerFace.StopSpeakerAnims();
+		if (_speakerFace != null)
+			_speakerFace.StopSpeakerAnims();
 		_clickToContinueLbl.gameObject.SetActive(true);
 	}
 	#endregion
