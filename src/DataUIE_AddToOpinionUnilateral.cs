@@ -8,7 +8,7 @@ public class DataUIE_AddToOpinionUnilateral : DataUsableItemEffect
 	// SYSTEM ==================================================================
 	
 	// Constructor ---------------------------------------------
-	public DataUIE_AddToOpinionUnilateral(Vector2 valueRange, string skillMultiplierId, string skillCheckId, bool invertedSkillCheck=false, bool addXpToSkill=true, string targetType="Actors", bool addlnjuryIfInjured=false) : base(valueRange, skillMultiplierId, skillCheckId, invertedSkillCheck, addXpToSkill, targetType, addlnjuryIfInjured)
+	public DataUIE_AddToOpinionUnilateral(Vector2 valueRange, string skillMultiplierId, string skillCheckId, bool invertedSkillCheck=false, bool addXpToSkill=true, string targetType="Actors", bool addInjuryIfInjured=false) : base(valueRange, skillMultiplierId, skillCheckId, invertedSkillCheck, addXpToSkill, targetType, addInjuryIfInjured)
 	{
 		_bonusType = E_BonusType.TowardsPositive;
 	}

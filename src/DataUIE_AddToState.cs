@@ -11,7 +11,7 @@ public class DataUIE_AddToState : DataUsableItemEffect
 	
 	
 	// Constructor ---------------------------------------------
-	public DataUIE_AddToState(string stateId, Vector2 valueRange, string skillMultiplierId, string skillCheckId, bool invertedSkillCheck=false, bool addXpToSkill=true, string targetType="Actors", bool addlnjuryIfInjured=false) : base(valueRange, skillMultiplierId, skillCheckId, invertedSkillCheck, addXpToSkill, targetType, addlnjuryIfInjured)
+	public DataUIE_AddToState(string stateId, Vector2 valueRange, string skillMultiplierId, string skillCheckId, bool invertedSkillCheck=false, bool addXpToSkill=true, string targetType="Actors", bool addInjuryIfInjured=false) : base(valueRange, skillMultiplierId, skillCheckId, invertedSkillCheck, addXpToSkill, targetType, addInjuryIfInjured)
 	{
 		_stateId = stateId;
 		_bonusType = E_BonusType.TowardsNegative;

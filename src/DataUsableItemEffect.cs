@@ -13,7 +13,7 @@ public abstract class DataUsableItemEffect
 	
 	protected readonly string _skillMultiplierId;
 	protected readonly bool _addXpToSkill;
-	protected readonly bool _addlnjuryIfInjured;
+	protected readonly bool _addInjuryIfInjured;
 	
 	protected readonly string _skillCheckId;
 	protected readonly bool _invertedSkillCheck;
@@ -35,7 +35,7 @@ public abstract class DataUsableItemEffect
 	
 	
 	// Constructor ---------------------------------------------
-	public DataUsableItemEffect(Vector2 valueRange, string skillMultiplierId, string skillCheckId, bool invertedSkillCheck=false, bool addXpToSkill=true, string targetType="Actors", bool addlnjuryIfInjured=false)
+	public DataUsableItemEffect(Vector2 valueRange, string skillMultiplierId, string skillCheckId, bool invertedSkillCheck=false, bool addXpToSkill=true, string targetType="Actors", bool addInjuryIfInjured=false)
 	{
         if (valueRange.x<=valueRange.y)
 			_valueRange = valueRange;
@@ -46,7 +46,7 @@ public abstract class DataUsableItemEffect
 		_skillCheckId = skillCheckId;
 		_invertedSkillCheck = invertedSkillCheck;
 		_addXpToSkill = addXpToSkill;
-		_addlnjuryIfInjured = addlnjuryIfInjured;
+		_addInjuryIfInjured = addInjuryIfInjured;
 		_targetType = targetType;
 	}
 	// -------------------------------------------------------
@@ -67,7 +67,7 @@ public abstract class DataUsableItemEffect
 		if(overridedTargets != null)
 			targets = overridedTargets;
 		
-		if(_addlnjuryIfInjured)
+		if(_addInjuryIfInjured)
 		{
 			for(int c = 0; c < targets.Count; c++)
 			{

@@ -10,7 +10,7 @@ public class DataUIE_AddToResearch : DataUsableItemEffect
         bool invertedSkillCheck = false,
         bool addXpToSkill = true,
         string targetType = "Actors",
-        bool addlnjuryIfInjured = false)
+        bool addInjuryIfInjured = false)
         : base(
             valueRange,
             skillMultiplierId,
@@ -18,7 +18,7 @@ public class DataUIE_AddToResearch : DataUsableItemEffect
             invertedSkillCheck,
             addXpToSkill,
             targetType,
-            addlnjuryIfInjured)
+            addInjuryIfInjured)
     {
         // IMPORTANT: Special case: only towards positive industry multipliers (override industry multiplier);
         _bonusType = E_BonusType.TowardsPositive;

@@ -16,7 +16,7 @@ public class DataUIE_GiveItem : DataUsableItemEffect
         bool invertedSkillCheck = false,
         bool addXpToSkill = true,
         string targetType = "Actors",
-        bool addlnjuryIfInjured = false)
+        bool addInjuryIfInjured = false)
         : this(
             itemId,
             false,
@@ -26,7 +26,7 @@ public class DataUIE_GiveItem : DataUsableItemEffect
             invertedSkillCheck,
             addXpToSkill,
             targetType,
-            addlnjuryIfInjured)
+            addInjuryIfInjured)
     { }
 
     // Simple constructor for when no multiplier or skillcheck are to be used.
@@ -54,7 +54,7 @@ public class DataUIE_GiveItem : DataUsableItemEffect
         bool invertedSkillCheck = false,
         bool addXpToSkill = true,
         string targetType = "Actors",
-        bool addlnjuryIfInjured = false)
+        bool addInjuryIfInjured = false)
         : base(
             valueRange,
             skillMultiplierId,
@@ -62,7 +62,7 @@ public class DataUIE_GiveItem : DataUsableItemEffect
             invertedSkillCheck,
             addXpToSkill,
             targetType,
-            addlnjuryIfInjured)
+            addInjuryIfInjured)
     {
         _itemId = itemId;
         _multiplyByTargetsCount = multiplyByTargetsCount;

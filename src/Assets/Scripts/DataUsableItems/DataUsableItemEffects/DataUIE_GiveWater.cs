@@ -12,7 +12,7 @@ public class DataUIE_GiveWater : DataUsableItemEffect
         bool invertedSkillCheck = false,
         bool addXpToSkill = true,
         string targetType = "Actors",
-        bool addlnjuryIfInjured = false)
+        bool addInjuryIfInjured = false)
         : base(
             valueRange,
             skillMultiplierId,
@@ -20,7 +20,7 @@ public class DataUIE_GiveWater : DataUsableItemEffect
             invertedSkillCheck,
             addXpToSkill,
             targetType,
-            addlnjuryIfInjured)
+            addInjuryIfInjured)
     { }
 
     // No multiplier or skillcheck.

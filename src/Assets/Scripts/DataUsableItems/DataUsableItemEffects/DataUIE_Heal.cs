@@ -17,7 +17,7 @@ public class DataUIE_Heal : DataUsableItemEffect
         bool invertedSkillCheck = false,
         bool addXpToSkill = true,
         string targetType = "Actors",
-        bool addlnjuryIfInjured = false)
+        bool addInjuryIfInjured = false)
         : base(
             valueRange,
             skillMultiplierId,
@@ -25,7 +25,7 @@ public class DataUIE_Heal : DataUsableItemEffect
             invertedSkillCheck,
             addXpToSkill,
             targetType,
-            addlnjuryIfInjured)
+            addInjuryIfInjured)
     {
         // IMPORTANT: These kind of effect can't benefit from positive multipliers: (override industry multiplier);
         _bonusType = E_BonusType.TowardsNegative;

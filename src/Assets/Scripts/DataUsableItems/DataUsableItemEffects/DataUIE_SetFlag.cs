@@ -13,7 +13,7 @@ public class DataUIE_SetFlag : DataUsableItemEffect
         bool invertedSkillCheck = false,
         bool addXpToSkill = true,
         string targetType = "Actors",
-        bool addlnjuryIfInjured = false)
+        bool addInjuryIfInjured = false)
         : base(
             Vector2.zero,
             null,
@@ -21,7 +21,7 @@ public class DataUIE_SetFlag : DataUsableItemEffect
             invertedSkillCheck,
             addXpToSkill,
             targetType,
-            addlnjuryIfInjured)
+            addInjuryIfInjured)
     {
         _flagId = flagId;
         _newVal = newVal;

@@ -15,7 +15,7 @@ public class DataUIE_TransformItems : DataUsableItemEffect
         bool invertedSkillCheck = false,
         bool addXpToSkill = true,
         string targetType = "Actors",
-        bool addlnjuryIfInjured = false)
+        bool addInjuryIfInjured = false)
         : base(
             valueRange,
             skillMultiplierId,
@@ -23,7 +23,7 @@ public class DataUIE_TransformItems : DataUsableItemEffect
             invertedSkillCheck,
             addXpToSkill,
             targetType,
-            addlnjuryIfInjured)
+            addInjuryIfInjured)
     {
         _sourceItemIds = sourceItemIds;
         _targetItemId = targetItemId;
