@@ -43,11 +43,11 @@ public class DataUIE_AddToTraitXp : DataUsableItemEffect
             return false;
 
         // Only characters that can unlock a new trait
-        List<CharacterEntity> charactersInVisibleState = CharacterEntity.GetCharactersFromListThatCanUnlockTraits(targets);
-        if (charactersInVisibleState == null || charactersInVisibleState.Count == 0)
+        List<CharacterEntity> charactersThatCanUnlockTraits = CharacterEntity.GetCharactersFromListThatCanUnlockTraits(targets);
+        if (charactersThatCanUnlockTraits == null || charactersThatCanUnlockTraits.Count == 0)
             return false;
         
-        CharacterEntity randChar = charactersInVisibleState[Random.Range(0, charactersInVisibleState.Count)];
+        CharacterEntity randChar = charactersThatCanUnlockTraits[Random.Range(0, charactersThatCanUnlockTraits.Count)];
         CActionEffect.AddToCharacterTraitXp(randChar, GetValue(new List<CharacterEntity>{randChar}));
         return true;
     }
