@@ -47,10 +47,10 @@ public class DataUIE_ExecuteListsOnFlagsValues : DataUsableItemEffect
         {
             if (_flaggedLists[i] != null)
             {
-                string eventId = _flaggedLists[i].GetDataUIEListId();
-                if (!string.IsNullOrEmpty(eventId))
+                string effectsListId = _flaggedLists[i].GetDataUIEListId();
+                if (!string.IsNullOrEmpty(effectsListId))
                 {
-                    if (!CActionEffect.ApplyEffectsList(targets, eventId))
+                    if (!CActionEffect.ApplyEffectsList(targets, effectsListId))
                         return false;
 
                 }
@@ -68,9 +68,9 @@ public class DataUIE_ExecuteListsOnFlagsValues : DataUsableItemEffect
         {
             if (_flaggedLists[i] != null)
             {
-                DataUsableItemEffectList eventList = _flaggedLists[i].GetDataUIEList();
-                if (eventList != null)
-                    return Mathf.RoundToInt(eventList.GetActionPower(targets));
+                DataUsableItemEffectList effectsList = _flaggedLists[i].GetDataUIEList();
+                if (effectsList != null)
+                    return Mathf.RoundToInt(effectsList.GetActionPower(targets));
             }
         }
         return -1;
