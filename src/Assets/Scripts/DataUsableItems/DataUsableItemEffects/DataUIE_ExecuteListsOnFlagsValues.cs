@@ -104,8 +104,7 @@ public class DataUIE_ExecuteListsOnFlagsValues : DataUsableItemEffect
             GameFlag flag = TPSingleton<GameFlags>.Get(false).GetFlag(_flagId);
             if (flag != null && flag.value == _flagNeedsToBeTrue)
             {
-                DataUsableItemEffectList effect = DataLookup.GetEffectsList(_effectsListId);
-                return effect;
+                return DataLookup.GetEffectsList(_effectsListId);
             }
             return null;
         }

@@ -98,8 +98,7 @@ public class DataUIE_GiveItem : DataUsableItemEffect
 
     public override Vector2 GetEstimatedResults(List<CharacterEntity> targets)
     {
-        Vector2 estimatedResult = _valueRange * GetTotalBonusMultiplier(targets, false, false) * (_multiplyByTargetsCount ? targets.Count : 1);
-        return estimatedResult;
+        return _valueRange * GetTotalBonusMultiplier(targets, false, false) * (_multiplyByTargetsCount ? targets.Count : 1);
     }
 
     #endregion // OVERRIDES
