@@ -10,10 +10,10 @@ public class DataTrait_OpinionOnMeMult : DataTrait
 	{
 		if (_IsPositive)
 		{
-			if (_ConcernsOpinionIncrease) { return "{0} {1}".Form(Localization.Format("TOOLTIP_Trait_OpinionIncreaseFaster", defaultColorEncoded ?? "[-]"), "({1}[b]x{2}[/b]{0})".Form(defaultColorEncoded ?? "[-]", _nguiEncodedCol, 2f)); }
-			return "{0} {1}".Form(Localization.Format("TOOLTIP_Trait_OpinionDecreaseSlower", defaultColorEncoded ?? "[-]"), "({1}[b]x{2}[/b]{0})".Form(defaultColorEncoded ?? "[-]", _nguiEncodedCol, 0.5f));
+			if (_ConcernsOpinionIncrease) { return "{0} {1}".Form(Localization.Format("TOOLTIP_Trait_OpinionIncreaseFaster", defaultColorEncoded ?? "[-]"), "({1}[b]x{2}[/b]{0})".Form(defaultColorEncoded ?? "[-]", _nguiEncodedCol, DataLookup.__TRAITS_OPINIONS_OF_OTHERS_UP_MULT_UP)); }
+			return "{0} {1}".Form(Localization.Format("TOOLTIP_Trait_OpinionDecreaseSlower", defaultColorEncoded ?? "[-]"), "({1}[b]x{2}[/b]{0})".Form(defaultColorEncoded ?? "[-]", _nguiEncodedCol, DataLookup.__TRAITS_OPINIONS_OF_OTHERS_DOWN_MULT_UP));
 		}
-		if (_ConcernsOpinionIncrease) { return "{0} {1}".Form(Localization.Format("TOOLTIP_Trait_OpinionIncreaseSlower", defaultColorEncoded ?? "[-]"), "({1}[b]x{2}[/b]{0})".Form(defaultColorEncoded ?? "[-]", _nguiEncodedCol, 0.5f)); }
-		return "{0} {1}".Form(Localization.Format("TOOLTIP_Trait_OpinionDecreaseQuicker", defaultColorEncoded ?? "[-]"), "({1}[b]x{2}[/b]{0})".Form(defaultColorEncoded ?? "[-]", _nguiEncodedCol, 2f));
+		if (_ConcernsOpinionIncrease) { return "{0} {1}".Form(Localization.Format("TOOLTIP_Trait_OpinionIncreaseSlower", defaultColorEncoded ?? "[-]"), "({1}[b]x{2}[/b]{0})".Form(defaultColorEncoded ?? "[-]", _nguiEncodedCol, DataLookup.__TRAITS_OPINIONS_OF_OTHERS_UP_MULT_DOWN)); }
+		return "{0} {1}".Form(Localization.Format("TOOLTIP_Trait_OpinionDecreaseQuicker", defaultColorEncoded ?? "[-]"), "({1}[b]x{2}[/b]{0})".Form(defaultColorEncoded ?? "[-]", _nguiEncodedCol, DataLookup.__TRAITS_OPINIONS_OF_OTHERS_DOWN_MULT_DOWN));
 	}
 }

@@ -8,7 +8,7 @@ public class DataTrait_SkillCategoryXpMult : DataTrait
 	
 	public override string GetDesc (string defaultColorEncoded = null)
 	{
-		var categoryXpMult = _IsPositive ? 2f : 0.5f;
+		var categoryXpMult = _IsPositive ? DataLookup.__TRAITS_SKILLS_XP_POSITIVE_MULTIPLIER : DataLookup.__TRAITS_SKILLS_XP_NEGATIVE_MULTIPLIER;
 		return "{0} {1}".Form(Localization.Format(_IsPositive ? "TOOLTIP_Trait_XpMultUp_SkillCat" : "TOOLTIP_Trait_XpMultDown_SkillCat", defaultColorEncoded ?? "[-]", Localization.Get(_CategoryAffected)), "({1}[b]x{2}[/b]{0})".Form(defaultColorEncoded ?? "[-]", _nguiEncodedCol, categoryXpMult));
 	}
 }
