@@ -192,7 +192,7 @@ public abstract class DataUsableItemEffect
 			}
 		}
 		
-		multiplier = nb == 0 ? 0f : multiplier / nb * 0.01f * 0.5f;
+		multiplier = nb == 0 ? 0f : multiplier / nb * 0.01f * DataLookup.__ACTIONBONUS_OPINIONS_FACTOR;
 		
 		return multiplier;
 	}
@@ -202,7 +202,7 @@ public abstract class DataUsableItemEffect
 		if(characters == null)
 			return 0f;
 		
-		return characters.Count - 0.3f * (characters.Count - 1);
+		return characters.Count - DataLookup.__ACTIONBONUS_NB_ACTORS_FACTOR * (characters.Count - 1);
 	}
 	// -------------------------------------------------------
 	protected float GetTotalBonusMultiplier(List<CharacterEntity> characters, bool addXpToSkill, bool invertComputation)
