@@ -90,7 +90,7 @@ public class DataCharacterSkill
 
 	public float GetActionModifier(CharacterEntity character)
 	{
-		return (GetFinalValue(character) - 50f) * 0.01f * 1.33f;
+		return (GetFinalValue(character) - 50f) * 0.01f * DataLookup.__ACTIONBONUS_SKILLS_FACTOR;
 	}
 	
 	public float GetDisplayActionModifier(CharacterEntity character)
@@ -165,7 +165,7 @@ public class DataCharacterSkill
 
 	public int GainStandardXp(CharacterEntity character)
 	{
-		return AddToXp(character, 7f, 0);
+		return AddToXp(character, DataLookup.__SKILL_XP_STANDARD, 0);
 	}
 
 	protected float GetXpTraitMultiplier(CharacterEntity character)
@@ -173,16 +173,16 @@ public class DataCharacterSkill
 		float multiplier = 1f;
 
 		if(character.HasTrait(Skill.name + "_Xp_Up"))
-			multiplier *= 2f;
+			multiplier *= DataLookup.__TRAITS_SKILLS_XP_POSITIVE_MULTIPLIER;
 
 		if(character.HasTrait(Skill.name + "_Xp_Down"))
-			multiplier *= 0.5f;
+			multiplier *= DataLookup.__TRAITS_SKILLS_XP_NEGATIVE_MULTIPLIER;
 
 		if(character.HasTrait(Skill._Category.ToString() + "_Xp_Up"))
-			multiplier *= 2f;
+			multiplier *= DataLookup.__TRAITS_SKILLS_XP_POSITIVE_MULTIPLIER;
 
 		if(character.HasTrait(Skill._Category.ToString() + "_Xp_Down"))
-			multiplier *= 0.5f;
+			multiplier *= DataLookup.__TRAITS_SKILLS_XP_NEGATIVE_MULTIPLIER;
 
 		return multiplier;
 	}

@@ -48,7 +48,7 @@ public class DataCharacterTraits : ScriptableObject
 	}
 
 	public int _NbTraits { get { return _TraitsIds.Count; } }
-	public bool _AllTraitsDiscovered { get { return _NbTraits == 5 || (_remainingNegativeTraitsIds.Count == 0 && _remainingPositiveTraitsIds.Count == 0); } }
+	public bool _AllTraitsDiscovered { get { return _NbTraits == DataLookup.__TRAITS_MAX_AMOUNT || (_remainingNegativeTraitsIds.Count == 0 && _remainingPositiveTraitsIds.Count == 0); } }
 
 	public void UnlockNewRandomTrait(CharacterEntity character)
 	{
@@ -57,7 +57,7 @@ public class DataCharacterTraits : ScriptableObject
 
 		string nextTrait = null;
 
-		if((Random.value <= 0.8f && _remainingPositiveTraitsIds.Count > 0) || _remainingNegativeTraitsIds.Count == 0)
+		if((Random.value <= DataLookup.__TRAITS_CHANCES_TO_BE_POSITIVE && _remainingPositiveTraitsIds.Count > 0) || _remainingNegativeTraitsIds.Count == 0)
 		{
 			// If there's still places in the positives
 			if(_remainingPositiveTraitsIds.Count > 0)
@@ -141,10 +141,10 @@ public class DataCharacterTraits : ScriptableObject
 		float neededXpForNextTrait = _dataXPThresholdsForTraitLevel.GetValueForSkillValue(_NbTraits + 1);
 
 		if(character.HasTrait("Traits_Xp_Up"))
-			offset *= 2f;
+			offset *= DataLookup.__TRAITS_TRAITS_XP_POSITIVE_MULTIPLIER;
 
 		if(character.HasTrait("Traits_Xp_Down"))
-			offset *= 0.5f;
+			offset *= DataLookup.__TRAITS_TRAITS_XP_NEGATIVE_MULTIPLIER;
 
 		_xp = Mathf.Clamp(_xp + offset, 0, neededXpForNextTrait);
 
