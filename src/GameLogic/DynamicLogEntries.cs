@@ -353,7 +353,7 @@ public class DLE_TraitDiscovery : DynamicLogEntry
 			yield return null;
 		}
 
-		// All traits discovered during the time advance (DataAccess_CharacterTraits leaves it to the log)
+		// All traits discovered during the time advance (DataCharacterTraits leaves it to the log)
 		if(character._AllTraitsDiscovered && SteamStatsAndAchievements.Get(true) != null)
 		{
 			SteamStatsAndAchievements.Get().OnCharacterAllTraitsDiscovered();
