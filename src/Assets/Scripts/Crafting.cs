@@ -72,7 +72,7 @@ public class Crafting : TPSingleton<Crafting>
 	public float _CurrentResearchNeededValue { get { return _CurrentResearchIndex >= DataLookup._craftableItems.Length ? 0.0f : DataLookup._craftableItems[_CurrentResearchIndex]._ResearchDifficulty; } }
 	public float _CurrentResearchValuePercentage
 	{
-		get { return _IsResearchComplete ? 100.0f : (float)_CurrentResearchValue / (float)DataLookup._craftableItems[_CurrentResearchIndex]._ResearchDifficulty * 100.0f; }
+		get { return _IsResearchComplete ? 100.0f : _CurrentResearchValue / (float)DataLookup._craftableItems[_CurrentResearchIndex]._ResearchDifficulty * 100.0f; }
 	}
 	
 	
@@ -331,7 +331,7 @@ public class Crafting : TPSingleton<Crafting>
 			return -1.0f;
 		}
 
-		return (float)_CraftingValues[index] / (float)DataLookup._craftableItems[index]._CraftDifficulty * 100.0f;
+		return _CraftingValues[index] / (float)DataLookup._craftableItems[index]._CraftDifficulty * 100.0f;
 	}
 
 

@@ -173,15 +173,15 @@ public class Inventory : TPSingleton<Inventory>
 			
 			if (TryGetEntry(DataLookup._DailyTransformedItems[i]._ItemId, out entry)) 
 			{
-                int nb = (int)Mathf.RoundToInt(entry.Quantity * DataLookup._DailyTransformedItems[i]._Percentage);
+                int nb = Mathf.RoundToInt(entry.Quantity * DataLookup._DailyTransformedItems[i]._Percentage);
                 
                 if (nb == 0)
                 {
                     continue;
                 }
 
-                item = (DataItem)DataLookup.GetItem(DataLookup._DailyTransformedItems[i]._ItemId);
-                transformedItem = (DataItem)DataLookup.GetItem(DataLookup._DailyTransformedItems[i]._TransformedItemId);
+                item = DataLookup.GetItem(DataLookup._DailyTransformedItems[i]._ItemId);
+                transformedItem = DataLookup.GetItem(DataLookup._DailyTransformedItems[i]._TransformedItemId);
                 content = string.Format("{1}{2}{0}", content, Localization.Format("LOG_FoodDeteriorationContent", nb, entry.Quantity, item._Name, transformedItem._Name), string.IsNullOrEmpty(content) ? string.Empty : "\n");
 
                 AddItem(entry.ItemId, -nb, true);
