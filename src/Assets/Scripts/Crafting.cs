@@ -179,7 +179,7 @@ public class Crafting : TPSingleton<Crafting>
 			_SavedData = new SavedData_Craft();
 
 			// Research
-			_CurrentResearchIndex = 1;
+			_CurrentResearchIndex = DataLookup.__CRAFTING_RESEARCH_START_INDEX;
 			_CurrentResearchValue = 0.0f;
 
 			// Crafts
