@@ -464,9 +464,9 @@ internal class SteamStatsAndAchievements : TPSingleton<SteamStatsAndAchievements
 
 	public void OnCharactersRelationshipReachedValue(float val)
 	{
-		if(val == 100f)
+		if(val == DataCharacterOpinion.__MAX_OPINION_VALUE)
 			this.UnlockAchievement("RelationshipMax");
-		else if(val == -100f)
+		else if(val == DataCharacterOpinion.__MIN_OPINION_VALUE)
 			this.UnlockAchievement("RelationshipMin");
 	}
 
