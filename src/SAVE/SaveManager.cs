@@ -240,10 +240,10 @@ public class SaveManager : TPSingleton<SaveManager>
 		{
 			if (_extendedDebug.Logs) TPDebug.Log("(with GameFlags already inited)",this);
 
-			Dictionary<string,bool> types = ES2.LoadDictionary<string,bool>(_savePrefix + "GameFlags");
+			Dictionary<string,bool> savedFlags = ES2.LoadDictionary<string,bool>(_savePrefix + "GameFlags");
 			
 			GameFlag flag;
-			foreach (KeyValuePair<string,bool> kpv in types)
+			foreach (KeyValuePair<string,bool> kpv in savedFlags)
 			{
 				flag = GameFlags.Get(false).GetFlag(kpv.Key);
 				if (flag != null) flag.Load(kpv.Value);
@@ -253,10 +253,10 @@ public class SaveManager : TPSingleton<SaveManager>
 		{
 			if (_extendedDebug.Logs) TPDebug.Log("(with GameFlags NOT inited)",this);
 
-			Dictionary<string,bool> types = ES2.LoadDictionary<string,bool>(_savePrefix + "GameFlags");
+			Dictionary<string,bool> savedFlags = ES2.LoadDictionary<string,bool>(_savePrefix + "GameFlags");
 			
 			GameFlag flag;
-			foreach (KeyValuePair<string,bool> kpv in types)
+			foreach (KeyValuePair<string,bool> kpv in savedFlags)
 			{
 				flag = GameFlags.Get(false).GetFlag(kpv.Key);
 				if (flag != null) flag.ValueOnStart = kpv.Value;
