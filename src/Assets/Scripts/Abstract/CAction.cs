@@ -261,7 +261,7 @@ public abstract class CAction : TPBehavior
 		}
 	}
 
-	public virtual string _Name { get { return Localization.Get("Entity_" + ((((_OwnerEntity as CharacterEntity)) != null) ? "Character" : (_OwnerEntity.name)) + "_CAction_Name_" + Index); } }
+	public virtual string _Name { get { return Localization.Get("Entity_" + (((_OwnerEntity as CharacterEntity) != null) ? "Character" : (_OwnerEntity.name)) + "_CAction_Name_" + Index); } }
 	protected virtual void PrepareActionResultPopup()
 	{
 		if(ActionResultIsSequenced)
