@@ -16,10 +16,10 @@ public class CharacterSkillGauge : TPBehavior
   [SerializeField]
   protected Vector2                 _valueLblScaleRange = new Vector2(0.5f, 1.5f);
   
-  [System.Serializable] public class CharacterStateGaugeDebug
+  [System.Serializable] public class CharacterSkillGaugeDebug
   {
   }
-  public CharacterStateGaugeDebug CustomDebug;
+  public CharacterSkillGaugeDebug CustomDebug;
 
   
   protected override void Awake()

@@ -33,10 +33,10 @@ public class CraftingRecipe : TPBehavior
 
   
   
-  [System.Serializable] public class ItemSlotDebug
+  [System.Serializable] public class CraftingRecipeDebug
   {
   }
-  public ItemSlotDebug CustomDebug;
+  public CraftingRecipeDebug CustomDebug;
   
   public float CompletionValue
   {

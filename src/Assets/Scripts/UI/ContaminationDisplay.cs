@@ -11,10 +11,10 @@ public class ContaminationDisplay : TPBehavior
 {
 	#region Debug Params
 	[Serializable]
-	public class CharacterLevelUpDisplayDebug
+	public class ContaminationDisplayDebug
 	{
 	}
-	public CharacterLevelUpDisplayDebug CustomDebug;
+	public ContaminationDisplayDebug CustomDebug;
 	#endregion
 
 	protected CharacterEntity _contaminatorCharacter;

@@ -86,13 +86,13 @@ public class ActionResultPopup : ScalingPopup
 
 	#region Variables
 	[Serializable]
-	public class EndOfDayPopupDebug
+	public class ActionResultPopupDebug
 	{
 	}
 	#endregion
 
 	#region Debug passed
-		public EndOfDayPopupDebug CustomDebug = new EndOfDayPopupDebug();
+		public ActionResultPopupDebug CustomDebug = new ActionResultPopupDebug();
 	#endregion
 
 	#pragma warning restore 0414

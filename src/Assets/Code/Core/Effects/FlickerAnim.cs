@@ -5,9 +5,9 @@ using Holoville.HOTween.Plugins;
 public class FlickerAnim : TPBehavior 
 {
 	#region Custom Debug
-	public FlickerLayerDebug CustomDebug;
+	public FlickerAnimDebug CustomDebug;
     [System.Serializable]
-    public class FlickerLayerDebug
+    public class FlickerAnimDebug
     {
     }
 	#endregion Custom Debug

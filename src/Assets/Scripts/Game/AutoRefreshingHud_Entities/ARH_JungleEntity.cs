@@ -19,13 +19,13 @@ public class ARH_JungleEntity : AutoRefreshingHud_CampEntity
 
 	#region Variables
 	[Serializable]
-	public class ARH_PlaneEntityDebug
+	public class ARH_JungleEntityDebug
 	{
 	}
 	#endregion
 
 	#region Debug passed
-	public ARH_PlaneEntityDebug CustomDebug = new ARH_PlaneEntityDebug();
+	public ARH_JungleEntityDebug CustomDebug = new ARH_JungleEntityDebug();
 	#endregion
 
 	#pragma warning restore 0414

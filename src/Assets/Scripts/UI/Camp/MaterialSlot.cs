@@ -9,10 +9,10 @@ public class MaterialSlot : TPBehavior
 {
 	#region Debug Params
 	[System.Serializable]
-	public class ItemSlotDebug
+	public class MaterialSlotDebug
 	{
 	}
-	public ItemSlotDebug CustomDebug;
+	public MaterialSlotDebug CustomDebug;
 	#endregion
 
 	#region Simple Editor-Set Variables

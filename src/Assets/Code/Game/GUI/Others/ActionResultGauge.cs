@@ -4,9 +4,9 @@ using System.Collections.Generic;
 public class ActionResultGauge : TPBehavior 
 {
 	#region Custom Debug
-	public CharacterStateGaugeDebug CustomDebug;
+	public ActionResultGaugeDebug CustomDebug;
     [System.Serializable]
-    public class CharacterStateGaugeDebug
+    public class ActionResultGaugeDebug
     {
     }
 	#endregion Custom Debug

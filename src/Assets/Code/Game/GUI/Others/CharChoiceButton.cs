@@ -4,9 +4,9 @@ using System;
 public class CharChoiceButton : TPBehavior 
 {
 	#region Custom Debug
-	public CharSlotDebug CustomDebug;
+	public CharChoiceButtonDebug CustomDebug;
     [System.Serializable]
-    public class CharSlotDebug
+    public class CharChoiceButtonDebug
     {
     }
 	#endregion Custom Debug
