@@ -72,7 +72,7 @@ public class ARH_WorkshopEntity : AutoRefreshingHud_CampEntity
 			_noRecipeLbl.gameObject.SetActive(false);
 			_craftGauge.Init(cElem._Name, Mathf.FloorToInt(TPSingleton<Crafting>.Get(false)._CraftingValues[TPSingleton<Crafting>.Get(false).CurrentlySelectedCraftableElementIndex]), cElem._CraftDifficulty, 0);
 			_craftGauge.gameObject.SetActive(true);
-			_actionPowerLbl.text = string.Format("{1}  x{0}", System.Math.Round((double)(_targetAsCampEntity.GetActionPower() * 0.01f), 2), Localization.Get("Efficiency_caps_spaced"));
+			_actionPowerLbl.text = string.Format("{1}  x{0}", System.Math.Round(_targetAsCampEntity.GetActionPower() * 0.01f, 2), Localization.Get("Efficiency_caps_spaced"));
 			_actionPowerLbl.gameObject.SetActive(true);
 		}
 	}
