@@ -87,13 +87,13 @@ public class CharacterSkillGauge : TPBehavior
     SkillValueLbl.text = string.Format("{0:f0}", value);
     SkillValueLbl.color = ColorsForValues.GetColorForValue(value);
     
-    float resizeFactor = Mathf.Lerp(_valueLblScaleRange.x, _valueLblScaleRange.y, value / 100);
+    float resizeFactor = Mathf.Lerp(_valueLblScaleRange.x, _valueLblScaleRange.y, value / DataCharacterSkill.__MAX_VALUE);
     SkillValueLbl.cachedTransform.localScale = new Vector3(resizeFactor, resizeFactor, resizeFactor);
   
     if (DistributeSkillPointBtn != null)
     {
       DistributeSkillPointBtn.gameObject.SetActive(character._SkillPointsToDistribute > 0 && 
-        character.GetSkillOriginalValue(Skill.name, false) < 100f);
+        character.GetSkillOriginalValue(Skill.name, false) < DataCharacterSkill.__MAX_VALUE);
     }
   }
   
