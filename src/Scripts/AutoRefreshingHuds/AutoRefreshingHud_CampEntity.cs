@@ -152,8 +152,7 @@ public class AutoRefreshingHud_CampEntity : AutoRefreshingHud
 		{
 			_opinionGauge.gameObject.SetActive(_targetAsCampEntity._AssignedCharacters.Count>1);
 
-			float averageOpinion = _targetAsCampEntity._AverageOpinion;
-			_opinionGauge.value = (averageOpinion + 100f) / 200f;
+			_opinionGauge.value = (_targetAsCampEntity._AverageOpinion + 100f) / 200f;
 		}
 	}
 	#endregion

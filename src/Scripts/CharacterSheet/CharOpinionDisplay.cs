@@ -72,14 +72,11 @@ public class CharOpinionDisplay : TPBehavior
 		_nameLbl.text = targetCharacter._Name;
 		_portraitSprt.spriteName = targetCharacter._Portrait;
 		
-		float score;
 		List<CharacterEntity> chars = new List<CharacterEntity>();
 		chars.Add(character);
 		chars.Add(targetCharacter);
 		
-		score = CharacterEntity.GetTotalRelationshipScore(chars);
-
-		_valueGauge.value = (score + 100f) / 200f;
+		_valueGauge.value = (CharacterEntity.GetTotalRelationshipScore(chars) + 100f) / 200f;
 	}
 	
 	public void OnClicked()
