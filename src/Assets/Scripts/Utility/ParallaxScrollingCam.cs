@@ -6,7 +6,7 @@ using Holoville.HOTween.Core;
 public class ParallaxScrollingCam : TPSingleton<ParallaxScrollingCam>
 {
 	[System.Serializable]
-	public class LimitedCamDebug
+	public class ParallaxScrollingCamDebug
 	{
 	}
 	
@@ -14,7 +14,7 @@ public class ParallaxScrollingCam : TPSingleton<ParallaxScrollingCam>
 	public enum E_ParallaxMotionType { None, Move, Rotate, MoveRotate } public E_ParallaxMotionType ParallaxMotionType;
 	public enum E_ScrollMotionType { None, ScreenBorders, DistFromCenter, MomentumBased } public E_ScrollMotionType ScrollMotionType; 
 	
-	public LimitedCamDebug CustomDebug;
+	public ParallaxScrollingCamDebug CustomDebug;
 	
 	
 	public Vector2 MoveMaxValue = new Vector2(21.33f, 0.5f);

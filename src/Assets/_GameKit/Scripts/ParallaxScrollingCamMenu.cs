@@ -7,7 +7,7 @@ using Random = UnityEngine.Random;
 public class ParallaxScrollingCamMenu : TPSingleton<ParallaxScrollingCamMenu> {
 
 	[System.Serializable]
-	public class LimitedCamDebug
+	public class ParallaxScrollingCamMenuDebug
 	{}
 
 
@@ -61,7 +61,7 @@ public class ParallaxScrollingCamMenu : TPSingleton<ParallaxScrollingCamMenu> {
 	public Vector3 _posScrollOffset{ get; set; }
 	public bool _IsScrolling{ get; protected set; }
 
-	public LimitedCamDebug CustomDebug;
+	public ParallaxScrollingCamMenuDebug CustomDebug;
 	
 
 	// Unity's Awake function
