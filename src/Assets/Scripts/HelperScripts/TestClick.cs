@@ -3,10 +3,10 @@ using UnityEngine;
 public class TestClick : TPBehavior
 {
 	[System.Serializable]
-	public class TestEnableDebug
+	public class TestClickDebug
 	{
 	}
-	public TestEnableDebug CustomDebug;
+	public TestClickDebug CustomDebug;
 	
 	protected override void Awake()
 	{
