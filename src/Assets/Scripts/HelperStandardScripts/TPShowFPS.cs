@@ -27,9 +27,9 @@ public class TPShowFPS : MonoBehaviour
 
  void  Update(){
   ++frames;
-  float si = Time.realtimeSinceStartup;
+  float timeNow = Time.realtimeSinceStartup;
   
-  if (si > lastInterval + updateInterval)
+  if (timeNow > lastInterval + updateInterval)
   {
 	  if(gui == null)
 	  {
@@ -40,12 +40,12 @@ public class TPShowFPS : MonoBehaviour
 		  this.gui.pixelOffset = new Vector2(Screen.width - 110, Screen.height - 5);
 	  }
 	  
-   float fps = frames/(si - lastInterval);
+   float fps = frames/(timeNow - lastInterval);
    float ms = 1000f/Mathf.Max(fps, 0.00001f);
    
    gui.text = ms.ToString("f1") + "ms " + fps.ToString("f2") + "FPS";
    frames = 0;
-   lastInterval = si;
+   lastInterval = timeNow;
   }
  }
 }
