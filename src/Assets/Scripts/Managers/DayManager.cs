@@ -326,7 +326,7 @@ public class DayManager : TPSingleton<DayManager>
 	
 	public void PrepareCampForNight()
 	{
-		TPSingleton<SoundManager>.Get().SetMusic(1);
+		TPSingleton<SoundManager>.Get().SetMusic(Constants.__MUSIC_INDEX_NIGHT);
 		CharacterEntity.BackupAllSlotsAndGoToFireCamp(false, true);
 		
 		FireCampEntity firecampEntity = TPSingleton<Logic>.Get().CampRoom.GetCampEntity("FireCampEntity") as FireCampEntity;
@@ -357,7 +357,7 @@ public class DayManager : TPSingleton<DayManager>
 	{
 		TPSingleton<Logic>.Get().CampRoom.ChangeAmbientSfx(null);
 		
-		TPSingleton<SoundManager>.Get().SetMusic(0);
+		TPSingleton<SoundManager>.Get().SetMusic(Constants.__MUSIC_INDEX_DAY);
 
 		FireCampMaskEnabled = false;
 
