@@ -9,7 +9,7 @@ public class DayManager : TPSingleton<DayManager>
 	#region ...Config.
 	public const int DAYTIME_DIVISION = 4;
 	
-	public Sprite[] SkySprites = new Sprite[4];
+	public Sprite[] SkySprites = new Sprite[DAYTIME_DIVISION];
 	public StereoscopicLabel DayNumberLabel;
 	public StereoscopicLabel TimeOfDayLabel;
 	public UILabel TimeOfDayAsIntLabel;

@@ -5,7 +5,7 @@ public class DayTimeAffectedContent : TPBehavior
 	#region <Variables>
 	protected ParticleSystem _ps;
 
-	[SerializeField] protected bool[] _isActiveForDaytime = new bool[4];
+	[SerializeField] protected bool[] _isActiveForDaytime = new bool[DayManager.DAYTIME_DIVISION];
 
 	public DayTimeAffectedContentDebug CustomDebug;
 	[System.Serializable]
