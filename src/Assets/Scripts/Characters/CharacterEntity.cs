@@ -1534,27 +1534,27 @@ public class CharacterEntity : LivingEntity
 	public void InitStates()
 	{
 		float value = _SavedData.StatesValues[0];
-		if(value == 100)
+		if(value == CharacterState.__MAX_VALUE)
 			DisableEntity();
 		_hungerState = new KillingState(value, this, "Hunger");
 
 		value = _SavedData.StatesValues[1];
-		if(value == 100)
+		if(value == CharacterState.__MAX_VALUE)
 			DisableEntity();
 		_fatigueState = new KillingState(value, this, "Fatigue");
 
 		value = _SavedData.StatesValues[2];
-		if(value == 100)
+		if(value == CharacterState.__MAX_VALUE)
 			DisableEntity();
 		_sicknessState = new KillingState(value, this, "Sickness");
 
 		value = _SavedData.StatesValues[3];
-		if(value == 100)
+		if(value == CharacterState.__MAX_VALUE)
 			DisableEntity();
 		_injuryState = new KillingState(value, this, "Injury");
 
 		value = _SavedData.StatesValues[4];
-		if(value == 100)
+		if(value == CharacterState.__MAX_VALUE)
 			DisableEntity();
 		_depressionState = new KillingState(value, this, "Depression");
 

@@ -63,7 +63,7 @@ public class CharacterStateGauge : GenericTweeningGauge
 	/// <param name="val"></param>
 	public void Init(float val)
 	{
-		Init(DataLookup.GetStateName(StateId), Mathf.FloorToInt(val), Mathf.FloorToInt(100), 0);
+		Init(DataLookup.GetStateName(StateId), Mathf.FloorToInt(val), Mathf.FloorToInt(CharacterState.__MAX_VALUE), 0);
 
 		if (_arrowSprt != null)
 		if (_character == null || _character._IsDead)
