@@ -1880,18 +1880,18 @@ public class CharacterEntity : LivingEntity
 		if(offset > 0)
 		{
 			if(HasTrait("Hunger_State_Up_Mult_Up"))
-				offset *= 1.5f;
+				offset *= DataLookup.__TRAITS_STATES_UP_MULT_UP;
 
 			if(HasTrait("Hunger_State_Up_Mult_Down"))
-				offset *= 0.6f;
+				offset *= DataLookup.__TRAITS_STATES_UP_MULT_DOWN;
 		}
 		else if(offset < 0)
 		{
 			if(HasTrait("Hunger_State_Down_Mult_Up"))
-				offset *= 0.6f;
+				offset *= DataLookup.__TRAITS_STATES_DOWN_MULT_UP;
 
 			if(HasTrait("Hunger_State_Down_Mult_Down"))
-				offset *= 1.5f;
+				offset *= DataLookup.__TRAITS_STATES_DOWN_MULT_DOWN;
 		}
 
 		if(_extendedDebug.Logs)
@@ -1913,18 +1913,18 @@ public class CharacterEntity : LivingEntity
 		if(offset > 0)
 		{
 			if(HasTrait("Fatigue_State_Up_Mult_Up"))
-				offset *= 1.5f;
+				offset *= DataLookup.__TRAITS_STATES_UP_MULT_UP;
 
 			if(HasTrait("Fatigue_State_Up_Mult_Down"))
-				offset *= 0.6f;
+				offset *= DataLookup.__TRAITS_STATES_UP_MULT_DOWN;
 		}
 		else if(offset < 0)
 		{
 			if(HasTrait("Fatigue_State_Down_Mult_Up"))
-				offset *= 0.6f;
+				offset *= DataLookup.__TRAITS_STATES_DOWN_MULT_UP;
 
 			if(HasTrait("Fatigue_State_Down_Mult_Down"))
-				offset *= 1.5f;
+				offset *= DataLookup.__TRAITS_STATES_DOWN_MULT_DOWN;
 		}
 
 		if(_extendedDebug.Logs)
@@ -1950,18 +1950,18 @@ public class CharacterEntity : LivingEntity
 		if(offset > 0)
 		{
 			if(HasTrait("Sickness_State_Up_Mult_Up"))
-				offset *= 1.5f;
+				offset *= DataLookup.__TRAITS_STATES_UP_MULT_UP;
 
 			if(HasTrait("Sickness_State_Up_Mult_Down"))
-				offset *= 0.6f;
+				offset *= DataLookup.__TRAITS_STATES_UP_MULT_DOWN;
 		}
 		else if(offset < 0)
 		{
 			if(HasTrait("Sickness_State_Down_Mult_Up"))
-				offset *= 0.6f;
+				offset *= DataLookup.__TRAITS_STATES_DOWN_MULT_UP;
 
 			if(HasTrait("Sickness_State_Down_Mult_Down"))
-				offset *= 1.5f;
+				offset *= DataLookup.__TRAITS_STATES_DOWN_MULT_DOWN;
 		}
 
 		if(_extendedDebug.Logs)
@@ -1987,18 +1987,18 @@ public class CharacterEntity : LivingEntity
 		if(offset > 0)
 		{
 			if(HasTrait("Injury_State_Up_Mult_Up"))
-				offset *= 1.5f;
+				offset *= DataLookup.__TRAITS_STATES_UP_MULT_UP;
 
 			if(HasTrait("Injury_State_Up_Mult_Down"))
-				offset *= 0.6f;
+				offset *= DataLookup.__TRAITS_STATES_UP_MULT_DOWN;
 		}
 		else if(offset < 0)
 		{
 			if(HasTrait("Injury_State_Down_Mult_Up"))
-				offset *= 0.6f;
+				offset *= DataLookup.__TRAITS_STATES_DOWN_MULT_UP;
 
 			if(HasTrait("Injury_State_Down_Mult_Down"))
-				offset *= 1.5f;
+				offset *= DataLookup.__TRAITS_STATES_DOWN_MULT_DOWN;
 		}
 
 		if(_extendedDebug.Logs)
@@ -2020,18 +2020,18 @@ public class CharacterEntity : LivingEntity
 		if(offset > 0)
 		{
 			if(HasTrait("Depression_State_Up_Mult_Up"))
-				offset *= 1.5f;
+				offset *= DataLookup.__TRAITS_STATES_UP_MULT_UP;
 
 			if(HasTrait("Depression_State_Up_Mult_Down"))
-				offset *= 0.6f;
+				offset *= DataLookup.__TRAITS_STATES_UP_MULT_DOWN;
 		}
 		else if(offset < 0)
 		{
 			if(HasTrait("Depression_State_Down_Mult_Up"))
-				offset *= 0.6f;
+				offset *= DataLookup.__TRAITS_STATES_DOWN_MULT_UP;
 
 			if(HasTrait("Depression_State_Down_Mult_Down"))
-				offset *= 1.5f;
+				offset *= DataLookup.__TRAITS_STATES_DOWN_MULT_DOWN;
 		}
 
 		if(_extendedDebug.Logs)
@@ -2230,19 +2230,19 @@ public class CharacterEntity : LivingEntity
 
 		traitId = id + "_State_Up_Mult_Up";
 		if(HasTrait(traitId))
-			traitTxt = string.Format("{0}\n• {1}{2} {3}", traitTxt, Localization.Format("TOOLTIP_Trait", TPHelpers.NguiFormattedColoredStringDisplay(DataLookup.GetTraitName(traitId), Color.red)), Localization.Format("TOOLTIP_Trait_StateIncreaseQuicker", "[-]", string.Empty), string.Format("({0}[b]x{1}[/b]{2})", "[FF0000]", 1.5f, "[-]"));
+			traitTxt = string.Format("{0}\n• {1}{2} {3}", traitTxt, Localization.Format("TOOLTIP_Trait", TPHelpers.NguiFormattedColoredStringDisplay(DataLookup.GetTraitName(traitId), Color.red)), Localization.Format("TOOLTIP_Trait_StateIncreaseQuicker", "[-]", string.Empty), string.Format("({0}[b]x{1}[/b]{2})", "[FF0000]", DataLookup.__TRAITS_STATES_UP_MULT_UP, "[-]"));
 
 		traitId = id + "_State_Up_Mult_Down";
 		if(HasTrait(traitId))
-			traitTxt = string.Format("{0}\n• {1}{2} {3}", traitTxt, Localization.Format("TOOLTIP_Trait", TPHelpers.NguiFormattedColoredStringDisplay(DataLookup.GetTraitName(traitId), Color.green)), Localization.Format("TOOLTIP_Trait_StateIncreaseSlower", "[-]", string.Empty), string.Format("({0}[b]x{1}[/b]{2})", "[00FF00]", 0.6f, "[-]"));
+			traitTxt = string.Format("{0}\n• {1}{2} {3}", traitTxt, Localization.Format("TOOLTIP_Trait", TPHelpers.NguiFormattedColoredStringDisplay(DataLookup.GetTraitName(traitId), Color.green)), Localization.Format("TOOLTIP_Trait_StateIncreaseSlower", "[-]", string.Empty), string.Format("({0}[b]x{1}[/b]{2})", "[00FF00]", DataLookup.__TRAITS_STATES_UP_MULT_DOWN, "[-]"));
 
 		traitId = id + "_State_Down_Mult_Up";
 		if(HasTrait(traitId))
-			traitTxt = string.Format("{0}\n• {1}{2} {3}", traitTxt, Localization.Format("TOOLTIP_Trait", TPHelpers.NguiFormattedColoredStringDisplay(DataLookup.GetTraitName(traitId), Color.red)), Localization.Format("TOOLTIP_Trait_StateDecreaseSlower", "[-]", string.Empty), string.Format("({0}[b]x{1}[/b]{2})", "[FF0000]", 0.6f, "[-]"));
+			traitTxt = string.Format("{0}\n• {1}{2} {3}", traitTxt, Localization.Format("TOOLTIP_Trait", TPHelpers.NguiFormattedColoredStringDisplay(DataLookup.GetTraitName(traitId), Color.red)), Localization.Format("TOOLTIP_Trait_StateDecreaseSlower", "[-]", string.Empty), string.Format("({0}[b]x{1}[/b]{2})", "[FF0000]", DataLookup.__TRAITS_STATES_DOWN_MULT_UP, "[-]"));
 
 		traitId = id + "_State_Down_Mult_Down";
 		if(HasTrait(traitId))
-			traitTxt = string.Format("{0}\n• {1}{2} {3}", traitTxt, Localization.Format("TOOLTIP_Trait", TPHelpers.NguiFormattedColoredStringDisplay(DataLookup.GetTraitName(traitId), Color.green)), Localization.Format("TOOLTIP_Trait_StateDecreaseQuicker", "[-]", string.Empty), string.Format("({0}[b]x{1}[/b]{2})", "[00FF00]", 1.5f, "[-]"));
+			traitTxt = string.Format("{0}\n• {1}{2} {3}", traitTxt, Localization.Format("TOOLTIP_Trait", TPHelpers.NguiFormattedColoredStringDisplay(DataLookup.GetTraitName(traitId), Color.green)), Localization.Format("TOOLTIP_Trait_StateDecreaseQuicker", "[-]", string.Empty), string.Format("({0}[b]x{1}[/b]{2})", "[00FF00]", DataLookup.__TRAITS_STATES_DOWN_MULT_DOWN, "[-]"));
 
 		float val = GetStateValueFromId(id);
 		string txt = string.Format("[b]{0}   [{1}]{2}%[-][/b]", DataLookup.GetStateName(id).ToUpper(), NGUIText.EncodeColor(_dataTooltipsStateValueToColor.GetColorForValue(val)), val);
