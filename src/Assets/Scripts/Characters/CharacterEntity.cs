@@ -1468,10 +1468,10 @@ public class CharacterEntity : LivingEntity
 		if(levelOffset == 0)
 		{
 			if(HasTrait("Character_Xp_Up"))
-				offset *= 2;
+				offset *= DataLookup.__TRAITS_CHARACTERS_XP_POSITIVE_MULTIPLIER;
 
 			if(HasTrait("Character_Xp_Down"))
-				offset *= 0.5f;
+				offset *= DataLookup.__TRAITS_CHARACTERS_XP_NEGATIVE_MULTIPLIER;
 		}
 
 		//Add xp
@@ -2453,18 +2453,18 @@ public class CharacterEntity : LivingEntity
 		if(offset > 0)
 		{
 			if(targetChar.HasTrait("Opinions_On_Me_Up_Mult_Up"))
-				offset *= 2;
+				offset *= DataLookup.__TRAITS_OPINIONS_OF_OTHERS_UP_MULT_UP;
 
 			if(targetChar.HasTrait("Opinions_On_Me_Up_Mult_Down"))
-				offset *= 0.5f;
+				offset *= DataLookup.__TRAITS_OPINIONS_OF_OTHERS_UP_MULT_DOWN;
 		}
 		else if(offset < 0)
 		{
 			if(targetChar.HasTrait("Opinions_On_Me_Down_Mult_Up"))
-				offset *= 0.5f;
+				offset *= DataLookup.__TRAITS_OPINIONS_OF_OTHERS_DOWN_MULT_UP;
 
 			if(targetChar.HasTrait("Opinions_On_Me_Down_Mult_Down"))
-				offset *= 2;
+				offset *= DataLookup.__TRAITS_OPINIONS_OF_OTHERS_DOWN_MULT_DOWN;
 		}
 
 		opinion.AddToValue(offset);
@@ -2494,18 +2494,18 @@ public class CharacterEntity : LivingEntity
 		if(offset > 0)
 		{
 			if(HasTrait("Opinions_On_Me_Up_Mult_Up"))
-				offset *= 2;
+				offset *= DataLookup.__TRAITS_OPINIONS_OF_OTHERS_UP_MULT_UP;
 
 			if(HasTrait("Opinions_On_Me_Up_Mult_Down"))
-				offset *= 0.5f;
+				offset *= DataLookup.__TRAITS_OPINIONS_OF_OTHERS_UP_MULT_DOWN;
 		}
 		else if(offset < 0)
 		{
 			if(HasTrait("Opinions_On_Me_Down_Mult_Up"))
-				offset *= 0.5f;
+				offset *= DataLookup.__TRAITS_OPINIONS_OF_OTHERS_DOWN_MULT_UP;
 
 			if(HasTrait("Opinions_On_Me_Down_Mult_Down"))
-				offset *= 2;
+				offset *= DataLookup.__TRAITS_OPINIONS_OF_OTHERS_DOWN_MULT_DOWN;
 		}
 
 		return offset;
