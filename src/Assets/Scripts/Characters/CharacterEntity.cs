@@ -1632,11 +1632,11 @@ public class CharacterEntity : LivingEntity
 		//Disable Fire => you don't get back your stuffs
 		if(!GameFlags.Get(false).GetFlag("FireCamp").value)
 		{
-			_HungerPostNightOffset += 10;
-			_SicknessPostNightOffset += 5;
-			_FatiguePostNightOffset += 20;
-			_InjuryPostNightOffset += 10;
-			_DepressionPostNightOffset += 20;
+			_HungerPostNightOffset += DataLookup.__NIGHT_STATE_INCREASE_HUNGER_DUE_TO_NO_FIRE;
+			_SicknessPostNightOffset += DataLookup.__NIGHT_STATE_INCREASE_SICKNESS_DUE_TO_NO_FIRE;
+			_FatiguePostNightOffset += DataLookup.__NIGHT_STATE_INCREASE_FATIGUE_DUE_TO_NO_FIRE;
+			_InjuryPostNightOffset += DataLookup.__NIGHT_STATE_INCREASE_INJURY_DUE_TO_NO_FIRE;
+			_DepressionPostNightOffset += DataLookup.__NIGHT_STATE_INCREASE_DEPRESSION_DUE_TO_NO_FIRE;
 		}
 	}
 
