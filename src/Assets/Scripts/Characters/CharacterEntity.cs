@@ -1664,14 +1664,14 @@ public class CharacterEntity : LivingEntity
 	{
 		get
 		{
-			return SicknessStateValue == 0 ? 0 : Mathf.Round(SicknessStateValue * 0.1f);
+			return SicknessStateValue == 0 ? 0 : Mathf.Round(SicknessStateValue * DataLookup.__NIGHT_STATE_INCREASE_FATIGUE_DUE_TO_SICKNESS_MULTIPLIER);
 		}
 	}
 	public float _OvernightSicknessContaminationChance
 	{
 		get
 		{
-			return SicknessStateValue == 0 ? 0 : Mathf.Round(SicknessStateValue * 0.1f);
+			return SicknessStateValue == 0 ? 0 : Mathf.Round(SicknessStateValue * DataLookup.__NIGHT_STATE_SICKNESS_CONTAMINATION_CHANCES_MULTIPLIER);
 		}
 	}
 	public float _OvernightSicknessContaminationValue
@@ -1744,7 +1744,7 @@ public class CharacterEntity : LivingEntity
 	{
 		get
 		{
-			return InjuryStateValue == 0 ? 0 : Mathf.Round(1);
+			return InjuryStateValue == 0 ? 0 : Mathf.Round(DataLookup.__STATE_INJURY_INCREASE_DUE_TO_PHYSICAL_SKILL_USE);
 		}
 	}
 
