@@ -2188,27 +2188,27 @@ public class CharacterEntity : LivingEntity
 	{
 		if(id == "Hunger")
 		{
-			return Mathf.Round(-HungerStateValue * 0.33f);
+			return Mathf.Round(-HungerStateValue * DataLookup.__SKILL_STATE_MALUS_MODIFIER);
 		}
 
 		if(id == "Fatigue")
 		{
-			return Mathf.Round(-FatigueStateValue * 0.2f);
+			return Mathf.Round(-FatigueStateValue * DataLookup.__SKILL_FATIGUE_MALUS_MODIFIER);
 		}
 		
 		if(id == "Sickness")
 		{
-			return Mathf.Round(-SicknessStateValue * 0.33f);
+			return Mathf.Round(-SicknessStateValue * DataLookup.__SKILL_STATE_MALUS_MODIFIER);
 		}
 		
 		if(id == "Injury")
 		{
-			return Mathf.Round(-InjuryStateValue * 0.33f);
+			return Mathf.Round(-InjuryStateValue * DataLookup.__SKILL_STATE_MALUS_MODIFIER);
 		}
 		
 		if(id == "Depression")
 		{
-			return Mathf.Round(-DepressionStateValue * 0.33f);
+			return Mathf.Round(-DepressionStateValue * DataLookup.__SKILL_STATE_MALUS_MODIFIER);
 		}
 
 		TPDebug.LogError(string.Format("GetStateModifier() => id \"{0}\" not found! Aborting..", id), this);
