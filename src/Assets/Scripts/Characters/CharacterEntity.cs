@@ -1015,7 +1015,7 @@ public class CharacterEntity : LivingEntity
 		if (skill.Skill._Type == E_SkillType.Learnable)
 		{
 			//Inits the value for the skills from -5 to +5
-			skill.AddToValue(UnityEngine.Random.Range(-5, 6));
+			skill.AddToValue(UnityEngine.Random.Range(-DataLookup.__MAX_SKILL_RANDOM_VARIATION, DataLookup.__MAX_SKILL_RANDOM_VARIATION + 1));
 		}
 	}
 
@@ -1496,7 +1496,7 @@ public class CharacterEntity : LivingEntity
 	}
 	public float GetXpThresholdForLevel(int level)
 	{
-		return 2 + level;
+		return DataLookup.__CHARACTER_XP_BASE_THRESHOLD + level;
 	}
 	public float GetXpAsPercentage01()
 	{
@@ -1505,7 +1505,7 @@ public class CharacterEntity : LivingEntity
 	public void GainStandardXp()
 	{
 		//Store potential levels
-		int levelOffset = AddToXp(0.75f);
+		int levelOffset = AddToXp(DataLookup.__CHARACTER_XP_STANDARD);
 
 		//Level up!
 		if(levelOffset > 0)
