@@ -2470,16 +2470,16 @@ public class CharacterEntity : LivingEntity
 		opinion.AddToValue(offset);
 
 		//Success? check for both opinions to be max
-		if(opinion.GetValue() == 100 && targetChar.GetOpinionValue(Name) == 100)
+		if(opinion.GetValue() == DataCharacterOpinion.__MAX_OPINION_VALUE && targetChar.GetOpinionValue(Name) == DataCharacterOpinion.__MAX_OPINION_VALUE)
 		{
 			if(SteamStatsAndAchievements.Get(true))
-				SteamStatsAndAchievements.Get(false).OnCharactersRelationshipReachedValue(100);
+				SteamStatsAndAchievements.Get(false).OnCharactersRelationshipReachedValue(DataCharacterOpinion.__MAX_OPINION_VALUE);
 		}
 		//Fail? check for both opinions to be min
-		else if(opinion.GetValue() == -100 && targetChar.GetOpinionValue(Name) == -100)
+		else if(opinion.GetValue() == DataCharacterOpinion.__MIN_OPINION_VALUE && targetChar.GetOpinionValue(Name) == DataCharacterOpinion.__MIN_OPINION_VALUE)
 		{
 			if(SteamStatsAndAchievements.Get(true))
-                SteamStatsAndAchievements.Get(false).OnCharactersRelationshipReachedValue(-100);
+                SteamStatsAndAchievements.Get(false).OnCharactersRelationshipReachedValue(DataCharacterOpinion.__MIN_OPINION_VALUE);
 		}
 
 		//And save changes
