@@ -136,7 +136,7 @@ public class FireCampEntity : CampEntity
 		// Logs
 		float intensityDelta = Intensity - intensityBefore;
 		TPSingleton<EffectsLog>.Get().AddEntry(
-			Localization.Format("LOG_FireIntensity", (intensityDelta < 0 ? string.Empty : "+"), intensityDelta, Intensity, (Intensity < 35 ? "[FF0000]" : "[9E393A]"), "[9E393A]"));
+			Localization.Format("LOG_FireIntensity", (intensityDelta < 0 ? string.Empty : "+"), intensityDelta, Intensity, (Intensity < DataLookup.__FIRE_INTENSITY_CRITICAL_THRESHOLD ? "[FF0000]" : "[9E393A]"), "[9E393A]"));
 
 		if (Intensity == 0)
 		{
