@@ -324,9 +324,9 @@ public class Room : TPBehavior
 		base.Init();
 
 		// NB: we assume there are at most 9 severity levels by design
-		if(Severity > 9)
+		if(Severity > DataLookup.__MAX_SEVERITY)
 		{
-			Severity = 9;
+			Severity = DataLookup.__MAX_SEVERITY;
 		}
 
 		if (TPSingleton<LevelData>.Get().LoadedDataRooms == null)
