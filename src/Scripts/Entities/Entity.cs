@@ -233,11 +233,7 @@ public class Entity : TPBehavior
 	/// <returns>An array of CAction</returns>
 	public CAction[] GetActions()
 	{
-		CAction[] result;
-
-		result = _cActionsContainerTR.GetComponents<CAction>();
-
-		return result;
+		return _cActionsContainerTR.GetComponents<CAction>();
 	}
 
 	/// <summary>
