@@ -26,9 +26,9 @@ public class CampEntitySlot : TPBehavior {
 	}
 
 	[System.Serializable]
-	public class CampEntityDebug {
+	public class CampEntitySlotDebug {
 
-	} // class CampEntityDebug.
+	} // class CampEntitySlotDebug.
 
 	#endregion
 
