@@ -75,7 +75,7 @@ public static partial class Scenes
 			Ui.Set(sound, clip, Clip(clip.Trim('_')));
 
 		DayManager day = Ui.Add<DayManager>("DayManager");
-		day.SkySprites = Enumerable.Repeat(GameAssets.BlankSprite, 4).ToArray();
+		day.SkySprites = Enumerable.Repeat(GameAssets.BlankSprite, DayManager.DAYTIME_DIVISION).ToArray();
 		day.SkyRenderer = Ui.Add<SpriteRenderer>("Sky", cam.transform);
 		day.SkyBlendRenderer = Ui.Add<SpriteRenderer>("SkyBlend", cam.transform);
 		day.DayTimeCamFilter = colorFilter;
